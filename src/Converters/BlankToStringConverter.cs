@@ -1,0 +1,87 @@
+using ZENROVIK.Helpers;
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace ZENROVIK.Converters
+{
+    public class BlankToStringConverter : IValueConverter, IMultiValueConverter
+    {
+        #region IValue Converter
+        /// <summary>
+        /// "Contact" gives a single space for a non-empty string, otherwise empty. "Account" gives
+        /// the text or "Unnamed Account" when empty. Null value or other parameters give empty.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string temp = string.Empty;
+            if (value != null)
+            {
+                if (parameter != null && System.Convert.ToString(parameter) == "Contact")
+                {
+                    temp = ((string)value).Length > 0 ? " " : string.Empty;
+                }
+                else if (parameter != null && System.Convert.ToString(parameter) == "Account")
+                {
+                    if (value == null)
+                    {
+                        temp = "Unnamed Account";
+                    }
+                    else if (System.Convert.ToString(value) == string.Empty)
+                    {
+                        temp = "Unnamed Account";
+                    }
+                    else
+                    {
+                        temp = System.Convert.ToString(value);
+                    }
+                }
+            }
+            return temp;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Shows values[0] when it has text. If values[0] is empty, a non-empty values[1] gives
+        /// empty, and an empty values[1] gives "Unnamed Contact". Non-string inputs fail the cast
+        /// and are logged, leaving empty.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            string temp = string.Empty;
+            try
+            {
+                if (parameter != null && System.Convert.ToString(parameter) == "Contact" && values != null && values.Length == 2)
+                {
+                    if (values[0] != null && (string)values[0] != string.Empty)
+                    {
+                        temp = System.Convert.ToString(values[0]);
+                    }
+                    else if (values[1] != null && (string)values[1] != string.Empty)
+                    {
+                        temp = string.Empty;
+                    }
+                    else if (values[1] != null && (string)values[1] == string.Empty)
+                    {
+                        temp = "Unnamed Contact";
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException("BLANK TO STRING CONVERTER", ex, nameof(Convert));
+            }
+            return temp;
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+        #endregion
+    }
+}
