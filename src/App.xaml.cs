@@ -53,7 +53,7 @@ namespace ZENROVIK
         public static int MissedCallCounter = 0;
         public static AccountSetting_Wrapper currentActiveAccount;
         private NetworkManagerWrapper networkManager = new NetworkManagerWrapper();
-        DialerUC dialer;
+        UserControls.DialerUC dialer;
 
         public static ObservableCollection<GUILine> GUILines;
         public static Models.Account ActiveAccount;
@@ -848,6 +848,10 @@ namespace ZENROVIK
                     Logger.Log(LogLevel.Debug, "RingDeviceIndex::" + GlobalVariables.RingDeviceIndex);
                     GlobalVariables.RingDeviceIndex = ActiveAccount.RingDeviceIndex;
                     Logger.Log(LogLevel.Debug, "RingDeviceIndex:: " + GlobalVariables.RingDeviceIndex + " RingDeviceIndex:: " + ActiveAccount.RingDeviceIndex);
+                    // The main window is created from StartupUri after this handler returns, so
+                    // the dialer's DSS panel is set once it exists.
+                    Dispatcher.BeginInvoke(new Action(() =>
+                    {
                     if (ActiveAccount.MLC_DSS_Enable)
                     {
                         StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
@@ -866,6 +870,7 @@ namespace ZENROVIK
 
                         ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
                     }
+                    }));
                 }
 
                 #endregion ACCOUNTHANDLING
@@ -916,10 +921,25 @@ namespace ZENROVIK
 
             try
             {
-                // This handler is attached before the core starts. The callbacks below are
-                // attached only after StartBizRTCCore returns, so any of those events raised
-                // during start-up reach no handler here.
+                // Every callback is attached before the core starts, so the events it raises
+                // while starting reach their handlers.
                 SettingCallbackWrapper.SendUtilityCommandNotificationToUI += HandleUtilityCommandNotificationOnUI;
+                /**
+               * @Registering callback for commmon UI that are not referencing any button return in context handler @Vx.1.11.1
+               * **/
+                SettingCallbackWrapper.SendUtilityEventNotificationToUI += HandleUtilityEventNotificationOnUI;
+                SettingCallbackWrapper.UtilityEventNotificationToUI += HandleUtilityEventNotificationOnUI;
+                SettingCallbackWrapper.SendUpdateCallLogNotificationToUI += HandleUpdateCallLogNotificationOnUI;
+                /* Network Callback */
+                CommunicationEngine.SendNetworkNotificationToUI += HandleNetworkNotificationOnUI;
+                /* ISIP Callback */
+                CommunicationEngine.SendISIPNotificationToUI += HandleISIPNotificationOnUI;
+                /* LineInfo Callback */
+                CommunicationEngine.SendLineInfoNotificationToUI += HandleLineInfoNotificationOnUI;
+                // Two handlers share this event and run in the order they were subscribed. Each one
+                // marshals to the UI thread on its own, so HandleLineInfoNotificationOnUI finishes
+                // before HandleLineInfoEvents starts.
+                CommunicationEngine.SendLineInfoNotificationToUI += HandleLineInfoEvents;
                 // This is a second engine object. The one created above was used only to set the
                 // logger path.
                 objCommunicationEngine = new bizRTCWrapper.CommunicationEngine();
@@ -930,22 +950,6 @@ namespace ZENROVIK
                 Logger.LogException("INITIALIZE CORE", ex);
             }
 
-            /**
-           * @Registering callback for commmon UI that are not referencing any button return in context handler @Vx.1.11.1
-           * **/
-            SettingCallbackWrapper.SendUtilityEventNotificationToUI += HandleUtilityEventNotificationOnUI;
-            SettingCallbackWrapper.UtilityEventNotificationToUI += HandleUtilityEventNotificationOnUI;
-            SettingCallbackWrapper.SendUpdateCallLogNotificationToUI += HandleUpdateCallLogNotificationOnUI;
-            /* Network Callback */
-            CommunicationEngine.SendNetworkNotificationToUI += HandleNetworkNotificationOnUI;
-            /* ISIP Callback */
-            CommunicationEngine.SendISIPNotificationToUI += HandleISIPNotificationOnUI;
-            /* LineInfo Callback */
-            CommunicationEngine.SendLineInfoNotificationToUI += HandleLineInfoNotificationOnUI;
-            // Two handlers share this event and run in the order they were subscribed. Each one
-            // marshals to the UI thread on its own, so HandleLineInfoNotificationOnUI finishes
-            // before HandleLineInfoEvents starts.
-            CommunicationEngine.SendLineInfoNotificationToUI += HandleLineInfoEvents;
              MacAddress = Utils.GetMacAddress();
 
             Logger.Log(LogLevel.Debug, "Device MAC Address::" + MacAddress);
@@ -962,6 +966,12 @@ namespace ZENROVIK
                 Utils.setUniuqeID(macAddr);
                 ClientUniqueId = macAddr;
             }
+            // A link that started the program is dialled as a second launch's is, once the main
+            // window exists.
+            if (e.Args.Length > 0)
+            {
+                Dispatcher.BeginInvoke(new Action(() => SignalExternalCommandLineArgs(Environment.GetCommandLineArgs())));
+            }
             Logger.Log(LogLevel.Info, "Application StartUp End", this.GetType().Name, "Application_Startup");
         }
 
@@ -969,8 +979,8 @@ namespace ZENROVIK
         {
             try
             {
-                // When BatchFileEnabled is true, the monitor is not started.
-                if (ZENROVIK.Properties.Settings.Default.BatchFileEnabled)
+                // The monitor starts only when BatchFileEnabled is true.
+                if (!ZENROVIK.Properties.Settings.Default.BatchFileEnabled)
                 {
                     Logger.Log(LogLevel.Info, "Batch file execution is disabled.", "App.xml.cs", "StartMonitoringBatchFile");
                     return; 

@@ -18,7 +18,7 @@ namespace ZENROVIK.Helpers
             // not run. Keys written before it stay in place.
             try
             {
-                Logger.Log(LogLevel.Info, ModuleName: "RegisterForProtocol", ClassName: "AppProtocolManager", MethodName: "RegisterForProtocol", LineNumber: 24);
+                Logger.Log(LogLevel.Info, UserMessage: "RegisterForProtocol", CallerClass: "AppProtocolManager", Function: "RegisterForProtocol", Line: 24);
                 string CustomProtocolAppExecutablePath = typeof(App).Assembly.Location;
 
                 //For bizmlc
@@ -41,7 +41,7 @@ namespace ZENROVIK.Helpers
                 {
                     Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, true);
 
-                    Logger.LogFunction(LogType: "CREATE BIZMLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
+                    Logger.LogFunction(UserMessage: "CREATE BIZMLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
                     // CreateSubKey also opens an existing key, so every call refreshes this
                     // registration.
                     BoxMoneyKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
@@ -61,7 +61,7 @@ namespace ZENROVIK.Helpers
                 {
                     Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLMLCREGPATH, true);
 
-                    Logger.LogFunction(LogType: "CREATE MLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
+                    Logger.LogFunction(UserMessage: "CREATE MLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
                     BoxMoneyKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
                     BoxMoneyKeyCurrentUser.SetValue(name: "", value: "URL:Mlc Protocol");
@@ -108,9 +108,9 @@ namespace ZENROVIK.Helpers
 
                 RegistryKey AppKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.APPREGPATH, true);
 
-                // Startup settings are written only if the app's own key already exists. Nothing
-                // here creates it.
-                if (AppKeyCurrentUser != null)
+                // Startup settings are written only if the app's own key already exists (nothing
+                // here creates it) and start on boot was not switched off in the tray menu.
+                if (AppKeyCurrentUser != null && !Equals(AppKeyCurrentUser.GetValue("RunAtSystemStartup"), 0))
                 {
                     RegistryKey StartOnBootKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.STARTONBOOTREGPATH, true);
                     // When the Run key is missing, no startup entry is added, but the flag below
@@ -120,7 +120,7 @@ namespace ZENROVIK.Helpers
                         string path = System.Windows.Forms.Application.ExecutablePath;
                         // The fixed value name is overwritten on each call rather than duplicated,
                         // so it tracks the current executable path.
-                        StartOnBootKeyCurrentUser.SetValue("BizMLC", path);
+                        StartOnBootKeyCurrentUser.SetValue("MLC", path);
                     }
 
                     AppKeyCurrentUser.SetValue("RunAtSystemStartup", 1, Microsoft.Win32.RegistryValueKind.DWord);
@@ -129,7 +129,7 @@ namespace ZENROVIK.Helpers
             }
             catch (Exception ex)
             {
-                Logger.LogException(LogType: "ADD PROTOCOL REGISTRY", ex, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                Logger.LogException(UserMessage: "ADD PROTOCOL REGISTRY", ex, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
 
         }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using IniParser;
+using IniParser.Model;
 using ZENROVIK.Models;
 using ZENROVIK.ViewModels;
 using ZENROVIK.UserControls;
@@ -27,7 +28,6 @@ namespace ZENROVIK.Helpers
         /// </summary>
         private string[] DSS_LABEL_NO;
         private int labelNo;
-        private DSS dss = new DSS();
 
         #region Section Names
 
@@ -120,7 +120,7 @@ namespace ZENROVIK.Helpers
         private const string RECORDING_PROXY = "RecordingProxy";
         private const string RECORDING_RTP_PORT = "StartRTPPort";
         private const string RECORDING_SRC_PORT = "RecordingSrcPort";
-        private const string EDITABLE_RECORDING_OPTION = "EditableRecordingOption ";
+        private const string EDITABLE_RECORDING_OPTION = "EditableRecordingOption";
         private const string RECORDING_AWARE = "RecordingAware";
         private const string RECORDING_OPTION = "RecordingOption";
         private const string RECORDING_TRANSPORT = "RecordingTransport";
@@ -251,7 +251,8 @@ namespace ZENROVIK.Helpers
             try
             {
                 // These globals are rebuilt on every parse, so emergency numbers, emergency keys
-                // and the server and proxy tables never mix with values from the previous file.
+                // and the server, proxy, domain and transport tables never mix with values from
+                // the previous file.
                 GlobalVariables.emergencyCallList = string.Empty;
                 // Six empty slots; the index keys below fill the first null slot.
                 GlobalVariables.EmergencyPKeyIndex = new string[6];//this method assures that the values are emptied out
@@ -262,6 +263,8 @@ namespace ZENROVIK.Helpers
                 // in the order their keys appear.
                 GlobalVariables.server = new string[BizRTC.maxCount];//Multiple instance
                 GlobalVariables.proxy = new string[BizRTC.maxCount];//Multiple instance
+                GlobalVariables.UsnDomain = new string[BizRTC.maxCount];
+                GlobalVariables.transport = new string[BizRTC.maxCount];
                 IniParser.FileIniDataParser iniParser = new IniParser.FileIniDataParser();
                 IniData data = null;
 
@@ -281,7 +284,10 @@ namespace ZENROVIK.Helpers
                 {
                     // A file the parser cannot read returns false at once, before any account
                     // value is set.
-                    data = iniParser.LoadFile(filePath.Trim(), true);
+                    // Relaxed read: duplicate keys and sections do not stop the parse.
+                    iniParser.Parser.Configuration.AllowDuplicateKeys = true;
+                    iniParser.Parser.Configuration.AllowDuplicateSections = true;
+                    data = iniParser.ReadFile(filePath.Trim());
                 }
                 catch (Exception ex)
                 {
@@ -2102,10 +2108,7 @@ namespace ZENROVIK.Helpers
                                             {
                                                 setting.Value = " ";
                                             }
-                                            // A new DSS is made for every label. This local hides
-                                            // the dss field for the rest of the case.
-                                            DSS dss = new DSS();
-                                            dss.dssLabel(labelNo, setting.Value);
+                                            DSS.dssLabel(labelNo, setting.Value);
                                             Logger.Log(LogLevel.Debug, "Label name :"+setting.Value, "", "ParseFileContent", 1573);
                                             break;
 
@@ -2202,8 +2205,7 @@ namespace ZENROVIK.Helpers
                                         {
                                             setting.Value = " ";
                                         }
-                                        DSS dss = new DSS();
-                                        dss.dssLabel(labelNo, setting.Value);
+                                        DSS.dssLabel(labelNo, setting.Value);
                                         Logger.Log(LogLevel.Debug, "Label name :" + setting.Value, "", "ParseFileContent", 1656);
                                         break;
 

@@ -25,7 +25,7 @@ namespace ZENROVIK.Helpers
         private WebServiceHandler objTrialHandler;
         private WebServiceHandler objActivationHandler;
         private SecureTrialManger stm;
-        private DialerUC dialer = new DialerUC();
+        private ViewModels.DialerUC dialer = new ViewModels.DialerUC();
         private string siteKey = string.Empty, port = string.Empty;
         private string VoiceServerPrt = string.Empty;
         
@@ -560,9 +560,8 @@ namespace ZENROVIK.Helpers
                                 Utils.SendEventToWrapper(BizRTC.DEACTIVATE_CLIENT);   //to apply wrapper setting
                                 Utils.SendEventToWrapper(BizRTC.ACTIVATE_CLIENT);
                             }), System.Windows.Threading.DispatcherPriority.ContextIdle);
-                            // Same download and prompt rules as the activation path. Here the
-                            // settings are applied directly in this handler rather than inside a
-                            // Dispatcher call, and without the emergency list steps.
+                            // Same download and prompt rules as the activation path, without the
+                            // emergency list steps.
                             if (response.url != null && Convert.ToString(response.url) != string.Empty && Convert.ToString(response.url) != "NULL")
                             {
                                 var downloadStatus = await INIParsingManager.DownloadINIFile(Convert.ToString(response.url), App.ActiveAccount.INILastModified);//check-time stamp
@@ -589,32 +588,58 @@ namespace ZENROVIK.Helpers
                                     {
                                         userPref = MessageBox.Show("New settings are available." + Environment.NewLine + "Do you want to update the settings?", "Confirmation", MessageBoxButton.YesNo);
                                     }
-                                    //check for DSS
-                                    if (GlobalVariables.dssVisibility > 0)
+                                    // Applied on the UI thread: a timer's reply arrives on a
+                                    // thread-pool thread, and this touches WPF windows.
+                                    Application.Current.Dispatcher.Invoke(new Action(delegate ()
                                     {
-                                        System.Windows.Window win = Application.Current.Windows.OfType<DSS>().LastOrDefault();
-                                        win.Close();
-                                    }
-                                    if (userPref == MessageBoxResult.Yes)
-                                    {
-                                        INIParsingManager objINIparser = new INIParsingManager(GlobalVariables.INIFILEPATH);
-                                        if (!objINIparser.ParseFileContent(App.ActiveAccount))
+                                        //check for DSS
+                                        if (GlobalVariables.dssVisibility > 0)
                                         {
-                                            MessageBox.Show("One or more Invalid Parameters in INI", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK);
+                                            System.Windows.Window win = Application.Current.Windows.OfType<DSS>().LastOrDefault();
+                                            win.Close();
                                         }
-
-                                        removeSpace();
-                                        if (MLCAddons.Contains("DSS") && GlobalVariables.DSS_Enable)
+                                        if (userPref == MessageBoxResult.Yes)
                                         {
-                                            App.ActiveAccount.MLC_DSS_Enable = true;
-                                            StackPanel PKeyDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.dss_window;
-                                            Image IMGDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.imgDss;
-                                            PKeyDisplay.Visibility = Visibility.Visible;
-                                            IMGDisplay.Visibility = Visibility.Visible;
-                                            if (GlobalVariables.DSS_WEBURL)
+                                            INIParsingManager objINIparser = new INIParsingManager(GlobalVariables.INIFILEPATH);
+                                            if (!objINIparser.ParseFileContent(App.ActiveAccount))
                                             {
-                                                ((MainWindow)(Application.Current.MainWindow)).ucDialer.DssLabeling.Visibility = Visibility.Visible;
+                                                MessageBox.Show("One or more Invalid Parameters in INI", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK);
                                             }
+
+                                            removeSpace();
+                                            if (MLCAddons.Contains("DSS") && GlobalVariables.DSS_Enable)
+                                            {
+                                                App.ActiveAccount.MLC_DSS_Enable = true;
+                                                StackPanel PKeyDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.dss_window;
+                                                Image IMGDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.imgDss;
+                                                PKeyDisplay.Visibility = Visibility.Visible;
+                                                IMGDisplay.Visibility = Visibility.Visible;
+                                                if (GlobalVariables.DSS_WEBURL)
+                                                {
+                                                    ((MainWindow)(Application.Current.MainWindow)).ucDialer.DssLabeling.Visibility = Visibility.Visible;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                App.ActiveAccount.MLC_DSS_Enable = false;
+                                                StackPanel PKeyDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.dss_window;
+                                                Image IMGDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.imgDss;
+                                                PKeyDisplay.Visibility = Visibility.Collapsed;
+                                                IMGDisplay.Visibility = Visibility.Collapsed;
+                                                ((MainWindow)(Application.Current.MainWindow)).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
+                                            }
+
+                                            // Deleting the settings.ini file.
+                                            if (File.Exists(GlobalVariables.INIFILEPATH))
+                                            {
+                                                File.Delete(GlobalVariables.INIFILEPATH);
+                                            }
+                                            if (AccountViewModel.UpdateAccount(App.ActiveAccount) && GlobalVariables.userManuallySendRequest)
+                                            {
+                                                MessageBox.Show("Settings updated successfully!", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK);
+                                            }
+
+
                                         }
                                         else
                                         {
@@ -625,31 +650,10 @@ namespace ZENROVIK.Helpers
                                             IMGDisplay.Visibility = Visibility.Collapsed;
                                             ((MainWindow)(Application.Current.MainWindow)).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
                                         }
-
-                                        // Deleting the settings.ini file.
-                                        if (File.Exists(GlobalVariables.INIFILEPATH))
-                                        {
-                                            File.Delete(GlobalVariables.INIFILEPATH);
-                                        }
-                                        if (AccountViewModel.UpdateAccount(App.ActiveAccount) && GlobalVariables.userManuallySendRequest)
-                                        {
-                                            MessageBox.Show("Settings updated successfully!", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK);
-                                        }
-
-
-                                    }
-                                    else
-                                    {
-                                        App.ActiveAccount.MLC_DSS_Enable = false;
-                                        StackPanel PKeyDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.dss_window;
-                                        Image IMGDisplay = ((MainWindow)(Application.Current.MainWindow)).ucDialer.imgDss;
-                                        PKeyDisplay.Visibility = Visibility.Collapsed;
-                                        IMGDisplay.Visibility = Visibility.Collapsed;
-                                        ((MainWindow)(Application.Current.MainWindow)).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
-                                    }
-                                    Logger.Log(LogLevel.Debug, "settings 7::", "", "objTrialHandler_ResponseReceived");
-                                    SettingsUC objsett = new SettingsUC();
-                                    objsett.sendCurrentAccountToWrapper(App.ActiveAccount);
+                                        Logger.Log(LogLevel.Debug, "settings 7::", "", "objTrialHandler_ResponseReceived");
+                                        SettingsUC objsett = new SettingsUC();
+                                        objsett.sendCurrentAccountToWrapper(App.ActiveAccount);
+                                    }), System.Windows.Threading.DispatcherPriority.ContextIdle);
                                 }
                             }
                         }

@@ -10,7 +10,7 @@ namespace ZENROVIK.Helpers
         private static string filePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)) + "\\ZENROVIK\\logs";
         private static string file = "\\MLCBOYD_" + DateTime.Today.ToString("dd-MM-yyyy") + ".log";
 
-        public static void Log(LogLevel Level, string UserMessage, string CallerClass, [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
+        public static void Log(LogLevel Level, string UserMessage, string CallerClass = "", [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
         {
             if (App.ActiveAccount == null)
             {
@@ -40,7 +40,7 @@ namespace ZENROVIK.Helpers
                 System.Console.WriteLine(DateTime.Now + " " + Level + " " + CallerClass + ":" + Line + ":" + Function + ":" + UserMessage);
             }
         }
-        public static void LogFunction(string UserMessage, string CallerClass, [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
+        public static void LogFunction(string UserMessage, string CallerClass = "", [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
         {
             GenerateLogFile();
             try

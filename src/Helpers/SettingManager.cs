@@ -101,6 +101,14 @@ namespace ZENROVIK.Helpers
 
             accountSettings.bisActive = App.currentActiveAccount.bisActive;
             accountSettings.chWiFiAudioCodec = App.currentActiveAccount.chWiFiAudioCodec;
+            accountSettings.chCellAudioCodec = App.currentActiveAccount.chCellAudioCodec;
+            accountSettings.iRegisterExp = App.currentActiveAccount.iRegisterExp;
+            accountSettings.connnectivityMode = App.currentActiveAccount.connnectivityMode;
+            accountSettings.dtmftype = App.currentActiveAccount.dtmftype;
+            accountSettings.bWiFiDisconnectionAlert = App.currentActiveAccount.bWiFiDisconnectionAlert;
+            accountSettings.iClientmode = App.currentActiveAccount.iClientmode;
+            accountSettings.iOStype = App.currentActiveAccount.iOStype;
+            accountSettings.bICE = App.currentActiveAccount.bICE;
 
             accountSettings.mAudioDevice = App.currentActiveAccount.mAudioDevice;
             accountSettings.mOutputAudioDevice = App.currentActiveAccount.mOutputAudioDevice;

@@ -111,7 +111,7 @@ namespace ZENROVIK.Helpers
         private static AudioFileReader audioFile;
         private static bool isRinging = false;
 
-        private DialerUC dialeruc;
+        private UserControls.DialerUC dialeruc;
         public static bool isMusicPause_ = false;
         #endregion
 
@@ -127,7 +127,8 @@ namespace ZENROVIK.Helpers
         }
 
         /// <summary>
-        /// Plays a sequence taken from strData of the given instance, not from the event data.
+        /// Plays the sequence in strData of the given instance, which HandleTone sets from the
+        /// event's data.
         /// Entries are separated by spaces and each has the form "name:pattern". After each entry
         /// with a positive pattern it waits 32 ms per pattern unit, so pattern 4 waits 128 ms.
         /// Entries without a positive pattern are skipped. Everything runs on the caller's thread.
@@ -294,7 +295,7 @@ namespace ZENROVIK.Helpers
                             IncomingCallPopup incomecallPopup_Temp = new IncomingCallPopup();
 
                             strName = string.Empty;
-                            dialeruc = Application.Current.Windows.OfType<DialerUC>().LastOrDefault();
+                            dialeruc = Application.Current.Windows.OfType<UserControls.DialerUC>().LastOrDefault();
                             strName = ContactViewModel.GetNameFromNumber(Convert.ToString(data));
 
                             string[] lastName = new string[0];
@@ -417,8 +418,9 @@ namespace ZENROVIK.Helpers
                         }
                         break;
                     case (Int32)BNBRTCEvent.MEDIA_STARTTONE_SHORT:
-                        // Reads this.strData, which must be set before the event arrives. Blocks
-                        // until the whole sequence has played.
+                        // Plays the sequence the event carries. Blocks until the whole sequence
+                        // has played.
+                        this.strData = data;
                         playShortTone(this);
                         break;
 

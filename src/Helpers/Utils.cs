@@ -33,6 +33,16 @@ namespace ZENROVIK.Helpers
     /// </summary>
     public class Utils
     {
+        /// <summary>
+        /// Account.recOptions values: no recording, optional (the user switches it), always on.
+        /// </summary>
+        public enum RecOptions
+        {
+            RECORDING_METHOD_NONE = 0,
+            RECORDING_METHOD_MANUAL = 1,
+            RECORDING_METHOD_AUTOMATIC = 2
+        }
+
         #region Fields
         public static Account activeaccount;
         /// <summary>
@@ -108,7 +118,7 @@ namespace ZENROVIK.Helpers
                 }
                 // The database sits in the app folder created above, so that folder must exist
                 // before the file check and CreateFile.
-                string filePath = System.IO.Path.Combine(Path) + "\\CALSAVIO.sqlite";
+                string filePath = System.IO.Path.Combine(Path) + "\\MLCBOYD.sqlite";
                 // Takes the second ';'-separated part of the connection string, e.g. "a=1;b=2"
                 // gives "b=2". A connection string without ';' throws IndexOutOfRangeException
                 // here, and the outer catch turns that into a false return before any database
@@ -489,7 +499,7 @@ namespace ZENROVIK.Helpers
                                 Type = 3,
                                 Prefix = string.Empty
                             };
-                            Int32 Rulecount = DialPlanRuleViewModel.AddDialPlanRule(objDialPlanRule);
+                            bool Rulecount = DialPlanRuleViewModel.AddDialPlanRule(objDialPlanRule);
 
                         }
                     }
@@ -1604,20 +1614,21 @@ namespace ZENROVIK.Helpers
                 LineData objLineData = new LineData();
                 // ASCII encoding turns every non-ASCII character into '?', so only ASCII dial
                 // characters reach the wrapper unchanged.
-                byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim());
+                byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim() + "\0");
                 unsafe
                 {
                     fixed (byte* ptr = messageBytes)
                     {
                         objLineData.Number = (sbyte*)ptr;
+                        // Posted while the number's bytes are pinned.
+                        // NOT_FOUND for both ids marks that the event refers to no existing call or
+                        // transfer.
+                        objLineData.CallId = (int)BizRTC.NOT_FOUND;
+                        objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                        CommunicationEngine objCommunicationEngine = new CommunicationEngine();
+                        objCommunicationEngine.PostEventToWrapper(ObjuiInfoWrap, objLineData);
                     }
                 }
-                // NOT_FOUND for both ids marks that the event refers to no existing call or
-                // transfer.
-                objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                objLineData.TransferId = (int)BizRTC.NOT_FOUND;
-                CommunicationEngine objCommunicationEngine = new CommunicationEngine();
-                objCommunicationEngine.PostEventToWrapper(ObjuiInfoWrap, objLineData);
                 Utils.MoveToDialer();
             }
             catch (Exception err)
@@ -1957,11 +1968,11 @@ namespace ZENROVIK.Helpers
             try
             {
                 // Writes under HKEY_CURRENT_USER, so the id is kept per Windows user. CreateSubKey
-                // opens the key writable or creates it. An existing value is never replaced, so
-                // the first id stored is the one that stays. Failures are logged and swallowed.
+                // opens the key writable or creates it. The value is replaced, so an id generated
+                // in place of the real MAC address stays. Failures are logged and swallowed.
                 RegistryKey key = Registry.CurrentUser;
                 key = key.CreateSubKey(GlobalVariables.APPREGPATH);
-                if (key != null && key.GetValue(GlobalVariables.UNIQUEIDKEY) == null)
+                if (key != null)
                 {
                     key.SetValue(GlobalVariables.UNIQUEIDKEY, macAddress);
 
@@ -1993,18 +2004,19 @@ namespace ZENROVIK.Helpers
                     objuiInfoWrap.iKeyCode = 1037;
 
                     LineData objLineData = new LineData();
-                    byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim());
+                    byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim() + "\0");
                     unsafe
                     {
                         fixed (byte* ptr = messageBytes)
                         {
                             objLineData.Number = (sbyte*)ptr;
+                            // Posted while the number's bytes are pinned.
+                            objLineData.CallId = (int)BizRTC.NOT_FOUND;
+                            objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                            CommunicationEngine objCommunicationEngine = new CommunicationEngine();
+                            objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
                         }
                     }
-                    objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                    objLineData.TransferId = (int)BizRTC.NOT_FOUND;
-                    CommunicationEngine objCommunicationEngine = new CommunicationEngine();
-                    objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
 
                 }
                 else
@@ -2034,18 +2046,19 @@ namespace ZENROVIK.Helpers
                     objuiInfoWrap.iKeyCode = 1036;
 
                     LineData objLineData = new LineData();
-                    byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim());
+                    byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim() + "\0");
                     unsafe
                     {
                         fixed (byte* ptr = messageBytes)
                         {
                             objLineData.Number = (sbyte*)ptr;
+                            // Posted while the number's bytes are pinned.
+                            objLineData.CallId = (int)BizRTC.NOT_FOUND;
+                            objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                            CommunicationEngine objCommunicationEngine = new CommunicationEngine();
+                            objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
                         }
                     }
-                    objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                    objLineData.TransferId = (int)BizRTC.NOT_FOUND;
-                    CommunicationEngine objCommunicationEngine = new CommunicationEngine();
-                    objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
 
                 }
                 else

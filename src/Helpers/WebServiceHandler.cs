@@ -110,15 +110,17 @@ namespace ZENROVIK.Helpers
                             }
                             else
                             {
-                                // Open new WPF window to get the proxy username and password.
-                                ProxyCredentialsWindow pcw = new ProxyCredentialsWindow()
-                                {
-                                    ShowInTaskbar = false
-                                };
-
+                                // Open new WPF window, on the UI thread, to get the proxy username and password.
                                 // ShowDialog blocks until the window closes; the settings are then
                                 // read again and used as they stand, even if still empty.
-                                pcw.ShowDialog();
+                                Application.Current.Dispatcher.Invoke(new Action(() =>
+                                {
+                                    ProxyCredentialsWindow pcw = new ProxyCredentialsWindow()
+                                    {
+                                        ShowInTaskbar = false
+                                    };
+                                    pcw.ShowDialog();
+                                }));
                                 // retrying the username and password.
                                 webRequest.Proxy.Credentials = new NetworkCredential(Settings.Default.ProxyUsername, Settings.Default.ProxyPassword);
                             }
@@ -249,8 +251,8 @@ namespace ZENROVIK.Helpers
                     //  Checks if the count is >= 30 and asks the wrapper to deactivate the client.
                     if (unReachableFlag)
                     {
-                        // Saved at once so the count survives restarts. In this method any other
-                        // outcome resets it, so 30 means 30 unreachable calls in a row.
+                        // Saved at once so the count survives restarts. A reply that reaches the
+                        // licence server is counted, or the count reset on 200, by LicenseManager.
                         Settings.Default.ServerReachableCounter += 1;
                         Settings.Default.Save();
                         Logger.Log(LogLevel.Debug, "ServerReachableCounter" + Settings.Default.ServerReachableCounter + "", GetType().Name, nameof(CallWebService));
@@ -265,13 +267,6 @@ namespace ZENROVIK.Helpers
                             }), DispatcherPriority.ContextIdle);
                         }
 
-                    }
-                    else
-                    {
-                        // Finally also runs on passes that end in continue, so a 407 or 403 retry
-                        // resets the count just as a success does.
-                        Settings.Default.ServerReachableCounter = 0;
-                        Settings.Default.Save();
                     }
 
                 }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using static ZENROVIK.Static.Keys;
+using XamlAnimatedGif;
 
 namespace ZENROVIK.UserControls
 {
@@ -141,6 +141,263 @@ namespace ZENROVIK.UserControls
                 // one.
                 updateLamp(redLampConverted, otherLampConverted, keyNo);
             }
+        }
+
+        /// <summary>
+        /// Method to Update the Lamp of one DSS Key. Each lamp code is 0 (off), 1 to 6 (a flash
+        /// pattern) or 7 (steady). Key keyNo (1 to NO_OF_FKEY) keeps its state in onDssN and
+        /// dssColorN; any other key number is ignored.
+        /// </summary>
+        /// <param name="redLamp">Red lamp code from the engine</param>
+        /// <param name="otherLamp">Other (green) lamp code from the engine</param>
+        /// <param name="keyNo">Key number, counted from 1</param>
+        private void updateLamp(int redLamp, int otherLamp, int keyNo)
+        {
+            try
+            {
+                switch (keyNo)
+                {
+                    case 1:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss1, ref dssColor1);
+                        break;
+                    case 2:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss2, ref dssColor2);
+                        break;
+                    case 3:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss3, ref dssColor3);
+                        break;
+                    case 4:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss4, ref dssColor4);
+                        break;
+                    case 5:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss5, ref dssColor5);
+                        break;
+                    case 6:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss6, ref dssColor6);
+                        break;
+                    case 7:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss7, ref dssColor7);
+                        break;
+                    case 8:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss8, ref dssColor8);
+                        break;
+                    case 9:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss9, ref dssColor9);
+                        break;
+                    case 10:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss10, ref dssColor10);
+                        break;
+                    case 11:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss11, ref dssColor11);
+                        break;
+                    case 12:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss12, ref dssColor12);
+                        break;
+                    case 13:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss13, ref dssColor13);
+                        break;
+                    case 14:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss14, ref dssColor14);
+                        break;
+                    case 15:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss15, ref dssColor15);
+                        break;
+                    case 16:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss16, ref dssColor16);
+                        break;
+                    case 17:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss17, ref dssColor17);
+                        break;
+                    case 18:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss18, ref dssColor18);
+                        break;
+                    case 19:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss19, ref dssColor19);
+                        break;
+                    case 20:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss20, ref dssColor20);
+                        break;
+                    case 21:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss21, ref dssColor21);
+                        break;
+                    case 22:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss22, ref dssColor22);
+                        break;
+                    case 23:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss23, ref dssColor23);
+                        break;
+                    case 24:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss24, ref dssColor24);
+                        break;
+                    case 25:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss25, ref dssColor25);
+                        break;
+                    case 26:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss26, ref dssColor26);
+                        break;
+                    case 27:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss27, ref dssColor27);
+                        break;
+                    case 28:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss28, ref dssColor28);
+                        break;
+                    case 29:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss29, ref dssColor29);
+                        break;
+                    case 30:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss30, ref dssColor30);
+                        break;
+                    case 31:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss31, ref dssColor31);
+                        break;
+                    case 32:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss32, ref dssColor32);
+                        break;
+                    case 33:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss33, ref dssColor33);
+                        break;
+                    case 34:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss34, ref dssColor34);
+                        break;
+                    case 35:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss35, ref dssColor35);
+                        break;
+                    case 36:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss36, ref dssColor36);
+                        break;
+                    case 37:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss37, ref dssColor37);
+                        break;
+                    case 38:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss38, ref dssColor38);
+                        break;
+                    case 39:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss39, ref dssColor39);
+                        break;
+                    case 40:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss40, ref dssColor40);
+                        break;
+                    case 41:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss41, ref dssColor41);
+                        break;
+                    case 42:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss42, ref dssColor42);
+                        break;
+                    case 43:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss43, ref dssColor43);
+                        break;
+                    case 44:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss44, ref dssColor44);
+                        break;
+                    case 45:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss45, ref dssColor45);
+                        break;
+                    case 46:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss46, ref dssColor46);
+                        break;
+                    case 47:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss47, ref dssColor47);
+                        break;
+                    case 48:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss48, ref dssColor48);
+                        break;
+                    case 49:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss49, ref dssColor49);
+                        break;
+                    case 50:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss50, ref dssColor50);
+                        break;
+                    case 51:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss51, ref dssColor51);
+                        break;
+                    case 52:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss52, ref dssColor52);
+                        break;
+                    case 53:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss53, ref dssColor53);
+                        break;
+                    case 54:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss54, ref dssColor54);
+                        break;
+                    case 55:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss55, ref dssColor55);
+                        break;
+                    case 56:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss56, ref dssColor56);
+                        break;
+                    case 57:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss57, ref dssColor57);
+                        break;
+                    case 58:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss58, ref dssColor58);
+                        break;
+                    case 59:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss59, ref dssColor59);
+                        break;
+                    case 60:
+                        setKeyLamp(keyNo, redLamp, otherLamp, ref onDss60, ref dssColor60);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException("UPDATE DSS LAMP", ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the lamp picture of key keyNo (the Image imgLampN in DSS.xaml) and records
+        /// whether it is lit (onDss) and with which LEDs (dssColor: OFF, RedLED, GreenLED or
+        /// RedGreenLED). One lit LED shows the full-lamp pictures (RedFullBlink,
+        /// GreenFullBlink). With both lit, the half-lamp pictures (RedBlink, GreenBlink) show the
+        /// LED that carries the news: the green pattern over a steady red, otherwise the red
+        /// pattern. An unlit lamp that stays unlit is left alone.
+        /// </summary>
+        private void setKeyLamp(int keyNo, int redLamp, int otherLamp, ref bool onDss, ref int dssColor)
+        {
+            int color;
+            if (redLamp != OFF && otherLamp != OFF)
+            {
+                color = RedGreenLED;
+            }
+            else if (redLamp != OFF)
+            {
+                color = RedLED;
+            }
+            else if (otherLamp != OFF)
+            {
+                color = GreenLED;
+            }
+            else
+            {
+                color = OFF;
+            }
+
+            if (!onDss && color == OFF)
+            {
+                return;
+            }
+
+            // A null Uri clears the picture. Setting the Uri the lamp already shows changes
+            // nothing, so an unchanged flash pattern keeps running without a restart.
+            Uri lampUri = null;
+            if (color == RedLED)
+            {
+                lampUri = RedFullBlink(redLamp);
+            }
+            else if (color == GreenLED)
+            {
+                lampUri = GreenFullBlink(otherLamp);
+            }
+            else if (color == RedGreenLED)
+            {
+                lampUri = (redLamp == ON && otherLamp != ON) ? GreenBlink(otherLamp) : RedBlink(redLamp);
+            }
+            Image lamp = (Image)FindName("imgLamp" + keyNo);
+            AnimationBehavior.SetSourceUri(lamp, lampUri);
+
+            onDss = color != OFF;
+            dssColor = color;
         }
 
         /// <summary>

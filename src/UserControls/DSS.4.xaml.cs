@@ -1,7 +1,4 @@
-using ZENROVIK.DataBase;
-using ZENROVIK.Login_Services;
 using ZENROVIK.UserControls;
-using ZENROVIK.Wizard;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -14,9 +14,9 @@ namespace ZENROVIK.UserControls
         /// Replaces entry number dssLabel in the key names, counting from 0, e.g. "a,b,c" with
         /// dssLabel 2 and "X" gives "a,b,X". Entry 0 is never changed.
         /// </summary>
-        public void dssLabel(int dssLabel, string labelName)
+        public static void dssLabel(int dssLabel, string labelName)
         {
-            String[] words = App.ActiveAccount.FENDEVEX_DSS_Key_Name.Split(',');
+            String[] words = App.ActiveAccount.MLC_DSS_Key_Name.Split(',');
             String sentance = null;
             // A dssLabel outside 1..NO_OF_FKEY leaves the list as it was; the list must hold more
             // than dssLabel entries or the write throws.
@@ -37,11 +37,11 @@ namespace ZENROVIK.UserControls
               
 
             }
-            if (App.ActiveAccount.FENDEVEX_DSS_Key_Name != null)
+            if (App.ActiveAccount.MLC_DSS_Key_Name != null)
             {
-                App.ActiveAccount.FENDEVEX_DSS_Key_Name = null;
+                App.ActiveAccount.MLC_DSS_Key_Name = null;
             }
-            App.ActiveAccount.FENDEVEX_DSS_Key_Name = Convert.ToString(sentance);
+            App.ActiveAccount.MLC_DSS_Key_Name = Convert.ToString(sentance);
         }
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -1462,8 +1462,31 @@ namespace ZENROVIK.UserControls
             }
         }
 
+        /// <summary>
+        /// Updates the mute key's state: lit on CALL_MUTE (827), unlit on CALL_UNMUTE (828), in
+        /// the same on and off pictures as the mic key in UpdateFKeys. Other events are ignored.
+        /// </summary>
         public void UpdateCustomKeys(int iEvent)
         {
+            try
+            {
+                Uri muteImage;
+                switch (iEvent)
+                {
+                    case BizRTC.CALL_MUTE:
+                        muteImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle_on.png", UriKind.Absolute);
+                        bgMuteButton.Background = new ImageBrush(new BitmapImage(muteImage));
+                        break;
+                    case BizRTC.CALL_UNMUTE:
+                        muteImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle.png", UriKind.Absolute);
+                        bgMuteButton.Background = new ImageBrush(new BitmapImage(muteImage));
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException("UPDATE CUSTOM KEYS", ex);
+            }
         }
 
         #region Storyboard methods
@@ -1977,14 +2000,9 @@ namespace ZENROVIK.UserControls
         {
             e.Handled = true;
 
-            DSS dss = new DSS();
             dss_window.Visibility = Visibility.Collapsed;
 
-            if (GlobalVariables.Redlamp != null || GlobalVariables.Otherlamp != null)
-            {
-                dss.UpdateDSSKeys(GlobalVariables.Redlamp, GlobalVariables.Otherlamp);
-            }
-
+            // An open console is raised; a new one is built only when none is open.
             if (GlobalVariables.dssVisibility > 0)
             {
                 Window lastOpened = Application.Current.Windows.OfType<DSS>().LastOrDefault() as Window;
@@ -1993,13 +2011,14 @@ namespace ZENROVIK.UserControls
                 {
                     lastOpened.Topmost = false;
                 }
-                else
-                {
-                    dss.Topmost = false;
-                }
             }
             else
             {
+                DSS dss = new DSS();
+                if (GlobalVariables.Redlamp != null || GlobalVariables.Otherlamp != null)
+                {
+                    dss.UpdateDSSKeys(GlobalVariables.Redlamp, GlobalVariables.Otherlamp);
+                }
                 Logger.Log(LogLevel.Debug, "DSS Visibility Set 1");
                 GlobalVariables.dssVisibility = 1;
                 dss.ShowInTaskbar = true;

@@ -550,6 +550,8 @@ namespace ZENROVIK.UserControls
                         // The engine receives the password as typed in the box, which may differ
                         // from the saved one.
                         account.Password = txtPassword.Password;
+                        // The list object is the one sent, so it takes the flag the DB now holds.
+                        account.IsAccountActive = true;
                         GlobalVariables.currentServer = null;
                         sendCurrentAccountToWrapper(account);
                         //dss window═════

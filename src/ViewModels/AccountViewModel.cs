@@ -894,24 +894,18 @@ namespace ZENROVIK.ViewModels
                                 global.iEvent = BizRTC.PROMPT_USER_OK;
                                 // ASCII encoding turns any non-ASCII character in the name or
                                 // password into '?'.
-                                byte[] user_name = System.Text.Encoding.ASCII.GetBytes(uName.Trim());
-                                byte[] password = System.Text.Encoding.ASCII.GetBytes(pwd.Trim());
+                                byte[] user_name = System.Text.Encoding.ASCII.GetBytes(uName.Trim() + "\0");
+                                byte[] password = System.Text.Encoding.ASCII.GetBytes(pwd.Trim() + "\0");
                                 unsafe
                                 {
-                                    fixed (byte* ptr = user_name)
+                                    // Posted while both strings' bytes are pinned.
+                                    fixed (byte* ptr = user_name, ptr2 = password)
                                     {
-                                        sbyte* ptr1 = (sbyte*)ptr;
-                                        data.Name = ptr1;
-                                    };
-                                    fixed (byte* ptr = password)
-                                    {
-                                        sbyte* ptr1 = (sbyte*)ptr;
-                                        data.Number = ptr1;
-                                    };
+                                        data.Name = (sbyte*)ptr;
+                                        data.Number = (sbyte*)ptr2;
+                                        UIobj.PostEventToWrapper(global, data);
+                                    }
                                 }
-
-
-                                UIobj.PostEventToWrapper(global, data);
 
                             }
                         }

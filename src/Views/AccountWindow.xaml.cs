@@ -8,7 +8,6 @@ using ZENROVIK.Models;
 using ZENROVIK.ViewModels;
 using Microsoft.Win32;
 using System.Windows.Controls;
-using VoIPSDK;
 
 namespace ZENROVIK.Views
 {
@@ -130,7 +129,7 @@ namespace ZENROVIK.Views
                         if (cmbRingTones.SelectedIndex == 0 || cmbRingTones.SelectedIndex == -1) //Default Tone
                         {
                             account.RingTone = "default";
-                            account.RingtonePath = ObnoFen.OBNOFEN_TONES + "ringtone.wav";
+                            account.RingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
                             // Assigning the index it already has raises no SelectionChanged, so
                             // the picker is not shown again during save.
                             cmbRingTones.SelectedIndex = 0;
@@ -145,7 +144,7 @@ namespace ZENROVIK.Views
                     }
                     #region Legacy Properties
                     // No configuration for these property in UI, should be stored in db with these value.
-                    account.RingtonePath = ObnoFen.OBNOFEN_TONES + "ringtone.wav";
+                    account.RingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
                     account.WiFiCodec = "0q1q2";
                     account.WiFiCodecValues = "1q1q1";
                     account.MobileDataCodec = "0q1q2";

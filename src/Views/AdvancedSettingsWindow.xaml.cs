@@ -86,7 +86,7 @@ namespace ZENROVIK.Views
             }
             // For this server type, the location timeout is hidden once the active account has
             // registered at least once. Hidden keeps the controls' space in the layout.
-            if ((ObnoFen.serverType_ == ObnoFen.SERVER_SV9100) && (App.ActiveAccount.IsRegistredOnce > 0))
+            if ((BizRTC.serverType_ == BizRTC.SERVER_SV9100) && (App.ActiveAccount.IsRegistredOnce > 0))
             {
                 txtLocationSelectionTimeout.Visibility = System.Windows.Visibility.Hidden;
                 textblockLocationSelection.Visibility = System.Windows.Visibility.Hidden;
@@ -470,6 +470,7 @@ namespace ZENROVIK.Views
                     account.IsVolumeControl = chkAudioControl.IsChecked == true;
                     account.ClientSIPPort = Convert.ToInt32(txtClientSIPPort.Text.Trim());
                     account.LoginUsername = txtUser.Text.Trim();
+                    account.LoginPassword = txtPassword.Password;
                     account.EnableEmergencyCalling = chkEmergencyCalling.IsChecked == true;
                     account.LocationSelectionTimeout =Convert.ToInt32(txtLocationSelectionTimeout.Text.Trim());
 

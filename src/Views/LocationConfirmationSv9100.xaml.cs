@@ -33,7 +33,7 @@ namespace ZENROVIK.Views
                 subnetNumber = App.currentActiveAccount.chServer;
             }
 
-            string url = "https:\\" + subnetNumber;
+            string url = "https://" + subnetNumber;
             Logger.Log(LogLevel.Warning, ("sv9100 URI ::" + url), this.GetType().Name);
             Process.Start(url);
             Close();

@@ -28,8 +28,6 @@ namespace ZENROVIK.Views
     using System.Threading.Tasks;
     using System.Windows.Media.Animation;
     using NAudio.Wave;
-    using ZENROVIK.Services.Interfaces;
-    using ZENROVIK.Services;
     using System.Device.Location;
     using Brushes = System.Windows.Media.Brushes;
     using DrawingIcon = System.Drawing.Icon;
@@ -49,6 +47,8 @@ namespace ZENROVIK.Views
 
         /* Timer which is set for 24 hours for trial DeActivation */
         private System.Timers.Timer licenseTimer;
+        /* Timer which checks the trial's remaining hours every hour */
+        private System.Timers.Timer hoursCheckTimer;
 
         private Helpers.LicenseManager licenseManager;
 
@@ -89,6 +89,10 @@ namespace ZENROVIK.Views
             licenseTimer.Interval = 86400000;
             licenseTimer.Elapsed += licenseTimer_Elapsed;
             licenseTimer.Start();
+            hoursCheckTimer = new System.Timers.Timer();
+            hoursCheckTimer.Interval = 3600000;
+            hoursCheckTimer.Elapsed += hoursCheckTimer_Elapsed;
+            hoursCheckTimer.Start();
             licenseManager = new Helpers.LicenseManager(true);
             AppSystemTray();
 
@@ -109,6 +113,24 @@ namespace ZENROVIK.Views
             // asked for location access at startup.
             watcher.Start(false);
 
+        }
+
+        /// <summary>
+        /// The watcher asks for location access at startup for emergency location sharing
+        /// (App.checkLocationPermission later checks that permission). No part of the program
+        /// reads the coordinates themselves, so each new fix is only recorded in the log; the
+        /// coordinates are left out because the log folder is sent by e-mail.
+        /// </summary>
+        private void watcher_PositionChanged(object sender, GeoPositionChangedEventArgs<GeoCoordinate> e)
+        {
+            if (e.Position.Location.IsUnknown)
+            {
+                Helpers.Logger.Log(LogLevel.Debug, "Location changed: position unknown", this.GetType().Name);
+            }
+            else
+            {
+                Helpers.Logger.Log(LogLevel.Debug, "Location changed: accuracy " + e.Position.Location.HorizontalAccuracy + " m at " + e.Position.Timestamp, this.GetType().Name);
+            }
         }
 
         /// <summary>
@@ -984,7 +1006,7 @@ namespace ZENROVIK.Views
             }
         }
 
-        private void Show911MessagesWindow()
+        public void Show911MessagesWindow()
         {
             try
             {

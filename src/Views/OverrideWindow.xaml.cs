@@ -21,7 +21,7 @@ namespace ZENROVIK.Views
         /// </summary>
         private void btnAlwaysYes_Click(object sender, RoutedEventArgs e)
         {
-            SettingsUC settings = new SettingsUC();
+            SettingsUC settings = ((MainWindow)Application.Current.MainWindow).ucSettings;
             Utils.SendEventToWrapper(BizRTC.PROMPT_OVERRRIDE_YES);
             // App.ActiveAccount must be set; the flag is changed in memory before UpdateAccount
             // stores it.

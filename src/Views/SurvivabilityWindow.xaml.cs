@@ -147,24 +147,23 @@ namespace ZENROVIK.Views
 
                 account.USNDomains = string.Join(",", USNDomains);
 
-                // Transports are saved as the selected index, so a box with no selection saves
-                // "-1". Row 1 checks SelectedValue, while rows 2 to 4 check Text.
+                // Transports are saved as the selected index, only for a box with a selection.
                 if (cmbSipTransport1.SelectedValue != null)
                 {
                     Transports[0] = cmbSipTransport1.SelectedIndex.ToString();
                 }
 
-                if (cmbSipTransport2.Text != null)
+                if (cmbSipTransport2.SelectedValue != null)
                 {
                     Transports[1] = cmbSipTransport2.SelectedIndex.ToString();
                 }
 
-                if (cmbSipTransport3.Text != null)
+                if (cmbSipTransport3.SelectedValue != null)
                 {
                     Transports[2] = cmbSipTransport3.SelectedIndex.ToString();
                 }
 
-                if (cmbSipTransport4.Text != null)
+                if (cmbSipTransport4.SelectedValue != null)
                 {
                     Transports[3] = cmbSipTransport4.SelectedIndex.ToString();
                 }

@@ -10,7 +10,7 @@ namespace ZENROVIK.Helpers
     /// at compile time. Const values are copied into callers at build time, and only they can serve
     /// as switch case labels.
     /// </summary>
-    public class ObnoFen
+    public class BizRTC
     {
 
         public static string MLC_TELEPHONE_CLIENT = "MLC Telephone Client";
@@ -643,18 +643,18 @@ namespace ZENROVIK.Helpers
         /// This relies on initializer order. If this line sat above OBNOFEN_EXTERNAL_PATH,
         /// concatenating the still-null field would yield the bare relative "\\Tones\\".
         /// </summary>
-        public static string OBNOFEN_TONES = OBNOFEN_EXTERNAL_PATH + "\\Tones\\";
-        public static string OBNOFEN_DIALPLANS = OBNOFEN_EXTERNAL_PATH + "\\DialPlans\\";
+        public static string BIZRTC_TONES = OBNOFEN_EXTERNAL_PATH + "\\Tones\\";
+        public static string BIZRTC_DIALPLANS = OBNOFEN_EXTERNAL_PATH + "\\DialPlans\\";
         public static string OBNOFEN_CONTACTIMAGES = OBNOFEN_EXTERNAL_PATH + "\\ContactImages\\";
-        public static string OBNOFEN_BATCHFILE = OBNOFEN_EXTERNAL_PATH + "\\MlcAppMonitor.bat"; 
-        public static string OBNOFEN_TONES_DEFAULT = "ringtone.wav";
-        public static string OBNOFEN_TONES_1 = "DefaultRingtone1.wav";
-        public static string OBNOFEN_TONES_2 = "DefaultRingtone2.wav";
-        public static string OBNOFEN_TONES_3 = "DefaultRingtone3.wav";
-        public static string OBNOFEN_TONES_4 = "DefaultRingtone4.wav";
-        public static string OBNOFEN_TONES_5 = "DefaultRingtone5.wav";
-        public static string OBNOFEN_TONES_6 = "DefaultRingtone6.wav";
-        public static string OBNOFEN_TONES_7 = "DefaultRingtone7.wav";
+        public static string BIZRTC_BATCHFILE = OBNOFEN_EXTERNAL_PATH + "\\MlcAppMonitor.bat"; 
+        public static string BIZRTC_TONES_DEFAULT = "ringtone.wav";
+        public static string BIZRTC_TONES_1 = "DefaultRingtone1.wav";
+        public static string BIZRTC_TONES_2 = "DefaultRingtone2.wav";
+        public static string BIZRTC_TONES_3 = "DefaultRingtone3.wav";
+        public static string BIZRTC_TONES_4 = "DefaultRingtone4.wav";
+        public static string BIZRTC_TONES_5 = "DefaultRingtone5.wav";
+        public static string BIZRTC_TONES_6 = "DefaultRingtone6.wav";
+        public static string BIZRTC_TONES_7 = "DefaultRingtone7.wav";
 
         /// <summary>
         /// Eight matches ringtone.wav plus the seven numbered DefaultRingtone files below.
