@@ -213,7 +213,7 @@ namespace ZENROVIK.Helpers
                     }
 
                     // Only this case sets the unreachable flag; a failed name lookup or any other
-                    // error resets the counter in finally.
+                    // error leaves the counter as it is.
                     if (message.Contains("Unable to connect to the remote server"))
                     {
                         Logger.Log(LogLevel.Debug, "isReqBackground" + isReqBackground.ToString(), GetType().Name, nameof(CallWebService));
