@@ -20,6 +20,7 @@ namespace ZENROVIK.Views
         {
             InitializeComponent();
             Logger.Log(LogLevel.Debug, " UCCLIENT WINDOW CONSTRUCTOR.", "UCCLIENTWINDOW", "CONSTRUCTOR");
+            WindowsInterop.SecurityAlertDialogWillBeShown += new GenericDelegate<bool, bool>(WindowsInterop_SecurityAlertDialogWillBeShown);
             Closing += UCClientWindow_Closing;
             checkForUCClientDetails();
         }
