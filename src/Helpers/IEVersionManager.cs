@@ -69,8 +69,7 @@ namespace ZENROVIK.Helpers
         }
 
         /// <summary>
-        /// Sets this program's emulation mode (Default removes it). Returns false when the registry
-        /// cannot be written.
+        /// Sets this program's emulation mode. Returns false when the registry cannot be written.
         /// </summary>
         public static bool SetBrowserEmulationVersion(BrowserEmulationVersion browserEmulationVersion)
         {
@@ -78,14 +77,7 @@ namespace ZENROVIK.Helpers
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(BROWSER_EMULATION_KEY))
                 {
-                    if (browserEmulationVersion == BrowserEmulationVersion.Default)
-                    {
-                        key.DeleteValue(GetProgramName(), false);
-                    }
-                    else
-                    {
-                        key.SetValue(GetProgramName(), (int)browserEmulationVersion, RegistryValueKind.DWord);
-                    }
+                    key.SetValue(GetProgramName(), (int)browserEmulationVersion, RegistryValueKind.DWord);
                 }
                 return true;
             }

@@ -28,13 +28,11 @@ namespace bizRTCWrapper
 
         public void StartBizRTCCore()
         {
-            EngineLog.CoreStarted = true;
             EngineLog.Add(new EngineLogEntry { Member = "StartBizRTCCore" });
         }
 
         public void StopBizRTCCore()
         {
-            EngineLog.CoreStarted = false;
             EngineLog.Add(new EngineLogEntry { Member = "StopBizRTCCore" });
         }
 

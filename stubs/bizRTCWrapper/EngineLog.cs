@@ -43,8 +43,6 @@ namespace bizRTCWrapper
     {
         public static readonly List<EngineLogEntry> Entries = new List<EngineLogEntry>();
 
-        public static bool CoreStarted { get; internal set; }
-
         internal static void Add(EngineLogEntry entry)
         {
             lock (Entries)
