@@ -106,9 +106,9 @@ namespace ZENROVIK
         {
             MainWindow.Activate();
 
-            // Restores the window only when it is minimised. A window that is merely behind others
-            // is just activated.
-            if (MainWindow.WindowState == WindowState.Minimized)
+            // Restores the window when it is minimised or closed to the tray. A window that is
+            // merely behind others is just activated.
+            if (MainWindow.WindowState == WindowState.Minimized || !MainWindow.IsVisible)
             {
                 MainWindow.WindowState = WindowState.Normal;
                 MainWindow.Show();
@@ -216,6 +216,18 @@ namespace ZENROVIK
                 MainWindow oMain = Application.Current.MainWindow as MainWindow;
                 oMain.ucCallLogs.AddCallLog(callId, contactNumber, contactName, direction, duration);
                 oMain.ucCallLogs.UpdateUI(contactNumber, contactName);
+                if (direction == BizRTC.CALL_DIRECTION_MISSED)
+                {
+                    MissedCallCounter++;
+                    oMain.txtxMissedCall.Text = Convert.ToString(MissedCallCounter);
+                    oMain.spMisedCall.Visibility = Visibility.Visible;
+                    if (ZENROVIK.Properties.Settings.Default.NotificationBadge)
+                    {
+                        MissedCallPopup missedCallPopup = new MissedCallPopup();
+                        missedCallPopup.lblText.Content = "Missed call from " + (string.IsNullOrEmpty(contactName) ? contactNumber : contactName);
+                        missedCallPopup.Show();
+                    }
+                }
             }
             catch (Exception ex)
             {

@@ -37,7 +37,7 @@ namespace ZENROVIK.Helpers
                 }
 
                 //For bizmlc
-                if (GlobalVariables.APPLICATION_NAME == "Mlc")
+                if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
                     Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, true);
 
@@ -55,9 +55,8 @@ namespace ZENROVIK.Helpers
                     BoxMoneyKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
                 }
 
-                // The comparison is ordinal and case-sensitive, so only exactly "Mlc" adds this
-                // scheme.
-                if (GlobalVariables.APPLICATION_NAME == "Mlc")
+                //For MLC
+                if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
                     Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLMLCREGPATH, true);
 
@@ -77,7 +76,7 @@ namespace ZENROVIK.Helpers
                 // was set here before.
                 SipKeyCurrentUser1 = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLSIPREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                if (GlobalVariables.APPLICATION_NAME == "Mlc")
+                if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
                     SipKeyCurrentUser1.SetValue(name: "", value: "URL:Mlc Protocol");
                 }
@@ -93,7 +92,7 @@ namespace ZENROVIK.Helpers
                 Microsoft.Win32.RegistryKey telKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLTELREGPATH, true);
                 telKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLTELREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                if (GlobalVariables.APPLICATION_NAME == "Mlc")
+                if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
                     telKeyCurrentUser.SetValue(name: "", value: "URL:Mlc Protocol");
                 }

@@ -222,16 +222,16 @@ namespace ZENROVIK.Helpers
                                         {
                                             userPref = MessageBox.Show("New settings are available." + Environment.NewLine + "Do you want to update the settings?", "Confirmation", MessageBoxButton.YesNo);
                                         }
-                                        //check for DSS
-                                        if (GlobalVariables.dssVisibility > 0)
-                                        {
-                                            System.Windows.Window win = Application.Current.Windows.OfType<DSS>().LastOrDefault();
-                                            win.Close();
-                                        }
                                         // All applying happens synchronously on the UI thread,
                                         // since it writes to MainWindow controls.
                                         Application.Current.Dispatcher.Invoke(new Action(delegate ()
                                         {
+                                            //check for DSS
+                                            if (GlobalVariables.dssVisibility > 0)
+                                            {
+                                                System.Windows.Window win = Application.Current.Windows.OfType<DSS>().LastOrDefault();
+                                                win.Close();
+                                            }
                                             if (userPref == MessageBoxResult.Yes)
                                             {
                                                 INIParsingManager objINIparser = new INIParsingManager(GlobalVariables.INIFILEPATH);
@@ -560,8 +560,7 @@ namespace ZENROVIK.Helpers
                                 Utils.SendEventToWrapper(BizRTC.DEACTIVATE_CLIENT);   //to apply wrapper setting
                                 Utils.SendEventToWrapper(BizRTC.ACTIVATE_CLIENT);
                             }), System.Windows.Threading.DispatcherPriority.ContextIdle);
-                            // Same download and prompt rules as the activation path, without the
-                            // emergency list steps.
+                            // Same download and prompt rules as the activation path.
                             if (response.url != null && Convert.ToString(response.url) != string.Empty && Convert.ToString(response.url) != "NULL")
                             {
                                 var downloadStatus = await INIParsingManager.DownloadINIFile(Convert.ToString(response.url), App.ActiveAccount.INILastModified);//check-time stamp
@@ -607,6 +606,11 @@ namespace ZENROVIK.Helpers
                                             }
 
                                             removeSpace();
+                                            mergePkeyIndexLabel();
+                                            if (GlobalVariables.emergencyCallList.Length > 0)
+                                            {
+                                                App.ActiveAccount.EmergencyCallList = GlobalVariables.emergencyCallList;
+                                            }
                                             if (MLCAddons.Contains("DSS") && GlobalVariables.DSS_Enable)
                                             {
                                                 App.ActiveAccount.MLC_DSS_Enable = true;

@@ -613,7 +613,7 @@ namespace ZENROVIK.Views
         {
             SecureTrialManger manager = new SecureTrialManger();
             int remainingHours = manager.getRemainingHours();
-            if (remainingHours != -1 && (remainingHours == 0))
+            if (!Properties.Settings.Default.IsClientActivated && remainingHours != -1 && (remainingHours == 0))
             {
                 Utils.SendEventToWrapper(BizRTC.DEACTIVATE_CLIENT);
             }
