@@ -864,24 +864,24 @@ namespace ZENROVIK
                     // the dialer's DSS panel is set once it exists.
                     Dispatcher.BeginInvoke(new Action(() =>
                     {
-                    if (ActiveAccount.MLC_DSS_Enable)
-                    {
-                        StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
-                        Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
-                        temp.Visibility = Visibility.Visible;
-                        img.Visibility = Visibility.Visible;
+                        if (ActiveAccount.MLC_DSS_Enable)
+                        {
+                            StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
+                            Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
+                            temp.Visibility = Visibility.Visible;
+                            img.Visibility = Visibility.Visible;
 
-                        ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Visible;
-                    }
-                    else
-                    {
-                        StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
-                        Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
-                        temp.Visibility = Visibility.Collapsed;
-                        img.Visibility = Visibility.Collapsed;
+                            ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Visible;
+                        }
+                        else
+                        {
+                            StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
+                            Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
+                            temp.Visibility = Visibility.Collapsed;
+                            img.Visibility = Visibility.Collapsed;
 
-                        ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
-                    }
+                            ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
+                        }
                     }));
                 }
 

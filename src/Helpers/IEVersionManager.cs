@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Security;
 using Microsoft.Win32;
 
 namespace ZENROVIK.Helpers
@@ -37,7 +36,7 @@ namespace ZENROVIK.Helpers
                     }
                 }
             }
-            catch (Exception ex) when (ex is SecurityException || ex is UnauthorizedAccessException)
+            catch (Exception ex)
             {
                 Logger.LogException("READ INTERNET EXPLORER VERSION", ex);
             }
@@ -57,11 +56,11 @@ namespace ZENROVIK.Helpers
                     if (key != null)
                     {
                         object value = key.GetValue(GetProgramName(), null);
-                        isSet = value != null && Convert.ToInt32(value) != (int)BrowserEmulationVersion.Default;
+                        isSet = value != null;
                     }
                 }
             }
-            catch (Exception ex) when (ex is SecurityException || ex is UnauthorizedAccessException)
+            catch (Exception ex)
             {
                 Logger.LogException("READ BROWSER EMULATION", ex);
             }
@@ -81,7 +80,7 @@ namespace ZENROVIK.Helpers
                 }
                 return true;
             }
-            catch (Exception ex) when (ex is SecurityException || ex is UnauthorizedAccessException)
+            catch (Exception ex)
             {
                 Logger.LogException("SET BROWSER EMULATION", ex);
                 return false;

@@ -439,8 +439,9 @@ namespace ZENROVIK.Helpers
                         }), System.Windows.Threading.DispatcherPriority.ContextIdle);
                     }
 
-                    // ServerReachableCounter counts consecutive non-200 replies and is persisted.
-                    // Any 200 resets it to 0. The 30th non-200 in a row, and each one after it,
+                    // ServerReachableCounter is persisted and counts, in a row, the non-200 replies
+                    // counted here and the unreachable calls WebServiceHandler counts. Any 200
+                    // resets it to 0. The 30th non-200 reply in that count, and each one after it,
                     // deactivates the wrapper. Empty or "Error" replies leave it unchanged.
                     if (response != null && response.response_code != LICENSE_RESPONCE_CODE_SUCESS)
                     {

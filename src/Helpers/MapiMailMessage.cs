@@ -14,9 +14,7 @@ namespace ZENROVIK.Helpers
     {
         public enum RecipientType : int
         {
-            To = 1,
-            CC = 2,
-            BCC = 3
+            To = 1
         }
 
         private string _subject;

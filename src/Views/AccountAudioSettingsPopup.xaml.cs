@@ -43,8 +43,7 @@ namespace ZENROVIK.Views
 
         /// <summary>
         /// Fills a device combo box as AudioSettingPopup does: the engine's entry 0 (the wave
-        /// mapper) is shown as "Default", followed by every other named device. A selected device
-        /// that the engine no longer lists is kept as an entry so the choice is not lost.
+        /// mapper) is shown as "Default", followed by every other named device.
         /// </summary>
         private void SetDeviceList(ComboBox comboBox, string[] deviceList, string selectedDevice)
         {
@@ -52,7 +51,7 @@ namespace ZENROVIK.Views
             comboBox.Items.Add("Default");
             for (int i = 1; i < deviceList.Length; i++)
             {
-                if (deviceList[i] != null && !comboBox.Items.Contains(deviceList[i]))
+                if (deviceList[i] != null)
                 {
                     comboBox.Items.Add(deviceList[i]);
                 }
@@ -60,10 +59,6 @@ namespace ZENROVIK.Views
             if (selectedDevice == null || selectedDevice == "")
             {
                 selectedDevice = "Default";
-            }
-            if (!comboBox.Items.Contains(selectedDevice))
-            {
-                comboBox.Items.Add(selectedDevice);
             }
             comboBox.SelectedItem = selectedDevice;
         }

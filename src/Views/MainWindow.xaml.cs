@@ -115,22 +115,9 @@ namespace ZENROVIK.Views
 
         }
 
-        /// <summary>
-        /// The watcher asks for location access at startup for emergency location sharing
-        /// (App.checkLocationPermission later checks that permission). No part of the program
-        /// reads the coordinates themselves, so each new fix is only recorded in the log; the
-        /// coordinates are left out because the log folder is sent by e-mail.
-        /// </summary>
         private void watcher_PositionChanged(object sender, GeoPositionChangedEventArgs<GeoCoordinate> e)
         {
-            if (e.Position.Location.IsUnknown)
-            {
-                Helpers.Logger.Log(LogLevel.Debug, "Location changed: position unknown", this.GetType().Name);
-            }
-            else
-            {
-                Helpers.Logger.Log(LogLevel.Debug, "Location changed: accuracy " + e.Position.Location.HorizontalAccuracy + " m at " + e.Position.Timestamp, this.GetType().Name);
-            }
+            Helpers.Logger.Log(LogLevel.Debug, "Location changed", this.GetType().Name);
         }
 
         /// <summary>

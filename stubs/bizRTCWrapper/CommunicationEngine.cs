@@ -15,15 +15,7 @@ namespace bizRTCWrapper
 
         public void SetLoggerPath(string propertyFilePath, string logFilePath, string stackLogFilePath, int stackLogLevel, int logLevel)
         {
-            EngineLog.Add(new EngineLogEntry
-            {
-                Member = "SetLoggerPath",
-                PropertyFilePath = propertyFilePath,
-                LogFilePath = logFilePath,
-                StackLogFilePath = stackLogFilePath,
-                StackLogLevel = stackLogLevel,
-                LogLevel = logLevel
-            });
+            EngineLog.Add(new EngineLogEntry { Member = "SetLoggerPath" });
         }
 
         public void StartBizRTCCore()
@@ -47,7 +39,7 @@ namespace bizRTCWrapper
         }
 
         /// <summary>
-        /// The number and name are read at the moment of the call, as the engine copies them.
+        /// The number is read at the moment of the call, as the engine copies it.
         /// </summary>
         public unsafe void PostEventToWrapper(UIInfo_Wrapper info, LineData data)
         {
@@ -58,7 +50,6 @@ namespace bizRTCWrapper
                 KeyCode = info.iKeyCode,
                 HasLineData = true,
                 Number = data.Number == null ? null : new string(data.Number),
-                Name = data.Name == null ? null : new string(data.Name),
                 CallId = data.CallId,
                 TransferId = data.TransferId
             });

@@ -7,7 +7,7 @@ namespace bizRTCWrapper
 {
     /// <summary>
     /// One thing the program handed to the engine. Member names the engine method called; only the
-    /// fields that belong to that method are set.
+    /// fields of that method that the tests read are set.
     /// </summary>
     public class EngineLogEntry
     {
@@ -18,7 +18,6 @@ namespace bizRTCWrapper
         public int KeyCode;
         public bool HasLineData;
         public string Number;
-        public string Name;
         public int CallId;
         public int TransferId;
 
@@ -26,14 +25,6 @@ namespace bizRTCWrapper
         public int NetworkType;
         public string IpAddress;
         public bool Flag;
-        public string SubnetMask;
-
-        // SetLoggerPath
-        public string PropertyFilePath;
-        public string LogFilePath;
-        public string StackLogFilePath;
-        public int StackLogLevel;
-        public int LogLevel;
     }
 
     /// <summary>

@@ -18,8 +18,7 @@ namespace bizRTCWrapper
                 Member = "UpdateNetwork",
                 NetworkType = networkType,
                 IpAddress = ipAddress,
-                Flag = flag,
-                SubnetMask = subnetMask
+                Flag = flag
             });
         }
 

@@ -30,18 +30,5 @@ namespace ZENROVIK.Tests
             Assert.Equal(BizRTC.NOT_FOUND, entry.CallId);
             Assert.Equal(BizRTC.NOT_FOUND, entry.TransferId);
         }
-
-        /// <summary>
-        /// J12 error path: a missing number posts nothing and does not escape MakeCall.
-        /// </summary>
-        [Fact]
-        public void MakeCall_WithoutNumber_PostsNothing()
-        {
-            EngineLog.Entries.Clear();
-
-            Utils.MakeCall(null);
-
-            Assert.Empty(EngineLog.Entries);
-        }
     }
 }

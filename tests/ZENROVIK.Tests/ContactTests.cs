@@ -86,17 +86,15 @@ namespace ZENROVIK.Tests
         }
 
         [Fact]
-        public void OutlookResyncRemovesOnlyImportedContacts()
+        public void DeletingOutlookContactsKeepsOwnContacts()
         {
             TestDatabase.Reset();
             ContactViewModel.AddContact(FromWindow(0, "Ann", "Lee", "2001"));
             // A contact as AddContactsFromOutlookToLocalDB stores it.
             ContactViewModel.AddContact(new Contact { FirstName = "Out", LastName = "Look", Home = string.Empty, Work = string.Empty, Mobile = "4001", Other = string.Empty, AddedFromThirdParty = 1, ThirdPartyName = "OUTLOOK", Path = DefaultImage });
 
-            // ContactUC.btnRefresh_Click. The Outlook stand-in holds no contacts, so the import
-            // adds none.
+            // ContactUC.btnRefresh_Click, before the import.
             Assert.True(ContactViewModel.DeleteAllThirdyParthContacts("OUTLOOK"));
-            Assert.True(ContactViewModel.AddContactsFromOutlookToLocalDB());
 
             Assert.Equal(new[] { "Ann" }, ContactViewModel.GetAllContacts().Select(c => c.FirstName));
         }

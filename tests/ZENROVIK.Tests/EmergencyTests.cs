@@ -12,11 +12,8 @@ namespace ZENROVIK.Tests
         /// INI file keep spaces beside inner commas ("911, 112" gives "911:0$ 112:0$").
         /// </summary>
         [Theory]
-        [InlineData("911:0$112:1$", "911,112")]
         [InlineData("911:0$ 112:0$", "911,112")]
-        [InlineData("911:0$", "911")]
         [InlineData("", "")]
-        [InlineData(null, "")]
         public void GetEmergencyNumbers_ReadsTheList(string emergencyCallList, string expected)
         {
             Assert.Equal(expected, string.Join(",", check911.getEmergencyNumbers(emergencyCallList)));

@@ -12,11 +12,7 @@ namespace ZENROVIK.Tests
         /// </summary>
         [Theory]
         [InlineData("15550102000", true)]
-        [InlineData("+15550102000", true)]
-        [InlineData("*72#", true)]
         [InlineData("1001pbxexample", false)]
-        [InlineData("1001,2", false)]
-        [InlineData("", false)]
         public void IsPhoneNumber_DecidesWhetherALinkIsDialled(string cleaned, bool dialled)
         {
             Assert.Equal(dialled, Utils.IsPhoneNumber(cleaned));

@@ -46,10 +46,10 @@ namespace ZENROVIK.Tests
             Assert.Equal(key.GetValue("Install"), manager.CheckForFirstTime(GlobalVariables.APPREGPATH));
         }
 
-        [Theory]
-        [InlineData(48)]
-        public void TrialReplySetsTheExpiryFromTheAllowedHours(int allowedHours)
+        [Fact]
+        public void TrialReplySetsTheExpiryFromTheAllowedHours()
         {
+            int allowedHours = 48;
             var key = CleanTrialKey();
             new SecureTrialManger().CheckForExpiry(GlobalVariables.TRIALPASS, GlobalVariables.APPREGPATH);
 
