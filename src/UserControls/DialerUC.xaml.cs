@@ -2097,7 +2097,7 @@ namespace ZENROVIK.UserControls
                     GlobalVariables.dssLabeling = true;
                     MessageBox.Show("Please restart MLC application after submitting the DSS labels on default browser.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
 
-                    string uri = App.ActiveAccount.DSS_WEBURL + "?site_key=" + App.ActiveAccount.SiteKey + "&product_code=mlc&sip_username=" + App.ActiveAccount.Username + "&sip_password=" + App.ActiveAccount.Password + "&device_type=tablet";
+                    string uri = App.ActiveAccount.DSS_WEBURL + "?site_key=" + System.Net.WebUtility.UrlEncode(App.ActiveAccount.SiteKey) + "&product_code=mlc&sip_username=" + System.Net.WebUtility.UrlEncode(App.ActiveAccount.Username) + "&sip_password=" + System.Net.WebUtility.UrlEncode(App.ActiveAccount.Password) + "&device_type=tablet";
                     Logger.Log(LogLevel.Debug, "URI ::" + App.ActiveAccount.DSS_WEBURL);
                     Process.Start(uri);
                 
