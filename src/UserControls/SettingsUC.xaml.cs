@@ -373,10 +373,12 @@ namespace ZENROVIK.UserControls
                     chkUCServerEnable.IsChecked = account.IsUCServer;
                     txtUCUsername.Text = account.UCUsername;
                     txtUCPassword.Password = account.UCPassword;
-                    // The flag is held true around this assignment so that landing on index 0 is
-                    // not taken as a request to add a file.
+                    // The combo shows the account's stored tone as setList does: a null or
+                    // "default" ringtone, or index 1, is the Default entry. The flag is held true
+                    // around this assignment so that landing on index 0 is not taken as a request
+                    // to add a file.
                     ringtoneCodeTriggered = true;
-                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") ? 0 : 1;
+                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (1 == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
                     ringtoneCodeTriggered = false;
                     // Once an account has registered, its username, server and proxy are locked.
                     if (account.IsRegistredOnce == 1)
@@ -428,7 +430,7 @@ namespace ZENROVIK.UserControls
                     txtUCUsername.Text = account.UCUsername;
                     txtUCPassword.Password = account.UCPassword;
                     ringtoneCodeTriggered = true;
-                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") ? 0 : 1;
+                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (1 == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
                     ringtoneCodeTriggered = false;
                     if (account.IsRegistredOnce == 1)
                     {
