@@ -341,34 +341,30 @@ namespace ZENROVIK.UserControls
                     // Each new list gets its own default view, so the filter is attached after
                     // ItemsSource is set.
                     CollectionViewSource.GetDefaultView(lvContacts.ItemsSource).Filter = UserFilter;
-                    if (selectedIndex > -1)
+                    // A saved row the reloaded list no longer has falls back to the first row.
+                    // Setting SelectedIndex raises SelectionChanged; the lines below then fill the
+                    // labels again from list by the same index (the view's SelectedIndex counts
+                    // only the rows an active search shows, and is -1 when none match).
+                    int index = (selectedIndex > -1 && selectedIndex < list.Count) ? selectedIndex : 0;
+                    lvContacts.SelectedIndex = index;
+                    if (!String.IsNullOrEmpty(list[index].FirstName.Trim()))
                     {
-                        // Setting SelectedIndex raises SelectionChanged; the lines below then fill
-                        // the labels again from list by the same index.
-                        lvContacts.SelectedIndex = selectedIndex;
+                        lblFirstName.Text = list[index].FirstName;
                     }
-                    else
-                    {
-                        lvContacts.SelectedIndex = 0;
-                    }
-                    if (!String.IsNullOrEmpty(list[lvContacts.SelectedIndex].FirstName.Trim()))
-                    {
-                        lblFirstName.Text = list[lvContacts.SelectedIndex].FirstName;
-                    }
-                    else if (String.IsNullOrEmpty(list[lvContacts.SelectedIndex].LastName))
+                    else if (String.IsNullOrEmpty(list[index].LastName))
                     {
                         lblFirstName.Text = "Unnamed Contact";
                     }
-                    else if (!String.IsNullOrEmpty(list[lvContacts.SelectedIndex].LastName))
+                    else if (!String.IsNullOrEmpty(list[index].LastName))
                     {
                         lblFirstName.Text = String.Empty;
                     }
 
-                    lblFirstName.Text = lblFirstName.Text + " " + list[lvContacts.SelectedIndex].LastName;
-                    lblHome.Text = list[lvContacts.SelectedIndex].Home;
-                    lblWork.Text = list[lvContacts.SelectedIndex].Work;
-                    lblMobile.Text = list[lvContacts.SelectedIndex].Mobile;
-                    lblOther.Text = list[lvContacts.SelectedIndex].Other;
+                    lblFirstName.Text = lblFirstName.Text + " " + list[index].LastName;
+                    lblHome.Text = list[index].Home;
+                    lblWork.Text = list[index].Work;
+                    lblMobile.Text = list[index].Mobile;
+                    lblOther.Text = list[index].Other;
                 }
                 else
                 {
