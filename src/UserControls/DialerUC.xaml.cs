@@ -1866,9 +1866,8 @@ namespace ZENROVIK.UserControls
         {
             try
             {
-                TimeSpan timeDiff = dtSysDtFromCore - DateTime.Now;                     // Find time diff between now and time received from core
                 TimeSpan second = TimeSpan.FromSeconds(1);                              // Get 1 second
-                dtSysDtFromCore = dtSysDtFromCore - timeDiff + second;                  // Add 1 second to reduce accumulate time gain.
+                dtSysDtFromCore = dtSysDtFromCore + second;                             // Advance the time received from core by the tick's 1 second.
 
                 if (isDisplayTime)
                 {
