@@ -178,12 +178,15 @@ namespace ZENROVIK.UserControls
                     account.IsUCServer = (chkUCServerEnable.IsChecked == true);
                     account.UCUsername = txtUCUsername.Text.Trim();
                     account.UCPassword = txtUCPassword.Password.Trim();
-                    // The USN and transport values come from the engine's live configuration.
-                    // Saving from the form therefore never changes them.
-                    account.USNDomain = App.currentActiveAccount.chClientSipDomain;
-                    account.USProxy = App.currentActiveAccount.chuSProxy;
-                    account.USNDeploymentType = Convert.ToInt32(App.currentActiveAccount.iUSNDeploymentType);
-                    account.SIPTransport = Convert.ToInt32(App.currentActiveAccount.sipTransport);
+                    // The form has no USN or transport fields: the active account takes them from
+                    // the engine's live configuration, other accounts keep their own stored values.
+                    if (account.IsAccountActive)
+                    {
+                        account.USNDomain = App.currentActiveAccount.chClientSipDomain;
+                        account.USProxy = App.currentActiveAccount.chuSProxy;
+                        account.USNDeploymentType = Convert.ToInt32(App.currentActiveAccount.iUSNDeploymentType);
+                        account.SIPTransport = Convert.ToInt32(App.currentActiveAccount.sipTransport);
+                    }
                     // The active account takes its audio devices from the engine configuration.
                     // Other accounts take them from the GlobalVariables copied in
                     // SettingsUC_Loaded.
