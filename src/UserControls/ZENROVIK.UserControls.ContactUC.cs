@@ -188,10 +188,11 @@ namespace ZENROVIK.UserControls
                     Logger.Log(LogLevel.Info, "App.ActiveAccount.EmergencyCallList Call made to: " + App.ActiveAccount.EmergencyCallList, this.GetType().Name, nameof(ContactDetail_MouseLeftButtonUp));
 
                     // Parse the 911 number list
-                    string StringEmergencyCallList = App.ActiveAccount.EmergencyCallList.Substring(0, App.ActiveAccount.EmergencyCallList.Length - 1);
+                    string StringEmergencyCallList = App.ActiveAccount.EmergencyCallList.TrimEnd('$');
 
-                    // StringEmergencyCallList is the list without its final character; it is only
-                    // written to the log, while the lookup below receives just the dialled number.
+                    // StringEmergencyCallList is the list without its final '$' (an empty list stays
+                    // empty); it is only written to the log, while the lookup below receives just
+                    // the dialled number.
                     Logger.Log(LogLevel.Info, "StringEmergencyCallList1 Call made to: " + StringEmergencyCallList, this.GetType().Name, nameof(ContactDetail_MouseLeftButtonUp));
 
                     // If the number exists in the emergency list then process 911 recommendations
