@@ -79,7 +79,6 @@ namespace ZENROVIK.UserControls
             }
 
             Account account = lvAccounts.SelectedItem as Account;
-            // These device globals are what btnSave_Click uses for accounts that are not active.
             GlobalVariables.ODevice = account.AudioDevice;
             GlobalVariables.IDevice = account.InputAudioDevice;
             GlobalVariables.RDevice = account.RINGING_DEVICE;
@@ -188,8 +187,8 @@ namespace ZENROVIK.UserControls
                         account.SIPTransport = Convert.ToInt32(App.currentActiveAccount.sipTransport);
                     }
                     // The active account takes its audio devices from the engine configuration.
-                    // Other accounts take them from the GlobalVariables copied in
-                    // SettingsUC_Loaded.
+                    // Other accounts keep the devices stored for them, which AudioSettingPopup
+                    // writes straight to the database.
                     if (account.IsAccountActive)
                     {
                         account.RINGING_DEVICE = App.currentActiveAccount.mAudioDevice;
@@ -198,9 +197,10 @@ namespace ZENROVIK.UserControls
                     }
                     else
                     {
-                        account.RINGING_DEVICE = GlobalVariables.RDevice;
-                        account.AudioDevice = GlobalVariables.ODevice;
-                        account.InputAudioDevice = GlobalVariables.IDevice;
+                        Account storedAccount = AccountViewModel.GetAccountById(account.AccountId);
+                        account.RINGING_DEVICE = storedAccount.RINGING_DEVICE;
+                        account.AudioDevice = storedAccount.AudioDevice;
+                        account.InputAudioDevice = storedAccount.InputAudioDevice;
                     }
 
                     account.IsUCServer = (chkUCServerEnable.IsChecked == true);
