@@ -156,7 +156,9 @@ namespace ZENROVIK.UserControls
                 imgDss.Visibility = Visibility.Collapsed;
             }
 
-            if (e.NewSize.Width > 650 && !isResized)
+            // The wide layout takes widths from 695, where the narrow one below stops, so one
+            // width never runs both.
+            if (e.NewSize.Width >= 695 && !isResized)
             {
                 imgDss.Visibility = Visibility.Collapsed;
                 RunStoryBoard();
