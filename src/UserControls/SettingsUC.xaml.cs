@@ -1369,6 +1369,9 @@ namespace ZENROVIK.UserControls
                 Logger.Log(LogLevel.Debug, "servers proxies count : " + App.currentActiveAccount.RedundantServer.Count(), "");
                 Console.WriteLine("Servers Proxies count:" + App.currentActiveAccount.RedundantServer.Count());
             }
+            // A fresh list here too, so that an account without rules does not keep the rules of
+            // an earlier account.
+            App.currentActiveAccount.dialRule = new List<string>();
             if (account.AccountId != null)
             {
                 List<DialPlanRule> rules = DialPlanRuleViewModel.GetDialPlanRules((int)account.AccountId);
@@ -1379,8 +1382,7 @@ namespace ZENROVIK.UserControls
                     for (int i = 0; i < rules.Count; i++)
                     {
                         // Each rule is sent as its four fields joined by the letter 'S': enable
-                        // flag, type, pattern, prefix. With no stored rules, dialRule keeps its
-                        // previous value.
+                        // flag, type, pattern, prefix. With no stored rules, dialRule stays empty.
                         rule1 = rules[i].EnableRule + "S" + rules[i].Type + "S" + rules[i].Pattern + "S" + rules[i].Prefix;
                         dialrule.Add(rule1);
                     }
