@@ -314,8 +314,9 @@ namespace ZENROVIK.UserControls
                 // only fills obj.
                 engine.PostEventToWrapper(obj);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.LogException("DSS KEY PRESS", ex);
             }
 
         }

@@ -160,7 +160,7 @@ namespace ZENROVIK.UserControls
         /// </summary>
         public Uri RedFullBlink(int Lamp)
         {
-            var uri = new Uri(@"pack://application:,,,/Resources/Green-Grey-Pattern1.gif", UriKind.Absolute);
+            var uri = new Uri(@"pack://application:,,,/Resources/Red-Grey-Pattern1.gif", UriKind.Absolute);
             switch (Lamp)
             {
                 case 1:

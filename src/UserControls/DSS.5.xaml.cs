@@ -24,7 +24,7 @@ namespace ZENROVIK.UserControls
             {
                 if (i == dssLabel)
                 {
-                    if (labelName == " " && labelName == null)
+                    if (labelName == " " || labelName == null)
                     {
                         words[i] = " ";
                     }
