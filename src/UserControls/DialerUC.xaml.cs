@@ -1651,15 +1651,15 @@ namespace ZENROVIK.UserControls
             {
                 case 1:
                     GlobalVariables.displayString_Line1 = lblDisplayLine1.Text;
-                    GlobalVariables.displayString_Line1.Trim();
+                    GlobalVariables.displayString_Line1 = GlobalVariables.displayString_Line1.Trim();
                     break;
                 case 2:
                     GlobalVariables.displayString_Line2 = lblDisplayLine2.Text;
-                    GlobalVariables.displayString_Line2.Trim();
+                    GlobalVariables.displayString_Line2 = GlobalVariables.displayString_Line2.Trim();
                     break;
                 case 3:
                     GlobalVariables.displayString_Line3 = lblDisplayLine3.Text;
-                    GlobalVariables.displayString_Line3.Trim();
+                    GlobalVariables.displayString_Line3 = GlobalVariables.displayString_Line3.Trim();
                     break;
                 case 4:
                     GlobalVariables.displayString_Line4 = lblDisplayLine4.Text;
@@ -1726,7 +1726,7 @@ namespace ZENROVIK.UserControls
                 length = Math.Abs(length);
                 if (length > maxLen)
                 {
-                    space = maxLen - length;
+                    space = length - maxLen;
                     length = length - space;
                 }
                 for (int i = 1; i < length; i++)
