@@ -59,7 +59,7 @@ namespace ZENROVIK.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return new NotImplementedException();
+            throw new NotImplementedException();
         }
         #endregion
     }
