@@ -178,5 +178,14 @@ namespace ZENROVIK.Properties {
                 this["ProxyPassword"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("6633222")]
+        public string AdvancedSettingsPassword {
+            get {
+                return ((string)(this["AdvancedSettingsPassword"]));
+            }
+        }
     }
 }

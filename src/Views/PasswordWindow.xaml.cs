@@ -25,7 +25,9 @@ namespace ZENROVIK.Views
             if (!string.IsNullOrEmpty(txtPassword.Password.Trim()))
             {
                 // Compared untrimmed and case-sensitive, so surrounding spaces make a match fail.
-                if (txtPassword.Password.Equals("6633222"))
+                // The password is the application setting AdvancedSettingsPassword, which the
+                // exe's .config can override.
+                if (txtPassword.Password.Equals(ZENROVIK.Properties.Settings.Default.AdvancedSettingsPassword))
                 {
                     // The gate closes before the modal advanced window opens, which is owned by
                     // the main window and receives accountId unchanged, null included.
