@@ -30,7 +30,8 @@ namespace ZENROVIK.Views
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
             Settings.Default.ProxyUsername = txtUsername.Text.Trim();
-            Settings.Default.ProxyPassword = txtPassword.Password.Trim();
+            // The password is stored as typed: spaces at its ends are part of it.
+            Settings.Default.ProxyPassword = txtPassword.Password;
             Settings.Default.Save();
             Close();
         }
