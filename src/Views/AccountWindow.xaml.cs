@@ -57,7 +57,8 @@ namespace ZENROVIK.Views
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
             int status = 0;
-            bool isDialPlanRuleAdded = false;
+            // Stays true when there is no plan, or no rule, to add.
+            bool isDialPlanRuleAdded = true;
             try
             {
                 // Nothing is validated or saved unless the user confirms first.
@@ -239,6 +240,7 @@ namespace ZENROVIK.Views
                             // links the dial plan to the account.
                             dialPlan.AccountId = status;
                             int dialPlanStatus = DialPlanViewModel.AddDialPlan(dialPlan);
+                            isDialPlanRuleAdded = dialPlanStatus > 0;
                             if (dialPlanStatus > 0)
                             {
                                 // A positive result from AddDialPlan is the new plan id, and the
@@ -251,9 +253,9 @@ namespace ZENROVIK.Views
                             }
                         }
                     }
-                    // Success requires both the account insert and the dial plan rule insert. With
-                    // no dial plan, a failed plan insert or a plan with no rules, the error
-                    // message shows and the window stays open.
+                    // Success requires the account insert and, for a selected plan, its plan insert
+                    // and the insert of its rules, if it has any. After a failed plan or rule
+                    // insert the error message shows and the window stays open.
                     if (status > 0 & isDialPlanRuleAdded)
                     {
                         Logger.Log(LogLevel.Info, "New account added.", this.GetType().Name);
@@ -354,8 +356,8 @@ namespace ZENROVIK.Views
             try
             {
                 List<DialPlan> dialPlans = DialPlanViewModel.GetDialPlanList();
-                // When the list is null or empty the combo stays unbound, so saving can only end
-                // in the error message.
+                // When the list is null or empty the combo stays unbound, so the account is
+                // saved without a dial plan.
                 if (dialPlans != null && dialPlans.Count > 0)
                 {
                     cmbDialPlan.ItemsSource = null;
