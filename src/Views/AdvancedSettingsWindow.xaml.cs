@@ -1235,7 +1235,13 @@ namespace ZENROVIK.Views
         {
             ListBox box = sender as ListBox;
             KeyValuePair<int, string> box1 = (KeyValuePair<int, string>)e.Data.GetData(typeof(KeyValuePair<int, string>));
-            KeyValuePair<int, string> box2 = (KeyValuePair<int, string>)GetObjectDataFromPoint(box, e.GetPosition((IInputElement)box));
+            object target = GetObjectDataFromPoint(box, e.GetPosition((IInputElement)box));
+            // A drop on empty space below the last item hits no item and moves nothing.
+            if (target == null)
+            {
+                return;
+            }
+            KeyValuePair<int, string> box2 = (KeyValuePair<int, string>)target;
 
             // The target's index is taken before the dragged item is removed. With A, B, C, D,
             // dropping A on C gives index 2 and the order B, C, A, D. Dropping D on B gives index
