@@ -102,6 +102,7 @@ namespace ZENROVIK.Views
 
         private void cmbRingingDevice_Loaded(object sender, EventArgs e)
         {
+            string selectedDevice = cmbRingingDevice.SelectedItem as string;
             cmbRingingDevice.IsEnabled = true;
             cmbRingingDevice.Items.Clear();
 
@@ -122,7 +123,11 @@ namespace ZENROVIK.Views
                     }
                 }
             }
-            cmbRingingDevice.Text = "Default";
+            // The device chosen before the list is rebuilt stays chosen; one the engine does not
+            // list is kept, as the constructor keeps the saved one.
+            if (selectedDevice != null && !cmbRingingDevice.Items.Contains(selectedDevice))
+                cmbRingingDevice.Items.Add(selectedDevice);
+            cmbRingingDevice.SelectedItem = selectedDevice ?? "Default";
         }
 
         private void cmbRingingDevice_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -237,6 +242,7 @@ namespace ZENROVIK.Views
 
         private void OutputAudioDevice_Loaded(object sender, EventArgs e)
         {
+            string selectedDevice = OutputAudioDevice.SelectedItem as string;
             OutputAudioDevice.IsEnabled = true;
             OutputAudioDevice.Items.Clear();
 
@@ -257,7 +263,11 @@ namespace ZENROVIK.Views
                     }
                 }
             }
-            OutputAudioDevice.Text = "Default";
+            // The device chosen before the list is rebuilt stays chosen; one the engine does not
+            // list is kept, as the constructor keeps the saved one.
+            if (selectedDevice != null && !OutputAudioDevice.Items.Contains(selectedDevice))
+                OutputAudioDevice.Items.Add(selectedDevice);
+            OutputAudioDevice.SelectedItem = selectedDevice ?? "Default";
         }
 
         private void OutputAudioDevice_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -282,6 +292,7 @@ namespace ZENROVIK.Views
 
         private void InputAudioDevice_Loaded(object sender, EventArgs e)
         {
+            string selectedDevice = InputAudioDevice.SelectedItem as string;
             InputAudioDevice.IsEnabled = true;
             InputAudioDevice.Items.Clear();
 
@@ -302,7 +313,11 @@ namespace ZENROVIK.Views
                     }
                 }
             }
-            InputAudioDevice.Text = "Default";
+            // The device chosen before the list is rebuilt stays chosen; one the engine does not
+            // list is kept, as the constructor keeps the saved one.
+            if (selectedDevice != null && !InputAudioDevice.Items.Contains(selectedDevice))
+                InputAudioDevice.Items.Add(selectedDevice);
+            InputAudioDevice.SelectedItem = selectedDevice ?? "Default";
         }
 
         private void InputAudioDevice_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
