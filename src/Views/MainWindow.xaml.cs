@@ -397,7 +397,9 @@ namespace ZENROVIK.Views
                     else if (stackPanel.Name == "spDialer")
                     {
                         // This is the only tab that attaches the key handler, so dialer shortcuts
-                        // work only while the dialer is showing.
+                        // work only while the dialer is showing. It is detached first, so a click
+                        // while the dialer already shows keeps a single subscription.
+                        this.KeyUp -= ucDialer_KeyUp;
                         this.KeyUp += ucDialer_KeyUp;
                         ucDialer.imgUCclient.Visibility = Visibility.Visible;
                         ucDialer.txtUCclient.Visibility = Visibility.Visible;
@@ -801,8 +803,9 @@ namespace ZENROVIK.Views
 
             isDialerFocused = true;
 
-            // Attaching the handler here adds a subscription each time this method runs. Callers
-            // must detach the handler first, as MainWindow_Loaded does.
+            // The handler is detached before it is attached, so calls while the dialer already
+            // shows (a call placed, the UC button) keep a single subscription.
+            this.KeyUp -= ucDialer_KeyUp;
             this.KeyUp += ucDialer_KeyUp;
         }
 
