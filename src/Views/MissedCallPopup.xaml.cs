@@ -23,8 +23,8 @@ namespace ZENROVIK.Views
             double screenWidth = SystemParameters.PrimaryScreenWidth;
             double MainWindowLeft= System.Windows.Application.Current.MainWindow.Left;
             double MainWindowWidth= System.Windows.Application.Current.MainWindow.Width;
-            // The XAML sets no Width, so Width is NaN here; any comparison with NaN is false,
-            // which picks the right-hand branch.
+            // The XAML sets the Width this check reads; left unset it would be NaN, and any
+            // comparison with NaN is false.
             if ((this.Width + MainWindowLeft + MainWindowWidth) >  screenWidth)
             {
                 Top = System.Windows.Application.Current.MainWindow.Top + 650;
