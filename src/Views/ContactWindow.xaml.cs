@@ -139,8 +139,8 @@ namespace ZENROVIK.Views
                     }
                     Logger.Log(LogLevel.Info, "Contact saved : " + c.FirstName, this.GetType().Name, MethodBase.GetCurrentMethod().Name,  147);
                     // The id picks add or update. If the view model returns false, the window
-                    // stays open with the entries intact and no message is shown. On success, both
-                    // main-window lists are reloaded before closing.
+                    // stays open with the entries intact and an error message is shown. On
+                    // success, both main-window lists are reloaded before closing.
                     if (id == 0 && ContactViewModel.AddContact(c))
                     {
                         (Application.Current.MainWindow as MainWindow).ucCallLogs.SetCallLogList();
@@ -153,11 +153,16 @@ namespace ZENROVIK.Views
                         (Application.Current.MainWindow as MainWindow).ucContacts.setList();
                         Close();
                     }
+                    else
+                    {
+                        MessageBox.Show("Contact can't be saved!", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Logger.LogException("SAVE CONTACT", ex);
+                MessageBox.Show("Contact can't be saved!", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
