@@ -27,7 +27,8 @@ namespace ZENROVIK.Views
         private LineData lineData;
         private CommunicationEngine communicationEngine;
 
-        private string StringEmergencyCallList = App.ActiveAccount.EmergencyCallList.Substring(0, App.ActiveAccount.EmergencyCallList.Length - 1);
+        // The list without its final '$'; an empty list stays empty.
+        private string StringEmergencyCallList = App.ActiveAccount.EmergencyCallList.Substring(0, Math.Max(0, App.ActiveAccount.EmergencyCallList.Length - 1));
         private string[] ArrayStringEmergencyCallList = new string[1] { "" };
 
         public LocationConfirmation()
@@ -192,7 +193,7 @@ namespace ZENROVIK.Views
         public void DialUsingIPnetwork()
         {
             ArrayStringEmergencyCallList = StringEmergencyCallList.Split('$');
-            string number = ArrayStringEmergencyCallList[0].Substring(0, ArrayStringEmergencyCallList[0].Length - 2);
+            string number = ArrayStringEmergencyCallList[0].Substring(0, Math.Max(0, ArrayStringEmergencyCallList[0].Length - 2));
             Logger.Log(LogLevel.Info, "Call made to:" + number, GetType().Name);
             if (number.Length > 0)
             {
