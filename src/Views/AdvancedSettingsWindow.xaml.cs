@@ -561,8 +561,9 @@ namespace ZENROVIK.Views
                             }
                         
                         tempserver=tempserver.Trim();
-                        tempproxy=tempproxy.Trim();
-                        tempUsnDomain = tempUsnDomain.Trim();
+                        // The proxy and USN domain lists may be null.
+                        tempproxy=tempproxy?.Trim();
+                        tempUsnDomain = tempUsnDomain?.Trim();
                             if (tempserver == string.Empty)
                             {
                                 GlobalVariables.server[0] = account.Server;
