@@ -869,9 +869,9 @@ namespace ZENROVIK.Views
                     txtKeepAliveDurationCellData.Text = Convert.ToString(account.KeepAliveDurationCellData);
                     #endregion
                     #region Call Recording
-                    // Recording fields are filled only when App.ActiveAccount has the recording
-                    // feature.
-                    if (App.ActiveAccount.IsRecordingFeature == true)
+                    // Recording fields are filled only when the edited account has the recording
+                    // feature, the same test the save handler uses before writing them back.
+                    if (account.IsRecordingFeature == true)
                     {
                         txtRecordinUser.Text = account.recUser;
                         txtRecordingServer.Text = account.recServer;
