@@ -291,6 +291,15 @@ namespace ZENROVIK.Views
                             return;
                         }
                     }
+                    // The client SIP port must be digits only; IsNumeric is true for text that
+                    // holds anything else.
+                    if (txtClientSIPPort.Text.Trim() == string.Empty || Utils.IsNumeric(txtClientSIPPort.Text.Trim()))
+                    {
+                        lblError.Text = "Invalid Client SIP Port!";
+                        tabSettings.SelectedIndex = 3;
+                        txtClientSIPPort.Focus();
+                        return;
+                    }
                     if (lbCodecs.SelectedItems != null && lbCodecs.SelectedItems.Count == 0)
                     {
                         lblError.Text = "Select at least one codec.";
