@@ -156,9 +156,10 @@ namespace ZENROVIK.Views
                     bool dialPlanSave = false;
 
                     // Echo tail length is required, and range-checked to 0–1000, only while
-                    // Software AEC is on. With it off, an empty or out-of-range value passes and
-                    // is not stored.
-                    if (txtEchoTailLength.Text.Trim() != string.Empty)
+                    // Software AEC is on. With it off, an empty, non-numeric (pasted) or
+                    // out-of-range value passes and is not stored. In every numeric box below,
+                    // pasted text that is not all digits is reported like an empty box.
+                    if (txtEchoTailLength.Text.Trim() != string.Empty && !Utils.IsNumeric(txtEchoTailLength.Text.Trim()))
                     {
                         int echoTail = Convert.ToInt32(txtEchoTailLength.Text.Trim());
                         if (echoTail < 0 || echoTail > 1000)
@@ -181,7 +182,7 @@ namespace ZENROVIK.Views
                             return;
                         }
                     }
-                    if (txtPlaybackBuffer.Text.Trim() != string.Empty)
+                    if (txtPlaybackBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtPlaybackBuffer.Text.Trim()))
                     {
                         int plybckBuffer = Convert.ToInt32(txtPlaybackBuffer.Text.Trim());
                         if (plybckBuffer < 0 || plybckBuffer > 1000)
@@ -199,7 +200,7 @@ namespace ZENROVIK.Views
                         txtPlaybackBuffer.Focus();
                         return;
                     }
-                    if (txtCaptureBuffer.Text.Trim() != string.Empty)
+                    if (txtCaptureBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtCaptureBuffer.Text.Trim()))
                     {
                         int cptureBuffer = Convert.ToInt32(txtCaptureBuffer.Text.Trim());
                         if (cptureBuffer < 0 || cptureBuffer > 1000)
@@ -217,7 +218,7 @@ namespace ZENROVIK.Views
                         txtCaptureBuffer.Focus();
                         return;
                     }
-                    if (txtJBDelay.Text.Trim() != string.Empty)
+                    if (txtJBDelay.Text.Trim() != string.Empty && !Utils.IsNumeric(txtJBDelay.Text.Trim()))
                     {
                         int jbPrefetchDelay = Convert.ToInt32(txtJBDelay.Text.Trim());
                         // Prefetch delay must be 60–240. The other buffer and delay fields accept
@@ -237,7 +238,7 @@ namespace ZENROVIK.Views
                         txtJBDelay.Focus();
                         return;
                     }
-                    if (txtJBMaxDelay.Text.Trim() != string.Empty)
+                    if (txtJBMaxDelay.Text.Trim() != string.Empty && !Utils.IsNumeric(txtJBMaxDelay.Text.Trim()))
                     {
                         int jbMaxDelay = Convert.ToInt32(txtJBMaxDelay.Text.Trim());
                         if (jbMaxDelay < 0 || jbMaxDelay > 1000)
@@ -391,6 +392,13 @@ namespace ZENROVIK.Views
                             txtLocationSelectionTimeout.Focus();
                             return;
                         }
+                    }
+                    else
+                    {
+                        lblError.Text = "Invalid Location Selection Timout!";
+                        tabSettings.SelectedIndex = 1;
+                        txtLocationSelectionTimeout.Focus();
+                        return;
                     }
                     dp.AccountId = currentAccountId.Value;
                     // The plan is saved under whatever name the combo box shows.
