@@ -75,8 +75,9 @@ namespace ZENROVIK.Views
         {
             try
             {
-                // At least one number is required. A contact with only names is rejected.
-                if (txtHome.Text == "" && txtOther.Text == "" && txtWork.Text == "" && txtMobile.Text == "")
+                // At least one number is required. A contact with only names, or with only
+                // spaces in the number fields, is rejected.
+                if (txtHome.Text.Trim() == "" && txtOther.Text.Trim() == "" && txtWork.Text.Trim() == "" && txtMobile.Text.Trim() == "")
                 {
                     MessageBox.Show("Please enter Contact number", GlobalVariables.APPLICATION_NAME);
                     txtHome.Focus();
