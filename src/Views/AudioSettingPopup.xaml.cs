@@ -196,9 +196,10 @@ namespace ZENROVIK.Views
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Logger.LogException("SAVE AUDIO SETTINGS", ex);
+                MessageBox.Show("Configurations Can't be Saved!", GlobalVariables.APPLICATION_NAME, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
