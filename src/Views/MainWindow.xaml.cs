@@ -1260,7 +1260,7 @@ namespace ZENROVIK.Views
                 else
                 {
                     ucStatusBar.tbRecording.Visibility = Visibility.Hidden;
-                    ucStatusBar.imgRecordingStatusOFF.Visibility = Visibility.Hidden;
+                    ucStatusBar.imgRecordingStatusON.Visibility = Visibility.Hidden;
                 }
             }
         }
