@@ -142,7 +142,7 @@ namespace ZENROVIK.Helpers
 
         public static bool isValidDisplayName(string verifyDispName)
         {
-            if (verifyDispName.Length == 0 || verifyDispName == string.Empty || verifyDispName.Trim().Length <= 0)
+            if (verifyDispName == null || verifyDispName.Length == 0 || verifyDispName == string.Empty || verifyDispName.Trim().Length <= 0)
                 return false;
 
             Regex regex = new Regex(DISPLAY_NAME_PREF);

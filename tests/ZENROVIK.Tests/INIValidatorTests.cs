@@ -43,6 +43,7 @@ namespace ZENROVIK.Tests
             Assert.False(INIValidator.isNumeric("20a1"));
             Assert.True(INIValidator.isValidDisplayName("Front Desk 2"));
             Assert.False(INIValidator.isValidDisplayName("Front-Desk"));
+            Assert.False(INIValidator.isValidDisplayName(null));
         }
     }
 }
