@@ -9,6 +9,9 @@ namespace ZENROVIK.Helpers
     {
         private static string filePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)) + "\\ZENROVIK\\logs";
         private static string file = "\\MLCBOYD_" + DateTime.Today.ToString("dd-MM-yyyy") + ".log";
+        // The writers below take this lock in turn: while one thread holds the file open, another
+        // thread's File.AppendText fails, and its line would be lost.
+        private static readonly object fileLock = new object();
 
         public static void Log(LogLevel Level, string UserMessage, string CallerClass = "", [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
         {
@@ -25,24 +28,33 @@ namespace ZENROVIK.Helpers
             if (Level >= (LogLevel)App.ActiveAccount.LogLevel)
             {
                 GenerateLogFile();
-                StreamWriter Log = File.AppendText(filePath + file);
+                lock (fileLock)
+                try
+                {
+                    StreamWriter Log = File.AppendText(filePath + file);
 
-                if (CallerClass == null || CallerClass == string.Empty)
-                    CallerClass = "CLASS";
+                    if (CallerClass == null || CallerClass == string.Empty)
+                        CallerClass = "CLASS";
 
-                if(Function == null || Function == string.Empty)
-                    Function = "FUNCTION";
+                    if(Function == null || Function == string.Empty)
+                        Function = "FUNCTION";
 
-                Log.WriteLine(DateTime.Now + " " + Level + " " + CallerClass + ":" + Line + ":" + Function + ":" + UserMessage);
-                Log.Dispose();
-                Log = null;
+                    Log.WriteLine(DateTime.Now + " " + Level + " " + CallerClass + ":" + Line + ":" + Function + ":" + UserMessage);
+                    Log.Dispose();
+                    Log = null;
 
-                System.Console.WriteLine(DateTime.Now + " " + Level + " " + CallerClass + ":" + Line + ":" + Function + ":" + UserMessage);
+                    System.Console.WriteLine(DateTime.Now + " " + Level + " " + CallerClass + ":" + Line + ":" + Function + ":" + UserMessage);
+                }
+                catch (Exception)
+                {
+                    // Do Nothing
+                }
             }
         }
         public static void LogFunction(string UserMessage, string CallerClass = "", [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
         {
             GenerateLogFile();
+            lock (fileLock)
             try
             {
                 StreamWriter Log = File.AppendText(filePath + file);
@@ -68,6 +80,7 @@ namespace ZENROVIK.Helpers
         public static void LogEvent(string UserMessage, [CallerMemberName] string Event = "", [CallerLineNumber] int Line = 0)
         {
             GenerateLogFile();
+            lock (fileLock)
             try
             {
                 StreamWriter Log = File.AppendText(filePath + file);
@@ -86,6 +99,7 @@ namespace ZENROVIK.Helpers
         public static void LogException(string UserMessage, Exception ex, [CallerMemberName] string Function = "", [CallerLineNumber] int Line = 0)
         {
             GenerateLogFile();
+            lock (fileLock)
             try
             {
                 StreamWriter Log = File.AppendText(filePath + file);
@@ -111,6 +125,7 @@ namespace ZENROVIK.Helpers
 
         private static void GenerateLogFile()
         {
+            lock (fileLock)
             try
             {
                 if (!Directory.Exists(filePath))

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 using ZENROVIK.Helpers;
 
@@ -30,6 +32,20 @@ namespace ZENROVIK.Tests
             string written = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "*.log", SearchOption.AllDirectories)
                 .Single(f => File.ReadAllText(f).Contains("EXCEPTION: " + marker));
             Assert.Equal(logFolder, Path.GetDirectoryName(written), StringComparer.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// J29: lines that several threads log at the same moment all reach the log file.
+        /// </summary>
+        [Fact]
+        public void LogFunction_FromSeveralThreadsAtOnce_KeepsEveryLine()
+        {
+            string marker = "log-thread " + Guid.NewGuid();
+            Parallel.For(0, 200, i => Logger.LogFunction(marker));
+
+            string written = string.Concat(Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "*.log", SearchOption.AllDirectories)
+                .Select(File.ReadAllText));
+            Assert.Equal(200, Regex.Matches(written, Regex.Escape(marker)).Count);
         }
     }
 }
