@@ -112,8 +112,8 @@ namespace ZENROVIK.Helpers
                 Log.WriteLine("EX-TRACE: " + ex?.StackTrace);
                 Log.WriteLine("EX-INNER: " + ((ex != null && ex.InnerException != null) ? ex.InnerException.Message : ""));
                 Log.WriteLine("EX-SOURCE: " + ex?.Source);
-                Log.WriteLine("EX-TARGET: " + ex?.TargetSite.Name);
-                Log.WriteLine("EX-LINE: " + (ex != null ? Convert.ToString(new StackTrace(ex, true).GetFrame(0).GetFileLineNumber()) : string.Empty));
+                Log.WriteLine("EX-TARGET: " + ex?.TargetSite?.Name);
+                Log.WriteLine("EX-LINE: " + (ex != null ? Convert.ToString(new StackTrace(ex, true).GetFrame(0)?.GetFileLineNumber()) : string.Empty));
                 Log.WriteLine("--------------------------------------------------------");
                 Log.Dispose();
             }
