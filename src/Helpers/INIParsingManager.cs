@@ -470,7 +470,7 @@ namespace ZENROVIK.Helpers
                                             // ServerSystem keys go to slots 1 and up.
                                             if (Account.Server != null && Account.Server != String.Empty)
                                             {
-                                                GlobalVariables.server[0] = setting.Value;
+                                                GlobalVariables.server[0] = Account.Server;
                                             }
                                             Logger.Log(LogLevel.Debug, "server[0]" + GlobalVariables.server[0], "", "ParseFileContent", 400);
                                             break;
@@ -1298,7 +1298,7 @@ namespace ZENROVIK.Helpers
                                             // USNDomainSystem keys fill slots 1 and up.
                                             if (Account.USNDomain != null && Account.USNDomain != String.Empty)
                                             {
-                                                GlobalVariables.UsnDomain[0] = setting.Value;
+                                                GlobalVariables.UsnDomain[0] = Account.USNDomain;
                                             }
                                             break;
                                         #endregion
