@@ -33,7 +33,7 @@ namespace ZENROVIK.Helpers
                     // scheme. The default value is only the display description.
                     SipKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
                     SipKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: System.IO.Path.GetFileName(System.Windows.Forms.Application.ExecutablePath));
-                    SipKeyCurrentUser.CreateSubKey(subkey: "shell").CreateSubKey(subkey: "open").CreateSubKey(subkey: "command").SetValue(name: "", System.Windows.Forms.Application.ExecutablePath + "%1");
+                    SipKeyCurrentUser.CreateSubKey(subkey: "shell").CreateSubKey(subkey: "open").CreateSubKey(subkey: "command").SetValue(name: "", "\"" + System.Windows.Forms.Application.ExecutablePath + "\"  \"%1\"");
                 }
 
                 //For bizmlc
