@@ -43,12 +43,12 @@ namespace ZENROVIK.Helpers
 
                                     if (data["status"] == "on")
                                     {
-                                        string color = data["notificationColor"] != null && data["notificationColor"] != string.Empty ? data["notificationColor"] : "00CC00";
+                                        string color = data.ContainsKey("notificationColor") && data["notificationColor"] != string.Empty ? data["notificationColor"] : "00CC00";
                                         ((MainWindow)Application.Current.MainWindow).ucDialer.RunStroyBoardForUCBrowser((Color)ColorConverter.ConvertFromString("#FF" + color));
                                     }
                                     else if (data["status"] == "off")
                                     {
-                                        string color = data["notificationColor"] != null && data["notificationColor"] != string.Empty ? data["notificationColor"] : "FFFFFF";
+                                        string color = data.ContainsKey("notificationColor") && data["notificationColor"] != string.Empty ? data["notificationColor"] : "FFFFFF";
                                         ((MainWindow)Application.Current.MainWindow).ucDialer.StopStroyBoardForUCBrowser((Color)ColorConverter.ConvertFromString("#FF" + color));
                                     }
 
@@ -58,7 +58,7 @@ namespace ZENROVIK.Helpers
 
                                     Logger.Log(LogLevel.Info, "UCE : UCNotification TYPE : OPENBROWSER", " ProtocolNotificationManager ", "HighlightUCBrowser");
 
-                                    if (data["url"] != null && data["url"] != string.Empty)
+                                    if (data.ContainsKey("url") && data["url"] != string.Empty)
                                     {
                                         // check if url does not start with http and https, then add http://
                                         string url = data["url"];
@@ -94,11 +94,13 @@ namespace ZENROVIK.Helpers
                             }
                         }
                         // ONLY  IN CASE OF AUTO CALL
-                        else if (int.TryParse(data["NotificationType"], out int DialNumber))
+                        // The number is dialled as the link gives it, so a leading zero or a long
+                        // number stays as it is.
+                        else if (Utils.IsPhoneNumber(data["NotificationType"]))
                         {
-                            Logger.Log(LogLevel.Info, "UCE - MAKE CALL TO : " + DialNumber, " ProtocolNotificationManager ", "HighlightUCBrowser");
+                            Logger.Log(LogLevel.Info, "UCE - MAKE CALL TO : " + data["NotificationType"], " ProtocolNotificationManager ", "HighlightUCBrowser");
                             // AUTO MAKE CALL
-                            Utils.MakeCall(System.Convert.ToString(DialNumber));
+                            Utils.MakeCall(data["NotificationType"]);
                         }
 
                         if (data.ContainsKey("switchToMLC"))
@@ -152,7 +154,7 @@ namespace ZENROVIK.Helpers
             Dictionary<string, string> Params = null;
             try
             {
-                var parts = query.Split('?');
+                var parts = query.Split(new[] { '?' }, 2);
 
                 Params = new Dictionary<string, string>();
 
@@ -165,7 +167,7 @@ namespace ZENROVIK.Helpers
 
                     foreach (var pair in pairs)
                     {
-                        string[] values = pair.Split('=');
+                        string[] values = pair.Split(new[] { '=' }, 2);
 
                         if (values.Length > 1)
                         {
