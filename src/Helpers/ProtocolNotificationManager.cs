@@ -20,9 +20,12 @@ namespace ZENROVIK.Helpers
                     // Parse the url to get the array of key values
                     string uriData = args.Replace("bizmlc://", string.Empty);
                     int charIndex = uriData.IndexOf('/');
-                    string firstChunk = uriData.Substring(0, charIndex);
-                    string restChunk = uriData.Substring(charIndex + 1);
-                    uriData = firstChunk + restChunk;
+                    if (charIndex >= 0)
+                    {
+                        string firstChunk = uriData.Substring(0, charIndex);
+                        string restChunk = uriData.Substring(charIndex + 1);
+                        uriData = firstChunk + restChunk;
+                    }
 
                     Logger.Log(LogLevel.Debug, "UCE - URI AFTER PARSING  : " + uriData, " ProtocolNotificationManager ", "HighlightUCBrowser");
 
