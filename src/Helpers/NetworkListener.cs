@@ -57,6 +57,9 @@ namespace ZENROVIK.Helpers
         void UpdateIPAddress()
         {
             string ipAddress_ = String.Empty;
+            // Both change events can run this at once on pool threads; the lock keeps each run's
+            // addresses and subnet mask together.
+            lock (updateLock_)
             try
             {
                 ipAddress_ = GetLocalIPv4(NetworkInterfaceType.Ethernet);
@@ -185,6 +188,7 @@ namespace ZENROVIK.Helpers
         string ethernetIPAddress_ = BizRTC.IP_ADDRESS_ZERO;
         string vpnIPAddress_ = BizRTC.IP_ADDRESS_ZERO;
         string subnetMask_ = BizRTC.DEFAULT_SUBNET;
+        object updateLock_ = new object();
 
         NetworkManagerWrapper networkManager = new NetworkManagerWrapper();
     }
