@@ -43,8 +43,9 @@ namespace ZENROVIK.Helpers
         #region Web Service Call
         /// <summary>
         /// The result goes to Response rather than being returned. Proxy errors 407 and 403 loop
-        /// back and retry with credentials; an unreachable server raises a persisted counter that
-        /// deactivates the client at 30.
+        /// back and retry with the saved or newly entered proxy credentials, until the user closes
+        /// the credentials window without saving; credentials the caller passed are not retried.
+        /// An unreachable server raises a persisted counter that deactivates the client at 30.
         /// </summary>
         public async Task CallWebService(string Uri, WebServiceMethods method, string PostData = "", bool isReqBackground = false, Dictionary<string, string> Headers = null, bool NeedCredentials = false, string Username = "", string Password = "")
         {
@@ -112,7 +113,8 @@ namespace ZENROVIK.Helpers
                             {
                                 // Open new WPF window, on the UI thread, to get the proxy username and password.
                                 // ShowDialog blocks until the window closes; the settings are then
-                                // read again and used as they stand, even if still empty.
+                                // read again. Closed without saving, they are still empty and the
+                                // call ends as a failure.
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
                                     ProxyCredentialsWindow pcw = new ProxyCredentialsWindow()
@@ -121,6 +123,11 @@ namespace ZENROVIK.Helpers
                                     };
                                     pcw.ShowDialog();
                                 }));
+                                if (string.IsNullOrEmpty(Settings.Default.ProxyUsername))
+                                {
+                                    Response = "Error";
+                                    return;
+                                }
                                 // retrying the username and password.
                                 webRequest.Proxy.Credentials = new NetworkCredential(Settings.Default.ProxyUsername, Settings.Default.ProxyPassword);
                             }
@@ -188,23 +195,32 @@ namespace ZENROVIK.Helpers
                 {
                     // Received HTTP Proxy error 407
                     string message = Convert.ToString(exception);
-                    // This matches the exception's full text, stack trace included. The loop
-                    // repeats for as long as a 407 keeps arriving.
-                    if (message.Contains("407"))
+                    // This matches the exception's full text, inner exceptions included, but only
+                    // the "(407)" form of the error text, so other digits such as a port do not
+                    // match. Credentials the caller passed would go out unchanged on the next
+                    // pass, so once refused they end the call below instead of being retried.
+                    bool callerCredentials = webRequest.Credentials != null;
+                    if (message.Contains("(407)") && !callerCredentials)
                     {
+                        // Refused saved or entered credentials are cleared, so the next pass asks
+                        // the user again.
+                        if (NeedCredentials)
+                        {
+                            Settings.Default.ProxyUsername = null;
+                            Settings.Default.ProxyPassword = null;
+                        }
                         NeedCredentials = true;
                         Logger.Log(LogLevel.Debug, "ProxyAuthenticationRequired", GetType().Name, nameof(CallWebService));
                         Logger.Log(LogLevel.Debug, "NeedCredentials" + NeedCredentials.ToString(), GetType().Name, nameof(CallWebService));
                         continue;
                     }
                     // Received HTTP Proxy error 403
-                    if (message.Contains("403"))
+                    if (message.Contains("(403)") && !callerCredentials)
                     {
                         // Required to remove the saved credentials as it entered as blank.
                         Settings.Default.ProxyUsername = null;
                         Settings.Default.ProxyPassword = null;
-                        // With the saved pair cleared, the next pass opens the credentials dialog
-                        // unless the caller passed a username and password.
+                        // With the saved pair cleared, the next pass opens the credentials dialog.
                         NeedCredentials = true;
                         Logger.Log(LogLevel.Debug, "Forbidden", GetType().Name, nameof(CallWebService));
                         Logger.Log(LogLevel.Debug, "NeedCredentials" + NeedCredentials.ToString(), GetType().Name, nameof(CallWebService));
