@@ -188,6 +188,7 @@ namespace ZENROVIK.Helpers
                         dataStream.Dispose();
                         return;
                     }
+                    response.Close();
                     Response = "Error";
                     return;
                 }
@@ -195,6 +196,7 @@ namespace ZENROVIK.Helpers
                 {
                     // Received HTTP Proxy error 407
                     string message = Convert.ToString(exception);
+                    (exception as WebException)?.Response?.Close();
                     // This matches the exception's full text, inner exceptions included, but only
                     // the "(407)" form of the error text, so other digits such as a port do not
                     // match. Credentials the caller passed would go out unchanged on the next
