@@ -46,10 +46,10 @@ namespace ZENROVIK.Helpers
         #region Fields
         public static Account activeaccount;
         /// <summary>
-        /// Matches a backslash, a 'u' and exactly four letters or digits, capturing the four as
-        /// Value. It is compiled once and shared by every Decoder call.
+        /// Matches a backslash, a 'u' and exactly four hex digits, capturing the four as Value.
+        /// It is compiled once and shared by every Decoder call.
         /// </summary>
-        private static Regex _regex = new Regex(@"\\u(?<Value>[a-zA-Z0-9]{4})", RegexOptions.Compiled);
+        private static Regex _regex = new Regex(@"\\u(?<Value>[0-9a-fA-F]{4})", RegexOptions.Compiled);
 
         #endregion
 
