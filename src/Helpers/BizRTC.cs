@@ -304,7 +304,7 @@ namespace ZENROVIK.Helpers
         public static int SIP_408_REQUEST_TIMEOUT = 408;
         public static int SIP_423_INTERVAL_TOO_BRIEF = 423;
         public static int SIP_486_BUSY_HERE = 486;
-        public static int SIP_488_NOT_ACCEPTABLE = 489;
+        public static int SIP_488_NOT_ACCEPTABLE = 488;
         public static int SIP_489_UNKNOWN_CONTENT = 489;
         public static int SIP_491_REQUEST_PENDING = 491;
         public static int SIP_500_SERVER_INTERNAL_ERROR = 500;
