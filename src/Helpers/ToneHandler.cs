@@ -980,9 +980,8 @@ namespace ZENROVIK.Helpers
         }
 
         /// <summary>
-        /// The file name is applied only when the player is created. If caltetixTonePlayer_ already
-        /// exists, its current SoundLocation plays instead, so callers stop it first, as the
-        /// MEDIA_STARTTONE_OTHERTONE branch does.
+        /// The file name is applied on every call, so a player that already exists, as in a
+        /// short-tone sequence of several named entries, plays the new file in place of the last.
         /// </summary>
         private Boolean playCALTETIXTone(String toneName, Boolean isLoop)
         {
@@ -990,11 +989,12 @@ namespace ZENROVIK.Helpers
 
             if (null == caltetixTonePlayer_)
             {
-                caltetixTonePlayer_ = new SoundPlayer(BizRTC.BIZRTC_TONES + toneName + ".wav");
+                caltetixTonePlayer_ = new SoundPlayer();
             }
 
             if (null != caltetixTonePlayer_)
             {
+                caltetixTonePlayer_.SoundLocation = BizRTC.BIZRTC_TONES + toneName + ".wav";
                 if (isLoop)
                 {
                     caltetixTonePlayer_.PlayLooping();
