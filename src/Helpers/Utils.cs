@@ -584,9 +584,27 @@ namespace ZENROVIK.Helpers
                         strSQL += "VoiceServerSIPTransport integer default 0";
                         dbCatlog.ExecuteCommand(strSQL);
                         objAccount.VoiceServerSIPTransport = 0;
+                        #endregion
 
+                        GlobalVariables.Connection.Close();
 
+                        isCompleted = true;
 
+                    }
+                    catch (Exception)
+                    {
+                        GlobalVariables.Connection.Close();
+                        isCompleted = false;
+                    }
+                    // USNDomains and Transports came later than the columns above, so they have a
+                    // try of their own: a database that already has those columns still gets them.
+                    try
+                    {
+                        ZENROVIKCatalog dbCatlog = new ZENROVIKCatalog(GlobalVariables.Connection);
+                        Account objAccount = new Account();
+                        GlobalVariables.Connection.Open();
+                        string strSQL = String.Empty;
+                        #region Account
                         strSQL = string.Empty;
                         strSQL += " alter table Account add ";
                         strSQL += "USNDomains text default ''";
