@@ -1060,8 +1060,8 @@ namespace ZENROVIK.Helpers
         /// <summary>
         /// Reads a number from the first whitespace-separated word when that word begins with an
         /// uppercase "T". Example: "T12 BT:4" gives 12. A word without the "T", or an empty string,
-        /// gives BizRTC.NOT_FOUND. A "T" followed by non-digits gives 0, because int.TryParse
-        /// writes 0 when it fails.
+        /// gives BizRTC.NOT_FOUND. A "T" followed by non-digits, as in the names TRG and TEST, also
+        /// gives BizRTC.NOT_FOUND, so those tones are played by name.
         /// </summary>
         private int getToneNumber(string toneData)
         {
@@ -1072,7 +1072,10 @@ namespace ZENROVIK.Helpers
             {
                 try
                 {
-                    int.TryParse(tokens[0].Substring(1).Trim(), out toneNumber);
+                    if (!int.TryParse(tokens[0].Substring(1).Trim(), out toneNumber))
+                    {
+                        toneNumber = BizRTC.NOT_FOUND;
+                    }
                 }
                 catch (Exception ex)
                 {
