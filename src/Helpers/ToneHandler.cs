@@ -606,6 +606,9 @@ namespace ZENROVIK.Helpers
             catch (Exception ex)
             {
                 Logger.Log(LogLevel.Debug, ">> Exception in play " + isRinging.ToString(), GetType().Name, "playRingingTone", 849);
+                // isRinging is still false here, and stopRingingTone releases the device and
+                // reader only while it is set.
+                isRinging = outputDevice != null;
                 stopRingingTone();
             }
 
