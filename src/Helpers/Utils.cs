@@ -1920,7 +1920,7 @@ namespace ZENROVIK.Helpers
                 {
                     return true;
                 }
-                else if (new Regex(@"(http(s)?://)?([\w-]+\.)+[\w-]+(/[\w- ;,./?%&=]*)?", RegexOptions.IgnoreCase).IsMatch(Server.Trim()))
+                else if (new Regex(@"^(http(s)?://)?([\w-]+\.)+[\w-]+(:\d+)?(/[\w- ;,./?%&=]*)?$", RegexOptions.IgnoreCase).IsMatch(Server.Trim()))
                 {
                     // URL
                     return true;
