@@ -33,7 +33,8 @@ namespace ZENROVIK.ViewModels
         /// <summary>
         /// Replaces every rule of the plan with copies of dialRules. A null or empty list changes
         /// nothing and returns false. The delete is committed before any insert. Each insert
-        /// commits on its own, and its failure is logged but does not change the result.
+        /// commits on its own; a failed one is logged, the rest are still tried, and the result
+        /// is false.
         /// </summary>
         public static bool AddDialPlanRule(List<DialPlanRule> dialRules, int dialPlanID)
         {
@@ -49,11 +50,12 @@ namespace ZENROVIK.ViewModels
                         context.tblDialPlanRule.DeleteAllOnSubmit(query);
                         context.SubmitChanges();
                     }
+                    isAdded = true;
                     for (int i = 0; i < dialRules.Count; i++)
                     {
                         // The copy leaves DialPlanRuleId at its default and never attaches the
                         // caller's objects to a context.
-                        AddDialPlanRule(new DialPlanRule
+                        isAdded &= AddDialPlanRule(new DialPlanRule
                         {
                             DialPlanID = dialPlanID,
                             DialPlanRuleName = dialRules[i].DialPlanRuleName,
@@ -63,7 +65,6 @@ namespace ZENROVIK.ViewModels
                             Prefix = dialRules[i].Prefix
                         });
                     }
-                    isAdded = true;
                 }
             }
             catch (Exception ex)

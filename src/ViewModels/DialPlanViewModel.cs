@@ -215,9 +215,7 @@ namespace ZENROVIK.ViewModels
 
                     if (DialPlanRuleViewModel.DeleteAllDialPlanRulesByPlanId((int)existingDialPlan.DialPlanID))
                     {
-                        DialPlanRuleViewModel.SaveAllDialPlanRules(dialPlan.DialPlanRules);
-
-                        bflag = true;
+                        bflag = DialPlanRuleViewModel.SaveAllDialPlanRules(dialPlan.DialPlanRules);
                     }
                 }
             }

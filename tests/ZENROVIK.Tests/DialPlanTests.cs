@@ -94,6 +94,31 @@ namespace ZENROVIK.Tests
         }
 
         [Fact]
+        public void RulesTheDatabaseRefusesAreNotReportedAsSaved()
+        {
+            TestDatabase.Reset();
+            var dp = new DialPlan { AccountId = AccountId, DialPlanName = "Custom" };
+            dp.DialPlanRules.Add(new DialPlanRule { DialPlanRuleName = "R", Pattern = "1xxx", Prefix = "9", Type = 1 });
+            int id = DialPlanViewModel.AddDialPlan(dp);
+            Assert.True(DialPlanRuleViewModel.AddDialPlanRule(dp.DialPlanRules, id));
+
+            // A database error on every rule insert (SettingsUC/AccountWindow, then
+            // AdvancedSettingsWindow's save).
+            using (var db = new ZENROVIKCatalog(GlobalVariables.Connection))
+                db.ExecuteCommand("CREATE TRIGGER RefuseRule BEFORE INSERT ON DialPlanRule BEGIN SELECT RAISE(ABORT, 'refused'); END");
+            try
+            {
+                Assert.False(DialPlanRuleViewModel.AddDialPlanRule(dp.DialPlanRules, id));
+                Assert.False(DialPlanViewModel.SaveDialPlan(dp));
+            }
+            finally
+            {
+                using (var db = new ZENROVIKCatalog(GlobalVariables.Connection))
+                    db.ExecuteCommand("DROP TRIGGER RefuseRule");
+            }
+        }
+
+        [Fact]
         public void TemplatesAreReadWithTheDefaultPlanFirst()
         {
             // A second template beside the shipped one; "Alpha" sorts before the default "Custom".
