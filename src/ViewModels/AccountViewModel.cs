@@ -372,9 +372,9 @@ namespace ZENROVIK.ViewModels
                 account.chLoginPassword = activeAccount.LoginPassword == null || activeAccount.LoginPassword == string.Empty ? string.Empty : activeAccount.LoginPassword;
                 account.mIsDSSConsoleEnable = activeAccount.MLC_DSS_Enable;
 
-                // "Default" or an empty name maps to "Wave mapper", the Windows default audio
-                // device. The same rule applies to the output and input devices below.
-                if (activeAccount.RINGING_DEVICE.ToString() == null || activeAccount.RINGING_DEVICE.ToString() == "" || activeAccount.RINGING_DEVICE.ToString() == string.Empty || activeAccount.RINGING_DEVICE.ToString() == "Default")
+                // "Default", an empty or a null name maps to "Wave mapper", the Windows default
+                // audio device. The same rule applies to the output and input devices below.
+                if (activeAccount.RINGING_DEVICE == null || activeAccount.RINGING_DEVICE.ToString() == "" || activeAccount.RINGING_DEVICE.ToString() == string.Empty || activeAccount.RINGING_DEVICE.ToString() == "Default")
                 {
                     account.mAudioDevice = "Wave mapper";
                 }
@@ -382,7 +382,7 @@ namespace ZENROVIK.ViewModels
                 {
                     account.mAudioDevice = activeAccount.RINGING_DEVICE.ToString();
                 }
-                if (activeAccount.AudioDevice.ToString() == null || activeAccount.AudioDevice.ToString() == "" || activeAccount.AudioDevice.ToString() == string.Empty || activeAccount.AudioDevice.ToString() == "Default")
+                if (activeAccount.AudioDevice == null || activeAccount.AudioDevice.ToString() == "" || activeAccount.AudioDevice.ToString() == string.Empty || activeAccount.AudioDevice.ToString() == "Default")
                 {
                     account.mOutputAudioDevice = "Wave mapper";
                 }
@@ -390,7 +390,7 @@ namespace ZENROVIK.ViewModels
                 {
                     account.mOutputAudioDevice = activeAccount.AudioDevice.ToString();
                 }
-                if (activeAccount.InputAudioDevice.ToString() == null || activeAccount.InputAudioDevice.ToString() == "" || activeAccount.InputAudioDevice.ToString() == string.Empty || activeAccount.InputAudioDevice.ToString() == "Default")
+                if (activeAccount.InputAudioDevice == null || activeAccount.InputAudioDevice.ToString() == "" || activeAccount.InputAudioDevice.ToString() == string.Empty || activeAccount.InputAudioDevice.ToString() == "Default")
                 {
                     account.mInputAudioDevice = "Wave mapper";
                 }
