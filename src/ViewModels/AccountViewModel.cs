@@ -266,6 +266,8 @@ namespace ZENROVIK.ViewModels
                     if (tempUsnDomain == string.Empty && tempUsnDomain != null)
                     {
                         GlobalVariables.UsnDomain[0] = tempUsnDomain;
+                        appactiveaccount.USNDomains = GlobalVariables.UsnDomain[0];
+                        appactiveaccount.Transports = account.Transports;
                     }
                    else {
                         appactiveaccount.Transports = account.Transports;
