@@ -953,6 +953,7 @@ namespace ZENROVIK.ViewModels
                     regKey.DeleteValue("Password", false);
                     regKey.DeleteValue("Server", false);
                     regKey.DeleteValue("ProvisioningURL", false);
+                    regKey.Close();
                 }
             }
             return conn;
