@@ -652,7 +652,8 @@ namespace ZENROVIK
                                         // the same way, then unpinned just below.
                                         if (MainWindow.WindowState == WindowState.Minimized || MainWindow.Topmost == false)
                                         {
-                                            MainWindow.WindowState = WindowState.Normal;
+                                            if (MainWindow.WindowState == WindowState.Minimized)
+                                                MainWindow.WindowState = WindowState.Normal;
 
                                             MainWindow.Topmost = true;
                                         }
@@ -671,7 +672,8 @@ namespace ZENROVIK
 
                                         if (MainWindow.WindowState == WindowState.Minimized || MainWindow.Topmost == false)
                                         {
-                                            MainWindow.WindowState = WindowState.Normal;
+                                            if (MainWindow.WindowState == WindowState.Minimized)
+                                                MainWindow.WindowState = WindowState.Normal;
 
                                             MainWindow.Topmost = true;
                                         }
