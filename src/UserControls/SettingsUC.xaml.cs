@@ -256,14 +256,14 @@ namespace ZENROVIK.UserControls
                             {
                                 dial.DialPlanID = dialPlanId;
                                 // Rules are added only when the selected plan index differs from
-                                // the one stored on the account. isUpdated is then set to true
-                                // either way.
+                                // the one stored on the account, and a failed insert of them
+                                // shows the error.
+                                isUpdated = true;
                                 if (dial.DialPlanRules != null && dial.DialPlanRules.Count > 0
                                     && account.DialPlan != cmbDialPlan.SelectedIndex)
                                 {
                                     isUpdated = DialPlanRuleViewModel.AddDialPlanRule(dial.DialPlanRules, dialPlanId);
                                 }
-                                isUpdated = true;
                                 // The account stores the dial plan's combo index, not its
                                 // DialPlanID.
                                 account.DialPlan = cmbDialPlan.SelectedIndex;

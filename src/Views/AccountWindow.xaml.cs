@@ -137,15 +137,17 @@ namespace ZENROVIK.Views
                         }
                         else //On Tune
                         {
-                            // Only the file name is stored here. The file itself lives in the
-                            // Ringtones folder under outputFile.
+                            // The file name and the path of the trimmed file in the Ringtones
+                            // folder (outputFile) are stored.
                             account.RingTone = filename;
+                            account.RingtonePath = outputFile;
                             cmbRingTones.SelectedIndex = 1;
                         }
                     }
                     #region Legacy Properties
                     // No configuration for these property in UI, should be stored in db with these value.
-                    account.RingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
+                    // A custom ringtone keeps the path set above.
+                    account.RingtonePath = account.RingtonePath ?? BizRTC.BIZRTC_TONES + "ringtone.wav";
                     account.WiFiCodec = "0q1q2";
                     account.WiFiCodecValues = "1q1q1";
                     account.MobileDataCodec = "0q1q2";
