@@ -255,7 +255,7 @@ namespace ZENROVIK
             {
                 switch (Event)
                 {
-                    case 1032:
+                    case BizRTC.AUDIO_OUTPUT_DEVICE:
                         {
                             // Each list holds at most 10 names. A longer mOutList throws on the
                             // eleventh entry, and the catch below keeps the first ten. Blank names
@@ -274,7 +274,7 @@ namespace ZENROVIK
                             }
                             break;
                         }
-                    case 1033:
+                    case BizRTC.AUDIO_INPUT_DEVICE:
                         {
                             GlobalVariables.Input_deviceList = new string[10];
                             for (int i = 0; i < EventValue.mOutList.Length; i++)
@@ -516,8 +516,8 @@ namespace ZENROVIK
 
                 switch (iEvent)
                 {
-                    case 827:
-                    case 828:
+                    case BizRTC.CALL_MUTE:
+                    case BizRTC.CALL_UNMUTE:
                         {
                             MainWindow oMain = Application.Current.MainWindow as MainWindow;
                             // Both 827 and 828 go to UpdateCustomKeys, which receives the event
@@ -525,7 +525,7 @@ namespace ZENROVIK
                             oMain.ucDialer.UpdateCustomKeys(iEvent);
                             break;
                         }
-                    case 806:
+                    case BizRTC.CALL_ANSWERED_OK:
                         {
                             // This flag is cleared in HandleLineInfoEvents, and only when a
                             // pending activation request is sent after a disconnect.
@@ -541,7 +541,7 @@ namespace ZENROVIK
                             break;
                         }
 
-                    case 950:
+                    case BizRTC.UPDATE_CURRENT_SERVER:
                         {
                             Logger.Log(LogLevel.Debug, "Current Server" + lineInfoDataUI.mName.ToString());
                             // The server name is kept globally for later use.
@@ -578,36 +578,36 @@ namespace ZENROVIK
                 }
                 switch (iEvent)
                 {
-                    case 929:
+                    case BizRTC.UPDATE_TIME:
                         {
                             MainWindow oDialer = Application.Current.MainWindow as MainWindow;
                             oDialer.ucDialer.updateTime(iSIPDataToUI);
                             break;
                         }
-                    case 920:
-                    case 927:
-                    case 928:
+                    case BizRTC.UPDATE_DISPLAY_LINE:
+                    case BizRTC.UPDATE_DATE_TIME_FORMAT:
+                    case BizRTC.UPDATE_DISPLAY_DATE_TIME:
                         {
                             MainWindow oDialer = Application.Current.MainWindow as MainWindow;
                             oDialer.ucDialer.UpdateDisplayLines(iSIPDataToUI);
                             break;
                         }
-                    case 921:
-                    case 922:
-                    case 923:
+                    case BizRTC.UPDATE_PKEYS:
+                    case BizRTC.UPDATE_PKEYS_LAMP:
+                    case BizRTC.UPDATE_PKEYS_ICON:
                         {
                             MainWindow oDialer = Application.Current.MainWindow as MainWindow;
                             oDialer.ucDialer.UpdatePKeys(iSIPDataToUI.mPKeys, iSIPDataToUI.mPKeysLamp, iSIPDataToUI.mPKeysIcon);
                             break;
                         }
-                    case 924:
+                    case BizRTC.UPDATE_FKEYS_LAMP:
                         {
                             MainWindow oDialer = Application.Current.MainWindow as MainWindow;
                             oDialer.ucDialer.UpdateFKeys(iSIPDataToUI.mFixLampStatus, iSIPDataToUI.mFKeysLamp);
 
                             break;
                         }
-                    case 947:
+                    case BizRTC.UPDATE_DSS_KEY:
                         {
                             if (GlobalVariables.DSS_Enable)
                             {
@@ -702,13 +702,13 @@ namespace ZENROVIK
                             }
                             break;
                         }
-                    case 931:
+                    case BizRTC.UPDATE_FIX_LAMP_STATUS:
                         {
                             MainWindow oMain = Application.Current.MainWindow as MainWindow;
                             oMain.ucStatusBar.UpdateFixLampStatus(iSIPDataToUI.mFixLampStatus);
                             break;
                         }
-                    case 943: //BUSY TALK BOX SHOW
+                    case BizRTC.SHOW_TALK_TIME: //BUSY TALK BOX SHOW
                         {
 
                             Logger.Log(LogLevel.Debug, "Show Talk time Position " + Convert.ToString(iSIPDataToUI.pos));
@@ -718,7 +718,7 @@ namespace ZENROVIK
                             break;
                         }
 
-                    case 944: //BUSY TALK BOX HIDE
+                    case BizRTC.HIDE_TALK_TIME: //BUSY TALK BOX HIDE
                         {
                             Logger.Log(LogLevel.Debug, "Hide Talk time Line Number " + Convert.ToString(iSIPDataToUI.line));
                             MainWindow oDialerClear = Application.Current.MainWindow as MainWindow;
@@ -727,7 +727,7 @@ namespace ZENROVIK
                             oDialerClear.ucDialer.clearLine(GlobalVariables.line);
                             break;
                         }
-                    case 945: //Busy Talk box display time 
+                    case BizRTC.START_COUNT_TALK_TIME: //Busy Talk box display time 
                         {
                             Logger.Log(LogLevel.Debug, "Show Talk time Time " + Convert.ToString(string.Concat(iSIPDataToUI.mDisplayLines)));
                             GlobalVariables.line = iSIPDataToUI.line;
@@ -735,7 +735,7 @@ namespace ZENROVIK
                             oDialerDisplayTime.ucDialer.UpdateDisplayTime(iSIPDataToUI);
                             break;
                         }
-                    case 946: //STOP the timer when the call is disconnected
+                    case BizRTC.STOP_COUNT_TALK_TIME: //STOP the timer when the call is disconnected
                         {
                             Logger.Log(LogLevel.Debug, "Stop Timer");
                             MainWindow oDss = Application.Current.MainWindow as MainWindow;
@@ -744,14 +744,14 @@ namespace ZENROVIK
                         }
 
 
-                    case 949:
+                    case BizRTC.UPDATE_PLAYRING_DATA:
                         {
                             Logger.Log(LogLevel.Debug, "UPDATE_PLAYRING_DATA");
                             MainWindow oMain = Application.Current.MainWindow as MainWindow;
                             oMain.UpdatePlayRingData(Convert.ToString(iSIPDataToUI.mNumber));
                             break;
                         }
-                    case 933:
+                    case BizRTC.PROMPT_USER:
                         {
 
                             Logger.Log(LogLevel.Debug, "PROMPT USER");
@@ -760,7 +760,7 @@ namespace ZENROVIK
 
                             break;
                         }
-                    case 934:
+                    case BizRTC.PROMPT_OVERRIDE:
                         MainWindow objMain = Application.Current.MainWindow as MainWindow;
                         objMain.PromptOverride();
                         break;
@@ -796,13 +796,13 @@ namespace ZENROVIK
                 {
                     switch (Event)
                     {
-                        case 3000:
+                        case BizRTC.GET_NAME:
                             // Dispatcher.Invoke is synchronous, so retData is filled in before the
                             // engine's callback returns, and the engine can read the reply
                             // straight away.
                             retData.chReturndata = EventValue;
                             break;
-                        case 3001:
+                        case BizRTC.GET_VERSION_NAME:
                             // Event 3001 of type 5 is answered with the published version. Every
                             // other event, of any type, is answered with EventValue unchanged.
                             retData.chReturndata = Utils.GetPublishedVersion();
@@ -1087,14 +1087,14 @@ namespace ZENROVIK
                 GUILine lineItem = GUILineViewModel.CreateAndCalculateGUILine(lineInfoDataUI);
                 switch (iEvent)
                 {
-                    case 807:
+                    case BizRTC.CALL_CONNECTED_ACK:
                         {
                             Logger.Log(LogLevel.Debug, "CALL_CONNECTED_ACK" + lineItem.CallID);
                             /* Add or Update GUILine Object Based on LineItem.Status */
                             GUILineViewModel.AddOrUpdateGUILine(lineItem, iEvent);
                             break;
                         }
-                    case 817:
+                    case BizRTC.CALL_DISCONNECTED:
                         /* Every Disconnection will have a ***** potential **** aggergateable line ID , so we can remove GUILine before/After line buffer is cleared*/
                         GUILineViewModel.RemoveGUILine(lineItem.CallID, iEvent);
                         // An activation request marked pending is sent here, after a disconnect.
