@@ -167,9 +167,9 @@ namespace ZENROVIK
                 }
                 // This is the length left after the scheme. For example, a 4-character prefix on
                 // an 11-character link leaves 7.
-                var condition2 = phoneNumber.Length - mUri.Length;
+                var lengthAfterScheme = phoneNumber.Length - mUri.Length;
 
-                phoneNumber = phoneNumber.Substring(mUri.Length, condition2);
+                phoneNumber = phoneNumber.Substring(mUri.Length, lengthAfterScheme);
                 // Keeps only letters, digits, colons and commas. For example, "+1 (555) 010-2000"
                 // becomes "15550102000".
                 phoneNumber = System.Text.RegularExpressions.Regex.Replace(phoneNumber, "[^0-9a-zA-Z:,]+", "");
@@ -268,8 +268,8 @@ namespace ZENROVIK
                             {
                                 if (EventValue.mOutList[i].Trim() != "")
                                 {
-                                    GlobalVariables.Ringing_deviceList[i] = (EventValue.mOutList[i]).ToString();
-                                    GlobalVariables.Output_deviceList[i] = (EventValue.mOutList[i]).ToString();
+                                    GlobalVariables.Ringing_deviceList[i] = EventValue.mOutList[i];
+                                    GlobalVariables.Output_deviceList[i] = EventValue.mOutList[i];
                                 }
                             }
                             break;
@@ -281,7 +281,7 @@ namespace ZENROVIK
                             {
                                 if (EventValue.mOutList[i].Trim() != "")
                                 {
-                                    GlobalVariables.Input_deviceList[i] = (EventValue.mOutList[i]).ToString();
+                                    GlobalVariables.Input_deviceList[i] = EventValue.mOutList[i];
                                 }
                             }
                             break;
@@ -729,7 +729,7 @@ namespace ZENROVIK
                         }
                     case BizRTC.START_COUNT_TALK_TIME: //Busy Talk box display time 
                         {
-                            Logger.Log(LogLevel.Debug, "Show Talk time Time " + Convert.ToString(string.Concat(iSIPDataToUI.mDisplayLines)));
+                            Logger.Log(LogLevel.Debug, "Show Talk time Time " + string.Concat(iSIPDataToUI.mDisplayLines));
                             GlobalVariables.line = iSIPDataToUI.line;
                             MainWindow oDialerDisplayTime = Application.Current.MainWindow as MainWindow;
                             oDialerDisplayTime.ucDialer.UpdateDisplayTime(iSIPDataToUI);
@@ -868,18 +868,18 @@ namespace ZENROVIK
                     {
                         if (ActiveAccount.MLC_DSS_Enable)
                         {
-                            StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
+                            StackPanel dssPanel = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
                             Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
-                            temp.Visibility = Visibility.Visible;
+                            dssPanel.Visibility = Visibility.Visible;
                             img.Visibility = Visibility.Visible;
 
                             ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Visible;
                         }
                         else
                         {
-                            StackPanel temp = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
+                            StackPanel dssPanel = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.dss_window;
                             Image img = ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.imgDss;
-                            temp.Visibility = Visibility.Collapsed;
+                            dssPanel.Visibility = Visibility.Collapsed;
                             img.Visibility = Visibility.Collapsed;
 
                             ((MainWindow)System.Windows.Application.Current.MainWindow).ucDialer.DssLabeling.Visibility = Visibility.Collapsed;
