@@ -334,7 +334,6 @@ namespace ZENROVIK.ViewModels
         /// <returns></returns>
         public static AccountSetting_Wrapper getActiveAccount()
         {
-            var device = new DialerUC();
             
             Logger.Log(LogLevel.Debug, "GET ACTIVE WRAPPER ACCOUNT", "AccountViewModel", "getActiveAccount");
             var account = new AccountSetting_Wrapper();
@@ -376,29 +375,29 @@ namespace ZENROVIK.ViewModels
 
                 // "Default", an empty or a null name maps to "Wave mapper", the Windows default
                 // audio device. The same rule applies to the output and input devices below.
-                if (activeAccount.RINGING_DEVICE == null || activeAccount.RINGING_DEVICE.ToString() == "" || activeAccount.RINGING_DEVICE.ToString() == string.Empty || activeAccount.RINGING_DEVICE.ToString() == "Default")
+                if (activeAccount.RINGING_DEVICE == null || activeAccount.RINGING_DEVICE == "" || activeAccount.RINGING_DEVICE == string.Empty || activeAccount.RINGING_DEVICE == "Default")
                 {
                     account.mAudioDevice = "Wave mapper";
                 }
                 else
                 {
-                    account.mAudioDevice = activeAccount.RINGING_DEVICE.ToString();
+                    account.mAudioDevice = activeAccount.RINGING_DEVICE;
                 }
-                if (activeAccount.AudioDevice == null || activeAccount.AudioDevice.ToString() == "" || activeAccount.AudioDevice.ToString() == string.Empty || activeAccount.AudioDevice.ToString() == "Default")
+                if (activeAccount.AudioDevice == null || activeAccount.AudioDevice == "" || activeAccount.AudioDevice == string.Empty || activeAccount.AudioDevice == "Default")
                 {
                     account.mOutputAudioDevice = "Wave mapper";
                 }
                 else
                 {
-                    account.mOutputAudioDevice = activeAccount.AudioDevice.ToString();
+                    account.mOutputAudioDevice = activeAccount.AudioDevice;
                 }
-                if (activeAccount.InputAudioDevice == null || activeAccount.InputAudioDevice.ToString() == "" || activeAccount.InputAudioDevice.ToString() == string.Empty || activeAccount.InputAudioDevice.ToString() == "Default")
+                if (activeAccount.InputAudioDevice == null || activeAccount.InputAudioDevice == "" || activeAccount.InputAudioDevice == string.Empty || activeAccount.InputAudioDevice == "Default")
                 {
                     account.mInputAudioDevice = "Wave mapper";
                 }
                 else
                 {
-                    account.mInputAudioDevice = activeAccount.InputAudioDevice.ToString();
+                    account.mInputAudioDevice = activeAccount.InputAudioDevice;
                 }
                 // A MutePKeyValue of 0 is treated as unset and replaced by 16.
                 account.iMutePkey = activeAccount.MutePKeyValue == 0 ? 16 : activeAccount.MutePKeyValue;
@@ -493,8 +492,8 @@ namespace ZENROVIK.ViewModels
                 Console.WriteLine("Active Account  " + activeAccount.LogLevel);
                 Console.WriteLine("Account Log level" + account.loglevel);
                 account.bisActive = activeAccount.IsAccountActive;
-                account.mRTPToS = (int)activeAccount.RTPTos;
-                account.mSIPTos = (int)activeAccount.SIPTos;
+                account.mRTPToS = activeAccount.RTPTos;
+                account.mSIPTos = activeAccount.SIPTos;
                 account.chMacAddress = App.ClientUniqueId;
                 account.bEnableTurn = activeAccount.EnableICE;
                 account.EnableMultiSession = activeAccount.EnableMultiSession;
@@ -551,7 +550,7 @@ namespace ZENROVIK.ViewModels
                     List<DialPlanRule> dialPlanRules = DialPlanRuleViewModel.GetDialPlanRules(activeAccount.AccountId.Value);
                     if (dialPlanRules != null && dialPlanRules.Count > 0)
                     {
-                        List<string> tempdialRule = new List<string>();
+                        List<string> dialRules = new List<string>();
                         string rule = string.Empty;
                         for (int i = 0; i < dialPlanRules.Count ; i++)
                         {
@@ -560,9 +559,9 @@ namespace ZENROVIK.ViewModels
                             // account has at least one rule; otherwise the wrapper keeps its own
                             // default.
                             rule = dialPlanRules[i].EnableRule + "S" + dialPlanRules[i].Type + "S" + dialPlanRules[i].Pattern + "S" + dialPlanRules[i].Prefix;                            
-                            tempdialRule.Add(rule);
+                            dialRules.Add(rule);
                         }
-                        account.dialRule = tempdialRule;
+                        account.dialRule = dialRules;
                     }
 
                 }
@@ -823,11 +822,11 @@ namespace ZENROVIK.ViewModels
         public static bool UpdateUsernamePassword()
         {
 
-            var global = new UIInfo_Wrapper();
+            var uiEventInfo = new UIInfo_Wrapper();
             var data = new LineData();
             /* Update Username and Password */
-            CommunicationEngine UIobj = new CommunicationEngine();
-            bool conn = false;
+            CommunicationEngine engine = new CommunicationEngine();
+            bool isUpdated = false;
             // Silent provisioning reads credentials from HKCU under GlobalVariables.SILENTREGNAME.
             // CreateSubKey opens the key, or creates it if absent, so regKey is a writable handle
             // for the deletes in the finally block.
@@ -893,7 +892,7 @@ namespace ZENROVIK.ViewModels
                                 // App.ActiveAccount is reloaded before the event is posted, so the
                                 // engine and the in-memory account see the same new credentials.
                                 UpdateAppActiveAccount();
-                                global.iEvent = BizRTC.PROMPT_USER_OK;
+                                uiEventInfo.iEvent = BizRTC.PROMPT_USER_OK;
                                 // ASCII encoding turns any non-ASCII character in the name or
                                 // password into '?'.
                                 byte[] user_name = System.Text.Encoding.ASCII.GetBytes(uName.Trim() + "\0");
@@ -905,7 +904,7 @@ namespace ZENROVIK.ViewModels
                                     {
                                         data.Name = (sbyte*)ptr;
                                         data.Number = (sbyte*)ptr2;
-                                        UIobj.PostEventToWrapper(global, data);
+                                        engine.PostEventToWrapper(uiEventInfo, data);
                                     }
                                 }
 
@@ -935,12 +934,12 @@ namespace ZENROVIK.ViewModels
 
                     }
                 }
-                conn = true;
+                isUpdated = true;
             }
             catch (Exception ex)
             {
                 Logger.LogException("UPDATE UpdateUsernamePassword", ex);
-                conn = false;
+                isUpdated = false;
             }
             finally
             {
@@ -956,7 +955,7 @@ namespace ZENROVIK.ViewModels
                     regKey.Close();
                 }
             }
-            return conn;
+            return isUpdated;
 
 
         }
@@ -1237,19 +1236,19 @@ namespace ZENROVIK.ViewModels
         /// </summary>
         public static string GetWifiCodecString(string WiFiCodecValues,string WiFiCodec)
         {          
-            string temp = string.Empty;
-            string[] tempvalue = WiFiCodecValues.Split('q');
-            string[] tempcodec = WiFiCodec.Split('q');
-            for (int i = 0; i < tempvalue.Length; i++)
+            string codecList = string.Empty;
+            string[] values = WiFiCodecValues.Split('q');
+            string[] codecs = WiFiCodec.Split('q');
+            for (int i = 0; i < values.Length; i++)
             {
-                if (tempvalue[i] == "1")
+                if (values[i] == "1")
                 {
-                    temp = temp + tempcodec[i] + ",";                    
+                    codecList = codecList + codecs[i] + ",";                    
                 }
             }
             // Removes the trailing comma left by the loop, so "0,2," becomes "0,2".
-            temp = temp.Trim(',');
-            return temp;
+            codecList = codecList.Trim(',');
+            return codecList;
             
         }
     }
