@@ -25,8 +25,8 @@ namespace ZENROVIK.ViewModels
                     // Only the row with the highest id is compared, so a call merges only with the
                     // immediately preceding entry. A, B, A from the same two numbers gives three
                     // rows, not two.
-                    int? maxContactId = context.tblCallHistory.Max(c => c.CallHistoryId);
-                    Models.CallHistory existingCallHistory = context.tblCallHistory.Where(c => c.CallHistoryId == maxContactId).Single();
+                    int? maxCallHistoryId = context.tblCallHistory.Max(c => c.CallHistoryId);
+                    Models.CallHistory existingCallHistory = context.tblCallHistory.Where(c => c.CallHistoryId == maxCallHistoryId).Single();
 
                     if (existingCallHistory != null && existingCallHistory.Number == callHistory.Number)
                     {
@@ -130,7 +130,7 @@ namespace ZENROVIK.ViewModels
                         call = new CallHistory();
                         for (int k = 0; k < Direction.Length; k++)
                         {
-                            if (string.Equals(Direction[k].ToString(), "0", StringComparison.OrdinalIgnoreCase))
+                            if (string.Equals(Direction[k], "0", StringComparison.OrdinalIgnoreCase))
                             {
                                 call.CallHistoryId = logs[i].CallHistoryId;
                                 call.Number = logs[i].Number;
