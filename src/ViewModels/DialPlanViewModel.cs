@@ -22,20 +22,20 @@ namespace ZENROVIK.ViewModels
                     var dialPlanFiles = dialPlanDirectory.GetFiles("*.txt");
                     for (int i = 0; i < dialPlanFiles.Length; i++)
                     {
-                        DialPlan dialPlanList = new DialPlan();
+                        DialPlan dialPlan = new DialPlan();
                         // Replace drops every ".txt" in the name, not only the extension.
-                        dialPlanList.DialPlanName = dialPlanFiles[i].Name.Replace(".txt",""); //remove the.txt from the dialplan name, while displaying them
+                        dialPlan.DialPlanName = dialPlanFiles[i].Name.Replace(".txt",""); //remove the.txt from the dialplan name, while displaying them
 
                         List<DialPlanRule> dialPlanRules = ParseDialPlanFile(dialPlanFiles[i].DirectoryName + "\\" + dialPlanFiles[i].Name);
 
-                        dialPlanList.DialPlanRules = dialPlanRules;
+                        dialPlan.DialPlanRules = dialPlanRules;
 
                         // The default plan goes to index 0, matched on file name without regard to
                         // case.
                         if (string.Equals(dialPlanFiles[i].Name, GlobalVariables.defaultDialPlan + ".txt", StringComparison.OrdinalIgnoreCase))
-                            dialPlanLists.Insert(0, dialPlanList);
+                            dialPlanLists.Insert(0, dialPlan);
                         else
-                            dialPlanLists.Add(dialPlanList);
+                            dialPlanLists.Add(dialPlan);
                     }
                 }
             }
@@ -104,15 +104,15 @@ namespace ZENROVIK.ViewModels
                                 if (dialPlanRules == null)
                                     dialPlanRules = new List<DialPlanRule>();
 
-                                var exceptionParam = line.Split('=');
-                                exceptionParam = exceptionParam[1].Split(',');
+                                var ruleParam = line.Split('=');
+                                ruleParam = ruleParam[1].Split(',');
                                 var dpRule = new DialPlanRule();
 
-                                dpRule.DialPlanRuleName = exceptionParam[0];
-                                dpRule.EnableRule = Convert.ToInt32(exceptionParam[1]);
-                                dpRule.Type = Convert.ToInt32(exceptionParam[2]);
-                                dpRule.Pattern = exceptionParam[3];
-                                dpRule.Prefix = exceptionParam[4];
+                                dpRule.DialPlanRuleName = ruleParam[0];
+                                dpRule.EnableRule = Convert.ToInt32(ruleParam[1]);
+                                dpRule.Type = Convert.ToInt32(ruleParam[2]);
+                                dpRule.Pattern = ruleParam[3];
+                                dpRule.Prefix = ruleParam[4];
 
                                 dialPlanRules.Add(dpRule);
                             }
@@ -200,7 +200,7 @@ namespace ZENROVIK.ViewModels
         //method to save dial plan to model and return to view
         public static bool SaveDialPlan(DialPlan dialPlan)
         {
-            bool bflag = false;
+            bool isSaved = false;
             try
             {
                 var dbCon = new ZENROVIKCatalog(GlobalVariables.Connection);
@@ -215,17 +215,17 @@ namespace ZENROVIK.ViewModels
 
                     if (DialPlanRuleViewModel.DeleteAllDialPlanRulesByPlanId((int)existingDialPlan.DialPlanID))
                     {
-                        bflag = DialPlanRuleViewModel.SaveAllDialPlanRules(dialPlan.DialPlanRules);
+                        isSaved = DialPlanRuleViewModel.SaveAllDialPlanRules(dialPlan.DialPlanRules);
                     }
                 }
             }
             catch (Exception ex)
             {
-                bflag = false;
+                isSaved = false;
                 Logger.LogException("DIALPLAN SAVE", ex, "SaveDialPlan", 239);
             }
 
-            return bflag;
+            return isSaved;
         }
     }
 }
