@@ -110,7 +110,7 @@ namespace ZENROVIK.ViewModels
                 appactiveaccount.RingtoneIndex = account.RingtoneIndex;
                 // "Default", an empty path, or RingtoneIndex 1 all store the bundled ringtone.wav
                 // under BizRTC.BIZRTC_TONES. Any other path is stored as given.
-                if (account.RingtonePath == "Default" || account.RingtonePath == string.Empty || 1 == account.RingtoneIndex)
+                if (account.RingtonePath == "Default" || account.RingtonePath == string.Empty || BizRTC.DEFAULT_RINGTONE_INDEX == account.RingtoneIndex)
                 {
                     appactiveaccount.RingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
                 }
@@ -357,7 +357,7 @@ namespace ZENROVIK.ViewModels
                 account.ringtone = 0;
 
                 // Unlike UpdateAccount, a null path also falls back to the bundled ringtone.wav.
-                if (activeAccount.RingtonePath == null || activeAccount.RingtonePath == "Default" || activeAccount.RingtonePath == string.Empty || 1 == activeAccount.RingtoneIndex)
+                if (activeAccount.RingtonePath == null || activeAccount.RingtonePath == "Default" || activeAccount.RingtonePath == string.Empty || BizRTC.DEFAULT_RINGTONE_INDEX == activeAccount.RingtoneIndex)
                 {
                     account.mRingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
                 }
