@@ -301,10 +301,10 @@ namespace ZENROVIK.UserControls
         {
             try
             {
-                AccountWindow passwordWindow = new AccountWindow();
-                passwordWindow.ShowInTaskbar = false;
-                passwordWindow.Owner = System.Windows.Application.Current.MainWindow;
-                passwordWindow.ShowDialog();
+                AccountWindow accountWindow = new AccountWindow();
+                accountWindow.ShowInTaskbar = false;
+                accountWindow.Owner = System.Windows.Application.Current.MainWindow;
+                accountWindow.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -695,7 +695,7 @@ namespace ZENROVIK.UserControls
                         {
                             // This counts every file in the ringtone folder. Any other file placed
                             // there shifts both the new index and the file name.
-                            int k = countUploadedRingtones();
+                            int uploadedRingtoneCount = countUploadedRingtones();
                             string sourceFileName = openFileDialog.FileName;
                             // The new file goes at the combo index it will have once the list is
                             // rebuilt: "+ Add new" is 0, the built-in tones are
@@ -703,7 +703,7 @@ namespace ZENROVIK.UserControls
                             // and then the uploads. With 8 built-in tones and 2 files already
                             // uploaded, the index is 2 + 8 + 2 = 12, so the file is saved as
                             // Ringtone12.wav.
-                            int customRingtoneIndex = k + BizRTC.NO_OF_DEFAULT_RINGTONS + 2;
+                            int customRingtoneIndex = uploadedRingtoneCount + BizRTC.NO_OF_DEFAULT_RINGTONS + 2;
                             // The file name carries the combo index because the selection branch
                             // below rebuilds the path from SelectedIndex alone. The name and the
                             // position must stay equal.
@@ -737,7 +737,7 @@ namespace ZENROVIK.UserControls
                                 
                                 if (AccountViewModel.UpdateAccount(account))
                                 {
-                                    Logger.Log(LogLevel.Info, "Custom ringtone added : " + account.Username + " @ index :: " + k, GetType().Name);
+                                    Logger.Log(LogLevel.Info, "Custom ringtone added : " + account.Username + " @ index :: " + uploadedRingtoneCount, GetType().Name);
                                     WavFileManager.playWavFile(dirfilename);
                                     // The list is rebuilt before selecting because the new entry
                                     // does not exist in the combo until resetRings has counted the
@@ -841,7 +841,7 @@ namespace ZENROVIK.UserControls
                 }
             }
         }
-        private void comboBox1_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
+        private void cmbRingTones_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
             if (e.Index == 1)
             {
@@ -862,11 +862,11 @@ namespace ZENROVIK.UserControls
         {
             try
             {
-                List<DialPlan> rulesList = DialPlanViewModel.GetDialPlanList();
-                if (rulesList != null && rulesList.Count > 0)
+                List<DialPlan> dialPlans = DialPlanViewModel.GetDialPlanList();
+                if (dialPlans != null && dialPlans.Count > 0)
                 {
                     cmbDialPlan.ItemsSource = null;
-                    cmbDialPlan.ItemsSource = rulesList;
+                    cmbDialPlan.ItemsSource = dialPlans;
                     cmbDialPlan.DisplayMemberPath = "DialPlanName";
                     cmbDialPlan.SelectedIndex = 0;
                 }
@@ -1315,12 +1315,12 @@ namespace ZENROVIK.UserControls
                 // The list has the form "entry$entry$" with a trailing '$'. Each entry must
                 // contain ':', and only the part before it is kept. For example, "911:A$112:B$"
                 // becomes "911,112".
-                string got = account.EmergencyCallList.Substring(0, account.EmergencyCallList.Length - 1);//removes last $ sign
+                string entries = account.EmergencyCallList.Substring(0, account.EmergencyCallList.Length - 1);//removes last $ sign
                 string emergencylist = "";
-                foreach (var item1 in got.Split('$'))
+                foreach (var entry in entries.Split('$'))
                 {
-                    int positionOfPrefix = item1.IndexOf(':');
-                    emergencylist = emergencylist + item1.Substring(0, positionOfPrefix) + ",";
+                    int positionOfPrefix = entry.IndexOf(':');
+                    emergencylist = emergencylist + entry.Substring(0, positionOfPrefix) + ",";
                 }
                 // This drops the trailing comma added by the loop. When the list is empty or
                 // emergency calling is off, chEmergencyList keeps whatever value it held before.
@@ -1378,13 +1378,13 @@ namespace ZENROVIK.UserControls
                 if (rules != null && rules.Count > 0)
                 {
                     List<string> dialrule = new List<string>();
-                    string rule1 = string.Empty;
+                    string rule = string.Empty;
                     for (int i = 0; i < rules.Count; i++)
                     {
                         // Each rule is sent as its four fields joined by the letter 'S': enable
                         // flag, type, pattern, prefix. With no stored rules, dialRule stays empty.
-                        rule1 = rules[i].EnableRule + "S" + rules[i].Type + "S" + rules[i].Pattern + "S" + rules[i].Prefix;
-                        dialrule.Add(rule1);
+                        rule = rules[i].EnableRule + "S" + rules[i].Type + "S" + rules[i].Pattern + "S" + rules[i].Prefix;
+                        dialrule.Add(rule);
                     }
                     App.currentActiveAccount.dialRule = dialrule;
                 }
@@ -1458,10 +1458,10 @@ namespace ZENROVIK.UserControls
         private void btnAudioSettings_Click(object sender, RoutedEventArgs e)
         {
             // This requires a selected account, and the same applies to img_MouseLeftButtonDown.
-            AudioSettingPopup audSttings = new AudioSettingPopup((lvAccounts.SelectedItem as Account).AccountId);
-            audSttings.ShowInTaskbar = false;
-            audSttings.Owner = System.Windows.Application.Current.MainWindow;
-            audSttings.ShowDialog();
+            AudioSettingPopup audioSettingsPopup = new AudioSettingPopup((lvAccounts.SelectedItem as Account).AccountId);
+            audioSettingsPopup.ShowInTaskbar = false;
+            audioSettingsPopup.Owner = System.Windows.Application.Current.MainWindow;
+            audioSettingsPopup.ShowDialog();
         }
 
         private void img_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
