@@ -381,7 +381,7 @@ namespace ZENROVIK.UserControls
                     // around this assignment so that landing on index 0 is not taken as a request
                     // to add a file.
                     ringtoneCodeTriggered = true;
-                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (1 == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
+                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (BizRTC.DEFAULT_RINGTONE_INDEX == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
                     ringtoneCodeTriggered = false;
                     // Once an account has registered, its username, server and proxy are locked.
                     if (account.IsRegistredOnce == 1)
@@ -433,7 +433,7 @@ namespace ZENROVIK.UserControls
                     txtUCUsername.Text = account.UCUsername;
                     txtUCPassword.Password = account.UCPassword;
                     ringtoneCodeTriggered = true;
-                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (1 == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
+                    cmbRingTones.SelectedIndex = (account.RingTone == null) || (account.RingTone == "default") || (BizRTC.DEFAULT_RINGTONE_INDEX == account.RingtoneIndex) ? BizRTC.DEFAULT_RINGTONE_INDEX : account.RingtoneIndex;
                     ringtoneCodeTriggered = false;
                     if (account.IsRegistredOnce == 1)
                     {
@@ -911,7 +911,7 @@ namespace ZENROVIK.UserControls
             {
                 ComboBoxItem item = new ComboBoxItem();
                 item.FontStyle = FontStyles.Italic;
-                if (i == 1)
+                if (i == BizRTC.DEFAULT_RINGTONE_INDEX)
                 {
                     item.Content = " Default";
                 }
@@ -988,7 +988,7 @@ namespace ZENROVIK.UserControls
                         // saved.
                         cmbRingTones.SelectedIndex = (((lstAccounts[accountIndex].RingTone == null) ||
                             (lstAccounts[accountIndex].RingTone == "default")) ||
-                            (1 == lstAccounts[accountIndex].RingtoneIndex)) ? 1 : lstAccounts[accountIndex].RingtoneIndex;
+                            (BizRTC.DEFAULT_RINGTONE_INDEX == lstAccounts[accountIndex].RingtoneIndex)) ? BizRTC.DEFAULT_RINGTONE_INDEX : lstAccounts[accountIndex].RingtoneIndex;
                         Logger.Log(LogLevel.Info, "<< cmbRingTones.SelectedIndex  from DB ::" + cmbRingTones.SelectedIndex, GetType().Name);
                         return;
                     }
@@ -1006,7 +1006,7 @@ namespace ZENROVIK.UserControls
                         txtUCPassword.Password = lstAccounts[accountIndex].UCPassword;
                         cmbRingTones.SelectedIndex = (((lstAccounts[accountIndex].RingTone == null) ||
                             (lstAccounts[accountIndex].RingTone == "default") ) ||
-                            (1 == lstAccounts[accountIndex].RingtoneIndex)) ? 1 : lstAccounts[accountIndex].RingtoneIndex;
+                            (BizRTC.DEFAULT_RINGTONE_INDEX == lstAccounts[accountIndex].RingtoneIndex)) ? BizRTC.DEFAULT_RINGTONE_INDEX : lstAccounts[accountIndex].RingtoneIndex;
 
                         chkProxyEnabled.IsChecked = lstAccounts[accountIndex].IsProxy;
                         chkUCServerEnable.IsChecked = lstAccounts[accountIndex].IsUCServer;
@@ -1156,7 +1156,7 @@ namespace ZENROVIK.UserControls
             App.currentActiveAccount.ringtone = 0;
             // This compares RingtonePath, not RingTone, with "Default". A stored index of 1 also
             // selects the built-in ringtone.wav.
-            if(account.RingtonePath== "Default" || 1 == account.RingtoneIndex)
+            if(account.RingtonePath== "Default" || BizRTC.DEFAULT_RINGTONE_INDEX == account.RingtoneIndex)
                 App.currentActiveAccount.mRingtonePath = BizRTC.BIZRTC_TONES + "ringtone.wav";
             else
                 App.currentActiveAccount.mRingtonePath = account.RingtonePath;
@@ -1164,7 +1164,7 @@ namespace ZENROVIK.UserControls
             App.currentActiveAccount.chMacAddress = Utils.GetUniuqeID();
             App.currentActiveAccount.iRegisterExp = 3600;
             // This value is replaced further down by account.ClientSIPPort.
-            App.currentActiveAccount.iSiplocalport = 5090;
+            App.currentActiveAccount.iSiplocalport = BizRTC.DEFAULT_LOCALPORT;
             if (account.IsSecuredRemoteAccess == false)
             {
                 // Without secured remote access, a stored transport of 2 is sent as 0. With
