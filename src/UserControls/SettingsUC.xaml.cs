@@ -708,7 +708,7 @@ namespace ZENROVIK.UserControls
                             // below rebuilds the path from SelectedIndex alone. The name and the
                             // position must stay equal.
                             string customRingtoneName = @"Ringtone" + (customRingtoneIndex) + ".wav";
-                            string dirfilename = @path + customRingtoneName;
+                            string dirfilename = path + customRingtoneName;
                             Logger.Log(LogLevel.Info, "Custom ringtone selected" , GetType().Name);
 
                             TimeSpan start = TimeSpan.FromSeconds(0);
@@ -884,12 +884,9 @@ namespace ZENROVIK.UserControls
         /// </summary>
         public int countUploadedRingtones()
         {
-            int noOfUploadedRingtones = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
                             + "\\ZENROVIK\\Ringtones\\";
-            var fileEntries = Directory.GetFiles(path);
-            noOfUploadedRingtones = fileEntries.Length;
-            return noOfUploadedRingtones;
+            return Directory.GetFiles(path).Length;
         }
         /// <summary>
         /// This rebuilds the combo as: 0 "+ Add new", 1 " Default", 2..N " Tone 1".." Tone N-1",
