@@ -61,7 +61,6 @@ namespace ZENROVIK.UserControls
                     brdrAddButton.Visibility = Visibility.Visible;
                     Contact_name.Source = new BitmapImage(new Uri(default_image));
 
-                    var selectedItem = e.AddedItems[0];
                     CallHistory selectedCallLogsItem = e.AddedItems[0] as CallHistory;
 
                     numberToCall = selectedCallLogsItem.Number;
@@ -354,7 +353,6 @@ namespace ZENROVIK.UserControls
             try
             {
                 CallHistory callHistoryData = new CallHistory() { Number = contactNumber, Name = contactName, Direction = Convert.ToString(direction), Duration = Convert.ToString(duration) };
-                DateTime systemDateTime = DateTime.Now;
                 // The timestamp is the local time at the moment of logging, in
                 // GlobalVariables.TRIALDATEFORMAT.
                 callHistoryData.Date = DateTime.Now.ToString(GlobalVariables.TRIALDATEFORMAT);
@@ -396,13 +394,13 @@ namespace ZENROVIK.UserControls
                 btnAll.Background = Application.Current.Resources["WhiteBrush"] as SolidColorBrush;
                 btnMissed.Background = Application.Current.Resources["LightGrayBrush"] as SolidColorBrush;
 
-                List<CallHistory> missedCallLogs = CallHistoryViewModel.GetAllCallLogs().OrderByDescending(c => c.CallHistoryId).ToList();
-                if (missedCallLogs != null && missedCallLogs.Count > 0)
+                List<CallHistory> callLogs = CallHistoryViewModel.GetAllCallLogs().OrderByDescending(c => c.CallHistoryId).ToList();
+                if (callLogs != null && callLogs.Count > 0)
                 {
                     grdDetails.Visibility = Visibility.Visible;
                     lblMessage.Visibility = Visibility.Collapsed;
                     lvCallLogs.ItemsSource = null;
-                    lvCallLogs.ItemsSource = missedCallLogs;
+                    lvCallLogs.ItemsSource = callLogs;
                     lvCallLogs.SelectedIndex = 0;
                 }
                 else
