@@ -122,11 +122,11 @@ namespace ZENROVIK.UserControls
                     Int32 LampStateSV9 = Convert.ToInt32(ColorPattern[1]);
                     // The default of 8 lies outside the colour cases 0-7, so a two-field status on
                     // SV9100/SV9300 falls to the gradient default.
-                    Int32 LampStateSV9500 = 8;
+                    Int32 LampColorCode = 8;
 
                     if (ColorPattern.Count() > 2)
                     {
-                        LampStateSV9500 = Convert.ToInt32(ColorPattern[2]);
+                        LampColorCode = Convert.ToInt32(ColorPattern[2]);
                     }
                     // Only the category of period is used below: 0 means off, 500 means steady,
                     // and any other positive value means blink. Every blink runs at the same 0.7 s
@@ -185,7 +185,7 @@ namespace ZENROVIK.UserControls
                         }
                         else
                         {
-                            switch (LampStateSV9500)
+                            switch (LampColorCode)
                             {
                                 case 0:
                                     //CYAN
@@ -324,7 +324,7 @@ namespace ZENROVIK.UserControls
                         statusStoryboard.RepeatBehavior = RepeatBehavior.Forever;
                         statusStoryboard.Duration = new Duration(TimeSpan.FromSeconds(0.7));
 
-                        DoubleAnimation startTimeAnimation = new DoubleAnimation
+                        DoubleAnimation opacityAnimation = new DoubleAnimation
                         {
                             From = 1,
                             To = 0,
@@ -332,9 +332,9 @@ namespace ZENROVIK.UserControls
                             Duration = statusStoryboard.Duration
                         };
 
-                        Storyboard.SetTarget(startTimeAnimation, grdMain);
-                        Storyboard.SetTargetProperty(startTimeAnimation, new PropertyPath("Opacity"));
-                        statusStoryboard.Children.Add(startTimeAnimation);
+                        Storyboard.SetTarget(opacityAnimation, grdMain);
+                        Storyboard.SetTargetProperty(opacityAnimation, new PropertyPath("Opacity"));
+                        statusStoryboard.Children.Add(opacityAnimation);
                         statusStoryboard.Begin();
                     }
                     else if (period == 500)
