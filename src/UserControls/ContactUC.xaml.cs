@@ -176,9 +176,8 @@ namespace ZENROVIK.UserControls
             try
             {
                 TextBlock lbl = sender as TextBlock;
-                string phone = null;
                 // Keeps only digits and '+', e.g. "+1 (555) 010-2000" becomes "+15550102000".
-                phone = System.Text.RegularExpressions.Regex.Replace(lbl.Text, "[^0-9+]", "");
+                string phone = System.Text.RegularExpressions.Regex.Replace(lbl.Text, "[^0-9+]", "");
 
                 Logger.Log(LogLevel.Debug, "..Call made to number:" + phone.Trim(), " ", nameof(ContactDetail_MouseLeftButtonUp));
                 Logger.Log(LogLevel.Warning, "Enable Emergency Calling:" + App.ActiveAccount.EnableEmergencyCalling.ToString(), " ", nameof(ContactDetail_MouseLeftButtonUp));
@@ -322,8 +321,7 @@ namespace ZENROVIK.UserControls
         {
             try
             {
-                List<Contact> list = new List<Contact>();
-                list = ContactViewModel.GetAllContacts().OrderBy(c => c.FirstName).ToList();
+                List<Contact> list = ContactViewModel.GetAllContacts().OrderBy(c => c.FirstName).ToList();
                 if (list != null && list.Count > 0)
                 {
                     // Clearing first makes the ListView drop the previous list before the new one
