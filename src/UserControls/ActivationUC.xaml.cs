@@ -215,7 +215,7 @@ namespace ZENROVIK.UserControls
 
             AddOn_Menu.Items.Clear();
             int i = 0;
-            foreach (string str in AddOn_List)
+            foreach (string addOnName in AddOn_List)
             {
                 // Index 6 ("Notification") has no branch below, so it always keeps this icon
                 // whatever the account holds.
@@ -224,7 +224,7 @@ namespace ZENROVIK.UserControls
                 MenuItem item = new MenuItem();
 
                 item.Name = "AddOn" + i;
-                item.Header = str.ToString();
+                item.Header = addOnName;
 
                 Image myImage = new Image();
 
