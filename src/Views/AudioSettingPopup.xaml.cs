@@ -136,7 +136,7 @@ namespace ZENROVIK.Views
 
         private void refreshList_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Utils.SendEventToWrapper(1032);
+            Utils.SendEventToWrapper(BizRTC.AUDIO_OUTPUT_DEVICE);
             MessageBox.Show("Device list updated sucessfully", "Confirmation", MessageBoxButton.OK);
             cmbRingingDevice.SelectedIndex = 0;
             cmbRingingDevice.IsEnabled = true;
@@ -277,7 +277,7 @@ namespace ZENROVIK.Views
 
         private void refreshOutputAudioList_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Utils.SendEventToWrapper(1032);
+            Utils.SendEventToWrapper(BizRTC.AUDIO_OUTPUT_DEVICE);
             MessageBox.Show("Output Audio Device list updated sucessfully", "Confirmation", MessageBoxButton.OK);
             OutputAudioDevice.SelectedIndex = 0;
             OutputAudioDevice.IsEnabled = true;
@@ -285,7 +285,7 @@ namespace ZENROVIK.Views
 
         private void refreshInputAudioList_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Utils.SendEventToWrapper(1033);
+            Utils.SendEventToWrapper(BizRTC.AUDIO_INPUT_DEVICE);
             MessageBox.Show("Input Audio Device list updated sucessfully", "Confirmation", MessageBoxButton.OK);
             InputAudioDevice.SelectedIndex = 0;
             InputAudioDevice.IsEnabled = true;
