@@ -375,19 +375,19 @@ namespace ZENROVIK.Views
                                         // Assigning SelectedValue selects the item whose Key
                                         // equals the stored text. If no item matches, the box has
                                         // no selection.
-                                        cmbSipTransport1.SelectedValue = (string)strArrayTransports[i];
+                                        cmbSipTransport1.SelectedValue = strArrayTransports[i];
 
                                         break;
                                     case 1:
-                                        cmbSipTransport2.SelectedValue = (string)strArrayTransports[i];
+                                        cmbSipTransport2.SelectedValue = strArrayTransports[i];
 
                                         break;
                                     case 2:
-                                        cmbSipTransport3.SelectedValue = (string)strArrayTransports[i];
+                                        cmbSipTransport3.SelectedValue = strArrayTransports[i];
 
                                         break;
                                     case 3:
-                                        cmbSipTransport4.SelectedValue = (string)strArrayTransports[i];
+                                        cmbSipTransport4.SelectedValue = strArrayTransports[i];
 
                                         break;
                                     default:
