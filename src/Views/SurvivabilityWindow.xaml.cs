@@ -23,7 +23,7 @@ namespace ZENROVIK.Views
 
         /// <summary>
         /// Builds the window for one account. InitializeComponent must run before setList, which
-        /// writes into the named controls. currentServer must run after setList, because it reads
+        /// writes into the named controls. lockCurrentServerRow must run after setList, because it reads
         /// the Active markers that setList sets through updateCurrentServre.
         /// </summary>
         public SurvivabilityWindow(int? AccountId)
@@ -33,7 +33,7 @@ namespace ZENROVIK.Views
             var account = AccountViewModel.GetAccountById(currentAccountId);
             InitializeComponent();
             setList(account);
-            currentServer();
+            lockCurrentServerRow();
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace ZENROVIK.Views
         /// Locks every control of the row whose Active marker is showing, so the server in use
         /// can't be edited here. updateCurrentServre shows at most one marker.
         /// </summary>
-        private void currentServer()
+        private void lockCurrentServerRow()
         {
             if (tbActive1.Visibility == Visibility.Visible)
             {
