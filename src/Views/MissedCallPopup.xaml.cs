@@ -72,16 +72,16 @@ namespace ZENROVIK.Views
             #region " // HIDE DIALER PANEL "
             
             ((((System.Windows.Application.Current.MainWindow as MainWindow).spContacts.Children[0] as System.Windows.Controls.Image)).Source) = new BitmapImage(new Uri("/Images/ic_contacts_Inactive.png", UriKind.Relative));
-            ((((System.Windows.Application.Current.MainWindow as MainWindow).spContacts.Children[1] as System.Windows.Controls.TextBlock)).Foreground) = (Brush)(System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush);
+            ((((System.Windows.Application.Current.MainWindow as MainWindow).spContacts.Children[1] as System.Windows.Controls.TextBlock)).Foreground) = System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush;
 
             (((System.Windows.Application.Current.MainWindow as MainWindow).spDialer.Children[0] as System.Windows.Controls.Image)).Source = new BitmapImage(new Uri("/Images/dialpadicon_Inactive.png", UriKind.Relative));
-            (((System.Windows.Application.Current.MainWindow as MainWindow).spDialer.Children[1] as System.Windows.Controls.TextBlock)).Foreground = (Brush)(System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush);
+            (((System.Windows.Application.Current.MainWindow as MainWindow).spDialer.Children[1] as System.Windows.Controls.TextBlock)).Foreground = System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush;
 
             (((System.Windows.Application.Current.MainWindow as MainWindow).spLogs.Children[0] as System.Windows.Controls.Image)).Source = new BitmapImage(new Uri("/Images/ic_history.png", UriKind.Relative));
-            (((System.Windows.Application.Current.MainWindow as MainWindow).spLogs.Children[1] as System.Windows.Controls.TextBlock)).Foreground = (Brush)(System.Windows.Application.Current.Resources["BlackBrush"] as System.Windows.Media.SolidColorBrush);
+            (((System.Windows.Application.Current.MainWindow as MainWindow).spLogs.Children[1] as System.Windows.Controls.TextBlock)).Foreground = System.Windows.Application.Current.Resources["BlackBrush"] as System.Windows.Media.SolidColorBrush;
 
             ((((System.Windows.Application.Current.MainWindow as MainWindow).spActivation.Children[0] as System.Windows.Controls.Image)).Source) = new BitmapImage(new Uri("/Images/activation_Inactive.png", UriKind.Relative));
-            (((System.Windows.Application.Current.MainWindow as MainWindow).spActivation.Children[1] as System.Windows.Controls.TextBlock)).Foreground = (Brush)(System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush);
+            (((System.Windows.Application.Current.MainWindow as MainWindow).spActivation.Children[1] as System.Windows.Controls.TextBlock)).Foreground = System.Windows.Application.Current.Resources["GrayBrush"] as System.Windows.Media.SolidColorBrush;
 
             ((((System.Windows.Application.Current.MainWindow as MainWindow).spSettings.Children[0] as System.Windows.Controls.Image)).Source) = new BitmapImage(new Uri("/Images/setting_Inactive.png", UriKind.Relative));
 
