@@ -22,7 +22,7 @@ namespace ZENROVIK.Views
         {
             Interval = TimeSpan.FromSeconds(App.ActiveAccount.LocationSelectionTimeout)
         };
-        public bool flag = false;
+        public bool isLocationSelected = false;
         private UIInfo_Wrapper objUIInfo;
         private LineData lineData;
         private CommunicationEngine communicationEngine;
@@ -47,37 +47,37 @@ namespace ZENROVIK.Views
                     rowDef1.Height = new GridLength(1, GridUnitType.Auto);
                     MainGrid.RowDefinitions.Add(rowDef1);
 
-                    Button num = new Button();
+                    Button locationButton = new Button();
                     int colonIndex = ArrayEmergencyPKeyList[i].IndexOf(':');
                     Logger.Log(LogLevel.Debug, "ArrayEmergencyPKeyList[i]" + ArrayEmergencyPKeyList[i]);
                     int length = ArrayEmergencyPKeyList[i].Length - colonIndex - 1;
                     Logger.Log(LogLevel.Debug, "length" + length);
                     Logger.Log(LogLevel.Debug, "colonIndex" + colonIndex);
-                    num.Content = ArrayEmergencyPKeyList[i].Substring(colonIndex + 1, length);
-                    num.Tag = ArrayEmergencyPKeyList[i].Substring(0, colonIndex);
-                    num.Height = 30;
-                    num.Margin = new Thickness(3);
-                    num.FontWeight = FontWeights.DemiBold;
-                    num.Click += poly_MouseDown;
-                    MainGrid.Children.Add(num);
-                    Grid.SetRow(num, i + 1);
-                    Grid.SetColumn(num, 0);
-                    Grid.SetColumnSpan(num, 2);
+                    locationButton.Content = ArrayEmergencyPKeyList[i].Substring(colonIndex + 1, length);
+                    locationButton.Tag = ArrayEmergencyPKeyList[i].Substring(0, colonIndex);
+                    locationButton.Height = 30;
+                    locationButton.Margin = new Thickness(3);
+                    locationButton.FontWeight = FontWeights.DemiBold;
+                    locationButton.Click += locationButton_Click;
+                    MainGrid.Children.Add(locationButton);
+                    Grid.SetRow(locationButton, i + 1);
+                    Grid.SetColumn(locationButton, 0);
+                    Grid.SetColumnSpan(locationButton, 2);
                 }
                 RowDefinition rowDefd = new RowDefinition();
                 rowDefd.Height = new GridLength(1, GridUnitType.Auto);
                 MainGrid.RowDefinitions.Add(rowDefd);
-                Button n = new Button();
-                n.Content = "Dismiss";
-                n.Height = 30;
-                n.Margin = new Thickness(3);
-                n.FontWeight = FontWeights.DemiBold;
-                n.Foreground = Brushes.Red;
-                n.Click += Dismissbtn_Click;
-                MainGrid.Children.Add(n);
-                Grid.SetRow(n, ArrayEmergencyPKeyList.Length + 1);
-                Grid.SetColumn(n, 0);
-                Grid.SetColumnSpan(n, 10);
+                Button dismissButton = new Button();
+                dismissButton.Content = "Dismiss";
+                dismissButton.Height = 30;
+                dismissButton.Margin = new Thickness(3);
+                dismissButton.FontWeight = FontWeights.DemiBold;
+                dismissButton.Foreground = Brushes.Red;
+                dismissButton.Click += Dismissbtn_Click;
+                MainGrid.Children.Add(dismissButton);
+                Grid.SetRow(dismissButton, ArrayEmergencyPKeyList.Length + 1);
+                Grid.SetColumn(dismissButton, 0);
+                Grid.SetColumnSpan(dismissButton, 10);
 
                 if (App.ActiveAccount.LocationSelectionTimeout > 0)
                 {
@@ -86,7 +86,7 @@ namespace ZENROVIK.Views
                     {
                         timer.Stop();
                         pressPkey(App.ActiveAccount.DefaultEmergencyPkeyIndex);
-                        if(!flag)
+                        if(!isLocationSelected)
                         {
                             Close();
 
@@ -113,17 +113,17 @@ namespace ZENROVIK.Views
                 Grid.SetColumn(Dialbtn, 0);
                 Grid.SetColumnSpan(Dialbtn, 10);
 
-                Button n = new Button();
-                n.Content = "Dismiss";
-                n.Height = 30;
-                n.Margin = new Thickness(115, 10, 10, 10);
-                n.FontWeight = FontWeights.DemiBold;
-                n.Click += Dismiss_button_Click;
-                n.Foreground = new SolidColorBrush(Colors.Red);
-                MainGrid.Children.Add(n);
-                Grid.SetRow(n, 1);
-                Grid.SetColumn(n, 0);
-                Grid.SetColumnSpan(n, 10);
+                Button dismissButton = new Button();
+                dismissButton.Content = "Dismiss";
+                dismissButton.Height = 30;
+                dismissButton.Margin = new Thickness(115, 10, 10, 10);
+                dismissButton.FontWeight = FontWeights.DemiBold;
+                dismissButton.Click += Dismiss_button_Click;
+                dismissButton.Foreground = new SolidColorBrush(Colors.Red);
+                MainGrid.Children.Add(dismissButton);
+                Grid.SetRow(dismissButton, 1);
+                Grid.SetColumn(dismissButton, 0);
+                Grid.SetColumnSpan(dismissButton, 10);
                 if (App.ActiveAccount.LocationSelectionTimeout > 0)
                 {
                     timer.Start();
@@ -131,7 +131,7 @@ namespace ZENROVIK.Views
                     {
                         timer.Stop();
                         pressPkey(App.ActiveAccount.DefaultEmergencyPkeyIndex);
-                        if (!flag)
+                        if (!isLocationSelected)
                         {
                             DialUsingIPnetwork();
                             Close();
@@ -155,11 +155,11 @@ namespace ZENROVIK.Views
                 timer.Stop();
             }
         }
-        private void poly_MouseDown(object sender, RoutedEventArgs e)
+        private void locationButton_Click(object sender, RoutedEventArgs e)
         {
             int bId = Convert.ToInt32(((Button)sender).Tag);
             pressPkey(bId);
-            flag = true;
+            isLocationSelected = true;
             Close();
         }
         private void Dismissbtn_Click(object sender, RoutedEventArgs e)
