@@ -35,18 +35,18 @@ namespace ZENROVIK.Views
                 stackPanel.Orientation = Orientation.Horizontal;
                 Image img = new Image();
                 string fileName = "ic_emergency_call.png";
-                char temp = ArrayStringEmergencyCallList[i][ArrayStringEmergencyCallList[i].Length - 1];
-                Logger.Log(LogLevel.Debug, "temp" + temp, "EmergencyCallList");
+                char emergencyType = ArrayStringEmergencyCallList[i][ArrayStringEmergencyCallList[i].Length - 1];
+                Logger.Log(LogLevel.Debug, "temp" + emergencyType, "EmergencyCallList");
 
-                if (temp == '1')
+                if (emergencyType == '1')
                 {
                     fileName = "ic_police.png";
                 }
-                else if (temp == '2')
+                else if (emergencyType == '2')
                 {
                     fileName = "ic_medical.png";
                 }
-                else if (temp == '3')
+                else if (emergencyType == '3')
                 {
                     fileName = "ic_fire.png";
                 }
