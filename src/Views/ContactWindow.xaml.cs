@@ -203,20 +203,20 @@ namespace ZENROVIK.Views
                             {
                                 Directory.CreateDirectory(IMAGE_FILE_PATH);
                             }
-                    string filenames = Path.GetFileNameWithoutExtension(dlg1.FileName);
+                    string nameWithoutExtension = Path.GetFileNameWithoutExtension(dlg1.FileName);
                     // IMAGE_FILE_PATH is joined by plain concatenation, so it must end with a
                     // directory separator.
                     string path = (IMAGE_FILE_PATH + dlg1.SafeFileName);
                     string sfilename = dlg1.SafeFileName;
-                    string fileName = Path.GetDirectoryName(path);
+                    string directory = Path.GetDirectoryName(path);
                     string extension = Path.GetExtension(dlg1.FileName);
                     // On a name clash, a random non-negative number goes before the extension,
                     // e.g. "photo.jpg" becomes "photo1234567.jpg". File.Copy does not overwrite,
                     // so a repeat clash throws and is logged below.
                     if (File.Exists(IMAGE_FILE_PATH + sfilename))
                     {
-                        var ramdom = new Random();
-                        filename = Path.Combine(fileName, filenames + ramdom.Next() + extension);
+                        var random = new Random();
+                        filename = Path.Combine(directory, nameWithoutExtension + random.Next() + extension);
                         txtpath.Text = filename;
                         File.Copy(dlg1.FileName, filename);
                         Imagecontact.Source = new BitmapImage(new Uri(filename));
@@ -224,9 +224,9 @@ namespace ZENROVIK.Views
                     else
                     {
                         txtpath.Text = path;
-                        File.Copy(dlg1.FileName,IMAGE_FILE_PATH+ filenames + extension);
+                        File.Copy(dlg1.FileName,IMAGE_FILE_PATH+ nameWithoutExtension + extension);
 
-                        Imagecontact.Source = new BitmapImage(new Uri(IMAGE_FILE_PATH + filenames + extension));
+                        Imagecontact.Source = new BitmapImage(new Uri(IMAGE_FILE_PATH + nameWithoutExtension + extension));
                     }
 
                 }
