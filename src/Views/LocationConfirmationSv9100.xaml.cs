@@ -20,20 +20,20 @@ namespace ZENROVIK.Views
 
         private void btnConfirm_Click(object sender, RoutedEventArgs e)
         {
-            int subnetIndex = -1;
-            subnetIndex = App.currentActiveAccount.chServer.IndexOf(':');
+            int colonIndex = -1;
+            colonIndex = App.currentActiveAccount.chServer.IndexOf(':');
 
-            String subnetNumber = "";
-            if (subnetIndex != -1)
+            String serverHost = "";
+            if (colonIndex != -1)
             {
-                subnetNumber = App.currentActiveAccount.chServer.Substring(0, subnetIndex);
+                serverHost = App.currentActiveAccount.chServer.Substring(0, colonIndex);
             }
             else
             {
-                subnetNumber = App.currentActiveAccount.chServer;
+                serverHost = App.currentActiveAccount.chServer;
             }
 
-            string url = "https://" + subnetNumber;
+            string url = "https://" + serverHost;
             Logger.Log(LogLevel.Warning, ("sv9100 URI ::" + url), this.GetType().Name);
             Process.Start(url);
             Close();
