@@ -16,9 +16,9 @@ namespace ZENROVIK.Views
             InitializeComponent();
             var popupwindow = Application.Current.Windows.OfType<DialerUC>().LastOrDefault();
             double Screenwidth = SystemParameters.PrimaryScreenWidth;
-            double popupLeft = Application.Current.MainWindow.Left;
-            double mainWindowDimension = Application.Current.MainWindow.Width;
-            if ((Width + popupLeft + mainWindowDimension) > Screenwidth)
+            double mainWindowLeft = Application.Current.MainWindow.Left;
+            double mainWindowWidth = Application.Current.MainWindow.Width;
+            if ((Width + mainWindowLeft + mainWindowWidth) > Screenwidth)
             {
                 Top = Application.Current.MainWindow.Top + 650;
                 Left = Application.Current.MainWindow.Left - 600;
