@@ -32,7 +32,7 @@ namespace ZENROVIK.Views
                 cmbRingingDevice.Items.Add(account.RINGING_DEVICE);
                 for (int i = 0; i < cmbRingingDevice.Items.Count; i++)
                 {
-                    if (account.RINGING_DEVICE.ToString() == cmbRingingDevice.Items[i].ToString())
+                    if (account.RINGING_DEVICE == cmbRingingDevice.Items[i].ToString())
                     {
                         cmbRingingDevice.SelectedIndex = i;
                     }
@@ -52,7 +52,7 @@ namespace ZENROVIK.Views
                 OutputAudioDevice.Items.Add(account.AudioDevice);
                 for (int i = 0; i < OutputAudioDevice.Items.Count; i++)
                 {
-                    if (account.AudioDevice.ToString() == OutputAudioDevice.Items[i].ToString())
+                    if (account.AudioDevice == OutputAudioDevice.Items[i].ToString())
                     {
                         OutputAudioDevice.SelectedIndex = i;
                     }
@@ -72,7 +72,7 @@ namespace ZENROVIK.Views
                 InputAudioDevice.Items.Add(account.InputAudioDevice);
                 for (int i = 0; i < InputAudioDevice.Items.Count; i++)
                 {
-                    if (account.InputAudioDevice.ToString() == InputAudioDevice.Items[i].ToString())
+                    if (account.InputAudioDevice == InputAudioDevice.Items[i].ToString())
                     {
                         InputAudioDevice.SelectedIndex = i;
                     }
