@@ -88,7 +88,7 @@ namespace ZENROVIK.UserControls
         private bool onDss59 = false;
         private bool onDss60 = false;
 
-        private System.Windows.Media.Animation.ObjectAnimationUsingKeyFrames obj = new System.Windows.Media.Animation.ObjectAnimationUsingKeyFrames();
+        private System.Windows.Media.Animation.ObjectAnimationUsingKeyFrames animation = new System.Windows.Media.Animation.ObjectAnimationUsingKeyFrames();
         private System.Windows.Media.Animation.DiscreteObjectKeyFrame frame = new System.Windows.Media.Animation.DiscreteObjectKeyFrame();
         /// <summary>
         /// Every colour starts at 0, which equals OFF, so each key begins unlit until a state is
@@ -109,15 +109,15 @@ namespace ZENROVIK.UserControls
             // Only the primary screen's width is checked, so placement assumes the main window
             // sits on that screen. Application.Current.MainWindow must already exist when this
             // window is built.
-            double x = SystemParameters.PrimaryScreenWidth;
-            double posX = (double)Application.Current.MainWindow.Left;
-            double y = Application.Current.MainWindow.Width;
+            double screenWidth = SystemParameters.PrimaryScreenWidth;
+            double mainLeft = Application.Current.MainWindow.Left;
+            double mainWidth = Application.Current.MainWindow.Width;
 
             // If the panel would run past the right edge of the screen, it docks to the left. For
             // example, with a panel width of 400, main Left 1200 and main Width 460, the sum is
             // 2060, which exceeds 1920, so the panel docks left. If Width is NaN, the comparison
             // is false and the panel docks right.
-            if ((this.Width + posX + y) > x)
+            if ((this.Width + mainLeft + mainWidth) > screenWidth)
             {
                 RightDSS.Visibility = System.Windows.Visibility.Hidden; //Set Arrow Left
               //Setting Position of DSS
@@ -144,7 +144,7 @@ namespace ZENROVIK.UserControls
           
 
             // Once started, the shared animation repeats until it is stopped.
-            obj.RepeatBehavior = System.Windows.Media.Animation.RepeatBehavior.Forever;
+            animation.RepeatBehavior = System.Windows.Media.Animation.RepeatBehavior.Forever;
         }
 
         public void Window_LocationChanged(object sender, EventArgs e)
