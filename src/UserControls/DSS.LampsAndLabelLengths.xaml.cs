@@ -127,19 +127,13 @@ namespace ZENROVIK.UserControls
                 redLampArray[i] = Convert.ToInt32(dssKeysRedLamp[i]);
                 otherLampArray[i] = Convert.ToInt32(dssKeyOtherLamp[i]);
 
-                int redLampConverted = 0;
-                int otherLampConverted = 0;
-                int keyNo = 0;
-
                 // Key numbers are one-based, so index 0 is key 1 and index 9 is key 10.
-                keyNo = i + 1;
-                redLampConverted = redLampArray[i];
-                otherLampConverted = otherLampArray[i];
+                int keyNo = i + 1;
 
                 // Keys are passed on one at a time in index order. If a conversion throws partway,
                 // the keys before it already have the new lamp state and the rest keep the old
                 // one.
-                updateLamp(redLampConverted, otherLampConverted, keyNo);
+                updateLamp(redLampArray[i], otherLampArray[i], keyNo);
             }
         }
 
