@@ -11,18 +11,18 @@ namespace ZENROVIK.UserControls
     public partial class DSS : Window
     {
         /// <summary>
-        /// Replaces entry number dssLabel in the key names, counting from 0, e.g. "a,b,c" with
-        /// dssLabel 2 and "X" gives "a,b,X". Entry 0 is never changed.
+        /// Replaces entry number labelNo in the key names, counting from 0, e.g. "a,b,c" with
+        /// labelNo 2 and "X" gives "a,b,X". Entry 0 is never changed.
         /// </summary>
-        public static void dssLabel(int dssLabel, string labelName)
+        public static void dssLabel(int labelNo, string labelName)
         {
             String[] words = App.ActiveAccount.MLC_DSS_Key_Name.Split(',');
             String sentance = null;
-            // A dssLabel outside 1..NO_OF_FKEY leaves the list as it was; the list must hold more
-            // than dssLabel entries or the write throws.
+            // A labelNo outside 1..NO_OF_FKEY leaves the list as it was; the list must hold more
+            // than labelNo entries or the write throws.
             for (int i = 1; i <= NO_OF_FKEY; i++)
             {
-                if (i == dssLabel)
+                if (i == labelNo)
                 {
                     if (labelName == " " || labelName == null)
                     {
@@ -41,7 +41,7 @@ namespace ZENROVIK.UserControls
             {
                 App.ActiveAccount.MLC_DSS_Key_Name = null;
             }
-            App.ActiveAccount.MLC_DSS_Key_Name = Convert.ToString(sentance);
+            App.ActiveAccount.MLC_DSS_Key_Name = sentance;
         }
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
