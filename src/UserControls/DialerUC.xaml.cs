@@ -1341,7 +1341,7 @@ namespace ZENROVIK.UserControls
                     {
                         case TRANSFER:
                             Uri fTransferImage;
-                            if ((int)fKeysLamp[1] == 0)
+                            if ((int)fKeysLamp[TRANSFER] == 0)
                             {
                                 fTransferImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_left.png", UriKind.Absolute);
                                 spTransferButton.Background = new ImageBrush(new BitmapImage(fTransferImage));
@@ -1356,7 +1356,7 @@ namespace ZENROVIK.UserControls
                             break;
                         case HOLD:
                             Uri fHoldImage;
-                            if ((int)fKeysLamp[4] == 0)
+                            if ((int)fKeysLamp[HOLD] == 0)
                             {
                                 fHoldImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_hold.png", UriKind.Absolute);
                                 spHoldButton.Background = new ImageBrush(new BitmapImage(fHoldImage));
@@ -1371,7 +1371,7 @@ namespace ZENROVIK.UserControls
                             break;
                         case RECALL:
                             Uri fRecallKeyImage;
-                            if ((int)fKeysLamp[5] == 0)
+                            if ((int)fKeysLamp[RECALL] == 0)
                             {
                                 fRecallKeyImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_left.png", UriKind.Absolute);
                                 spRecallButton.Background = new ImageBrush(new BitmapImage(fRecallKeyImage));
@@ -1387,13 +1387,13 @@ namespace ZENROVIK.UserControls
                         case FEATURE:
 
                             Uri fFeatureKeyImage;
-                            if ((int)fKeysLamp[6] == 0)
+                            if ((int)fKeysLamp[FEATURE] == 0)
                             {
                                 fFeatureKeyImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle.png", UriKind.Absolute);
                                 spFeatureButton.Background = new ImageBrush(new BitmapImage(fFeatureKeyImage));
                                 isFeatureOn = false;
                             }
-                            else if ((int)fKeysLamp[6] == 1)
+                            else if ((int)fKeysLamp[FEATURE] == 1)
                             {
                                 fFeatureKeyImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle_on.png", UriKind.Absolute);
                                 spFeatureButton.Background = new ImageBrush(new BitmapImage(fFeatureKeyImage));
@@ -1404,14 +1404,14 @@ namespace ZENROVIK.UserControls
                         case ANSWER:
                             displayAnswerKey.Stop();
                             Uri fAnsweImage;
-                            if ((int)fKeysLamp[7] == 0)
+                            if ((int)fKeysLamp[ANSWER] == 0)
                             {
                                 fAnsweImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle.png", UriKind.Absolute);
                                 spAnswerButton.Background = new ImageBrush(new BitmapImage(fAnsweImage));
                                 isAnswerOn = false;
 
                             }
-                            else if ((int)fKeysLamp[7] == 1)
+                            else if ((int)fKeysLamp[ANSWER] == 1)
                             {
                                 fAnsweImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_middle_on.png", UriKind.Absolute);
                                 spAnswerButton.Background = new ImageBrush(new BitmapImage(fAnsweImage));
@@ -1425,13 +1425,13 @@ namespace ZENROVIK.UserControls
                             break;
                         case SPEAKER:
                             Uri fSpeakerKeyImage;
-                            if ((int)fKeysLamp[8] == 0)
+                            if ((int)fKeysLamp[SPEAKER] == 0)
                             {
                                 fSpeakerKeyImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_right.png", UriKind.Absolute);
                                 spSpeakerButton.Background = new ImageBrush(new BitmapImage(fSpeakerKeyImage));
                                 isSpeakerOn = false;
                             }
-                            else if ((int)fKeysLamp[8] == 1)
+                            else if ((int)fKeysLamp[SPEAKER] == 1)
                             {
                                 fSpeakerKeyImage = new Uri("pack://application:,,,/Images/ic_caltetix_fkey_right_on.png", UriKind.Absolute);
                                 spSpeakerButton.Background = new ImageBrush(new BitmapImage(fSpeakerKeyImage));
