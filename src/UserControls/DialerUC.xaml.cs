@@ -2208,9 +2208,9 @@ namespace ZENROVIK.UserControls
             }
 
             if (isCallRecordingOn)
-                Utils.SendEventToWrapper(955);
+                Utils.SendEventToWrapper(BizRTC.CLIENT_CALLRECORDING_ON);
             else
-                Utils.SendEventToWrapper(956);
+                Utils.SendEventToWrapper(BizRTC.CLIENT_CALLRECORDING_OFF);
         }
 
         private void brdrCallRecording_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -2230,7 +2230,7 @@ namespace ZENROVIK.UserControls
                     Logger.Log(LogLevel.Info, "Is Call Recording  ::  False", this.GetType().Name);
                     imgRecordingOn.Visibility = Visibility.Visible;
                     imgRecordingOff.Visibility = Visibility.Hidden;
-                    Utils.SendEventToWrapper(955);
+                    Utils.SendEventToWrapper(BizRTC.CLIENT_CALLRECORDING_ON);
                     Settings.Default.IsCallRecording = true; Settings.Default.Save();
                 }
                 else
@@ -2238,7 +2238,7 @@ namespace ZENROVIK.UserControls
                     Logger.Log(LogLevel.Info, "Is Call Recording  ::  True", this.GetType().Name);
                     imgRecordingOff.Visibility = Visibility.Visible;
                     imgRecordingOn.Visibility = Visibility.Hidden;
-                    Utils.SendEventToWrapper(956);
+                    Utils.SendEventToWrapper(BizRTC.CLIENT_CALLRECORDING_OFF);
                     Settings.Default.IsCallRecording = false; Settings.Default.Save();
                 }
             }
