@@ -1801,7 +1801,7 @@ namespace ZENROVIK.UserControls
                             {
                                 lblDisplayLine1.Text = GlobalVariables.displayString_Line1 + GlobalVariables.strPos + strDisplayTime;
                             }
-                            if (lblDisplayLine1.Text.Length < 28)
+                            if (lblDisplayLine1.Text.Length < maxLen)
                             {
                                 remainingSpaces = maxLen - lblDisplayLine1.Text.Length;
                                 for (int i = 0; i < remainingSpaces; i++)
@@ -1821,7 +1821,7 @@ namespace ZENROVIK.UserControls
                             {
                                 lblDisplayLine2.Text = GlobalVariables.displayString_Line2 + GlobalVariables.strPos + strDisplayTime;
                             }
-                            if (lblDisplayLine2.Text.Length < 28)
+                            if (lblDisplayLine2.Text.Length < maxLen)
                             {
                                 remainingSpaces = maxLen - lblDisplayLine2.Text.Length;
                                 for (int i = 0; i < remainingSpaces; i++)
@@ -1841,7 +1841,7 @@ namespace ZENROVIK.UserControls
                             {
                                 lblDisplayLine3.Text = GlobalVariables.displayString_Line3 + GlobalVariables.strPos + strDisplayTime;
                             }
-                            if (lblDisplayLine3.Text.Length < 28)
+                            if (lblDisplayLine3.Text.Length < maxLen)
                             {
                                 remainingSpaces = maxLen - lblDisplayLine3.Text.Length;
                                 for (int i = 0; i < remainingSpaces; i++)
