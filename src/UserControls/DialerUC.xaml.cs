@@ -1631,8 +1631,7 @@ namespace ZENROVIK.UserControls
             {
                 Logger.Log(LogLevel.Debug, "Update Time     ::::::: ");
                 strDtFormatFromCore = iSIPDataToUI.mDateTimeFormat;
-                string temp = ConvertSysDtFromCoreIntoDotNetCompatible(iSIPDataToUI.mSysDateTime);
-                dtSysDtFromCore = Convert.ToDateTime(temp);
+                dtSysDtFromCore = Convert.ToDateTime(ConvertSysDtFromCoreIntoDotNetCompatible(iSIPDataToUI.mSysDateTime));
                 Logger.Log(LogLevel.Debug, "Update Time   ===== " + dtSysDtFromCore);
             }
             catch (Exception ex)
@@ -1943,13 +1942,13 @@ namespace ZENROVIK.UserControls
 
                         switch (dateTimePos)
                         {
-                            case 1: lblDisplayLine1.Text = (Convert.ToDateTime(dtSysDtFromCore)).ToString(strDtFormatFromCore).ToUpper();
+                            case 1: lblDisplayLine1.Text = dtSysDtFromCore.ToString(strDtFormatFromCore).ToUpper();
                                 break;
-                            case 2: lblDisplayLine2.Text = (Convert.ToDateTime(dtSysDtFromCore)).ToString(strDtFormatFromCore).ToUpper();
+                            case 2: lblDisplayLine2.Text = dtSysDtFromCore.ToString(strDtFormatFromCore).ToUpper();
                                 break;
-                            case 3: lblDisplayLine3.Text = (Convert.ToDateTime(dtSysDtFromCore)).ToString(strDtFormatFromCore).ToUpper();
+                            case 3: lblDisplayLine3.Text = dtSysDtFromCore.ToString(strDtFormatFromCore).ToUpper();
                                 break;
-                            case 4: lblDisplayLine4.Text = (Convert.ToDateTime(dtSysDtFromCore)).ToString(strDtFormatFromCore).ToUpper();
+                            case 4: lblDisplayLine4.Text = dtSysDtFromCore.ToString(strDtFormatFromCore).ToUpper();
                                 break;
                         }
                     }
@@ -2006,7 +2005,7 @@ namespace ZENROVIK.UserControls
             // An open console is raised; a new one is built only when none is open.
             if (GlobalVariables.dssVisibility > 0)
             {
-                Window lastOpened = Application.Current.Windows.OfType<DSS>().LastOrDefault() as Window;
+                Window lastOpened = Application.Current.Windows.OfType<DSS>().LastOrDefault();
                 lastOpened.Topmost = true;
                 if (lastOpened.Topmost == true)
                 {
