@@ -14,30 +14,30 @@ namespace ZENROVIK.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            string temp = string.Empty;
+            string text = string.Empty;
             if (value != null)
             {
                 if (parameter != null && System.Convert.ToString(parameter) == "Contact")
                 {
-                    temp = ((string)value).Length > 0 ? " " : string.Empty;
+                    text = ((string)value).Length > 0 ? " " : string.Empty;
                 }
                 else if (parameter != null && System.Convert.ToString(parameter) == "Account")
                 {
                     if (value == null)
                     {
-                        temp = "Unnamed Account";
+                        text = "Unnamed Account";
                     }
                     else if (System.Convert.ToString(value) == string.Empty)
                     {
-                        temp = "Unnamed Account";
+                        text = "Unnamed Account";
                     }
                     else
                     {
-                        temp = System.Convert.ToString(value);
+                        text = System.Convert.ToString(value);
                     }
                 }
             }
-            return temp;
+            return text;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -52,22 +52,22 @@ namespace ZENROVIK.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            string temp = string.Empty;
+            string text = string.Empty;
             try
             {
                 if (parameter != null && System.Convert.ToString(parameter) == "Contact" && values != null && values.Length == 2)
                 {
                     if (values[0] != null && (string)values[0] != string.Empty)
                     {
-                        temp = System.Convert.ToString(values[0]);
+                        text = System.Convert.ToString(values[0]);
                     }
                     else if (values[1] != null && (string)values[1] != string.Empty)
                     {
-                        temp = string.Empty;
+                        text = string.Empty;
                     }
                     else if (values[1] != null && (string)values[1] == string.Empty)
                     {
-                        temp = "Unnamed Contact";
+                        text = "Unnamed Contact";
                     }
                 }
             }
@@ -75,7 +75,7 @@ namespace ZENROVIK.Converters
             {
                 Logger.LogException("BLANK TO STRING CONVERTER", ex, nameof(Convert));
             }
-            return temp;
+            return text;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

@@ -14,8 +14,8 @@ namespace ZENROVIK.Converters
         {
             if (value != null)
             {
-                short temp = System.Convert.ToInt16(value);
-                return temp == 0 ? 1 : temp;
+                short count = System.Convert.ToInt16(value);
+                return count == 0 ? 1 : count;
             }
             else
             {
