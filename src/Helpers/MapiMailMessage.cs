@@ -300,7 +300,7 @@ namespace ZENROVIK.Helpers
 
                 foreach (object recip in outer)
                 {
-                    Marshal.StructureToPtr(((Recipient)recip).GetInteropRepresentation(), (IntPtr)ptrInt, false);
+                    Marshal.StructureToPtr(((Recipient)recip).GetInteropRepresentation(), ptrInt, false);
                     ptrInt += interopRecipSize;
                 }
             }
@@ -320,7 +320,7 @@ namespace ZENROVIK.Helpers
                     IntPtr ptrInt = _handle;
                     for (int i = 0; i < _count; i++)
                     {
-                        Marshal.DestroyStructure((IntPtr)ptrInt, interopRecipType);
+                        Marshal.DestroyStructure(ptrInt, interopRecipType);
                         ptrInt += interopRecipSize;
                     }
                     //Free the memory

@@ -481,7 +481,7 @@ namespace ZENROVIK.Helpers
                             // playToneByNumber reads it, so this event decides the file prefix and
                             // the number mapping used by later tones.
                             int.TryParse(strData, out BizRTC.serverType_);
-                            ((MainWindow)Application.Current.Windows.Cast<MainWindow>().First()).AppSystemTray();
+                            Application.Current.Windows.Cast<MainWindow>().First().AppSystemTray();
                         }
                         catch (Exception exSVR)
                         {
