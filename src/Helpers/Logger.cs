@@ -20,7 +20,7 @@ namespace ZENROVIK.Helpers
                 return;
             }
 
-            if (App.ActiveAccount.LogLevel == 60000)
+            if (App.ActiveAccount.LogLevel == (int)LogLevel.Off)
             {
                 return;
             }
