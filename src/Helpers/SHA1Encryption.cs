@@ -22,8 +22,6 @@ namespace ZENROVIK.Helpers
             byte[] saltValueBytes = Encoding.UTF8.GetBytes(saltValue);
             byte[] plainTextBytes = Encoding.UTF8.GetBytes(plainText);
 
-            string cipherText = string.Empty;
-
             //Generate the key from a password and salt
             using (PasswordDeriveBytes password = new PasswordDeriveBytes(passPhrase, saltValueBytes, hashAlgorithm, passwordIterations))
             {
@@ -40,8 +38,7 @@ namespace ZENROVIK.Helpers
                             {
                                 cryptoStream.Write(plainTextBytes, 0, plainTextBytes.Length);
                                 cryptoStream.FlushFinalBlock();
-                                cipherText = Convert.ToBase64String(memoryStream.ToArray());
-                                return cipherText;
+                                return Convert.ToBase64String(memoryStream.ToArray());
                             }
                         }
                     }
