@@ -8,7 +8,7 @@ namespace ZENROVIK.Helpers
     {
         private static bool isStillPlaying;
         private static SoundPlayer ringTonePlayer_;
-        public static bool TrimWavFile(string inPath, string outPath, TimeSpan cutFromStart, TimeSpan cutFromEnd)
+        public static bool TrimWavFile(string inPath, string outPath, TimeSpan cutFromStart, TimeSpan endTime)
         {
             Logger.Log(LogLevel.Debug, ">> inPath :: " + inPath + " outPath :: " + outPath, "", "TrimWavFile");
             bool result = false;
@@ -29,8 +29,8 @@ namespace ZENROVIK.Helpers
                             int startPos = (int)cutFromStart.TotalMilliseconds * bytesPerMillisecond;
                             startPos = startPos - startPos % reader.WaveFormat.BlockAlign;
 
-                            int cutAmt = (int)cutFromEnd.TotalMilliseconds * bytesPerMillisecond;
-                            int endPos = cutAmt - cutAmt % reader.WaveFormat.BlockAlign;
+                            int endOffset = (int)endTime.TotalMilliseconds * bytesPerMillisecond;
+                            int endPos = endOffset - endOffset % reader.WaveFormat.BlockAlign;
 
                             TrimWavFile(reader, writer, startPos, endPos);
                             result = true;
