@@ -160,7 +160,7 @@ namespace ZENROVIK.Helpers
 
         public static bool clearTimer = false;
 
-        public static bool check = false;
+        public static bool talkTimeWithoutHours = false;
 
         public static bool slide = false;
 

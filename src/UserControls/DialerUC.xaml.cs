@@ -1597,7 +1597,7 @@ namespace ZENROVIK.UserControls
             GlobalVariables.position = 0;
             GlobalVariables.line = -1;
             Logger.Log(LogLevel.Debug, "Stop Sucessfully");
-            GlobalVariables.check = false;
+            GlobalVariables.talkTimeWithoutHours = false;
         }
 
         public void clearLine(int line)
@@ -1678,7 +1678,7 @@ namespace ZENROVIK.UserControls
             if (iSIPDataToUI.mTalkTime == "0:0")
             {
                 GlobalVariables.hours = 0;
-                GlobalVariables.check = true;
+                GlobalVariables.talkTimeWithoutHours = true;
                 GlobalVariables.miniute = Convert.ToInt16(time[0]);
                 GlobalVariables.seconds = Convert.ToInt16(time[1]);
             }
@@ -1777,7 +1777,7 @@ namespace ZENROVIK.UserControls
                     GlobalVariables.seconds = App.counter;
                 }
                 string strDisplayTime;
-                if (GlobalVariables.check)
+                if (GlobalVariables.talkTimeWithoutHours)
                 {
                     strDisplayTime = DateTime.Parse(GlobalVariables.hours + ":" + GlobalVariables.miniute + ":" + GlobalVariables.seconds).ToString("mm:ss");
                 }
