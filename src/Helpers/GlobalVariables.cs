@@ -194,7 +194,7 @@ namespace ZENROVIK.Helpers
 
         public static string[] Input_deviceList = new string[10];
 
-        public static string[] list = new string[10];
+        public static string[] lastListedDevices = new string[10];
 
         public static bool videoEnable = true;
 

@@ -112,14 +112,14 @@ namespace ZENROVIK.Views
                 {
                     GlobalVariables.Ringing_deviceList[i] = "Default";
                     cmbRingingDevice.Items.Add(GlobalVariables.Ringing_deviceList[i]);
-                    GlobalVariables.list[i] = GlobalVariables.Ringing_deviceList[i];
+                    GlobalVariables.lastListedDevices[i] = GlobalVariables.Ringing_deviceList[i];
                 }
                 else
                 {
                     if (GlobalVariables.Ringing_deviceList[i] != null)
                     {
                         cmbRingingDevice.Items.Add(GlobalVariables.Ringing_deviceList[i]);
-                        GlobalVariables.list[i] = GlobalVariables.Ringing_deviceList[i];
+                        GlobalVariables.lastListedDevices[i] = GlobalVariables.Ringing_deviceList[i];
                     }
                 }
             }
@@ -253,14 +253,14 @@ namespace ZENROVIK.Views
                 {
                     GlobalVariables.Output_deviceList[i] = "Default";
                     OutputAudioDevice.Items.Add(GlobalVariables.Output_deviceList[i]);
-                    GlobalVariables.list[i] = GlobalVariables.Output_deviceList[i];
+                    GlobalVariables.lastListedDevices[i] = GlobalVariables.Output_deviceList[i];
                 }
                 else
                 {
                     if (GlobalVariables.Output_deviceList[i] != null)
                     {
                         OutputAudioDevice.Items.Add(GlobalVariables.Output_deviceList[i]);
-                        GlobalVariables.list[i] = GlobalVariables.Output_deviceList[i];
+                        GlobalVariables.lastListedDevices[i] = GlobalVariables.Output_deviceList[i];
                     }
                 }
             }
@@ -303,14 +303,14 @@ namespace ZENROVIK.Views
                 {
                     GlobalVariables.Input_deviceList[i] = "Default";
                     InputAudioDevice.Items.Add(GlobalVariables.Input_deviceList[i]);
-                    GlobalVariables.list[i] = GlobalVariables.Input_deviceList[i];
+                    GlobalVariables.lastListedDevices[i] = GlobalVariables.Input_deviceList[i];
                 }
                 else
                 {
                     if (GlobalVariables.Input_deviceList[i] != null)
                     {
                         InputAudioDevice.Items.Add(GlobalVariables.Input_deviceList[i]);
-                        GlobalVariables.list[i] = GlobalVariables.Input_deviceList[i];
+                        GlobalVariables.lastListedDevices[i] = GlobalVariables.Input_deviceList[i];
                     }
                 }
             }
