@@ -211,9 +211,9 @@ namespace ZENROVIK.Helpers
         /// <summary>
         /// Index and label arrays are paired by position, six keys each.
         /// </summary>
-        public static string[] EmergencyPKeyIndex = new string[6];
+        public static string[] EmergencyPKeyIndex = new string[BizRTC.LocationPkeymaxCount];
 
-        public static string[] EmergencyPKeyLabel = new string[6];
+        public static string[] EmergencyPKeyLabel = new string[BizRTC.LocationPkeymaxCount];
 
         public static bool Survivability_Enable = false;
 
