@@ -32,7 +32,7 @@ namespace ZENROVIK.Helpers
         PAUSE_MUSIC = BizRTC.MEDIA_MUSIC_PLAYER_PAUSE,
         PLAY_MUSIC = BizRTC.MEDIA_MUSIC_PLAYER_RESUME,
         /// <summary>HandleTone logs its failures as "1029 Exception".</summary>
-        GETCURRENCYPOSITION = BizRTC.MEDIA_ROUTE_AUDIO,
+        GETCURRENTPOSITION = BizRTC.MEDIA_ROUTE_AUDIO,
         MEDIA_STOPTONE_ALLTONES = BizRTC.MEDIA_STOP_ALL_TONE,
     }
 }

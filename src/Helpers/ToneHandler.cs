@@ -499,7 +499,7 @@ namespace ZENROVIK.Helpers
                     case (Int32)BNBRTCEvent.PAUSE_MUSIC:
                         break;
 
-                    case (Int32)BNBRTCEvent.GETCURRENCYPOSITION:
+                    case (Int32)BNBRTCEvent.GETCURRENTPOSITION:
                         string strDataPosi = (string)data;
                         try
                         {
