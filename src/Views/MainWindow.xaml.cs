@@ -1045,8 +1045,8 @@ namespace ZENROVIK.Views
 
                 if (App.ActiveAccount.Username.Length > 0)
                 {
-                    string version = App.ActiveAccount.Username;     /* Current-Username */
-                    notifycontextmenustrip.Items.Add(version);
+                    string username = App.ActiveAccount.Username;     /* Current-Username */
+                    notifycontextmenustrip.Items.Add(username);
                 }
                 else
                 {
@@ -1282,8 +1282,8 @@ namespace ZENROVIK.Views
             notifycontextmenustrip.Items.RemoveAt(index);
             if (index == 0)
             {
-                string version = App.ActiveAccount.Username;     /* Current-Username */
-                notifycontextmenustrip.Items.Insert(0, notifycontextmenustrip.Items.Add(version));
+                string username = App.ActiveAccount.Username;     /* Current-Username */
+                notifycontextmenustrip.Items.Insert(0, notifycontextmenustrip.Items.Add(username));
             }
         }
 
