@@ -337,7 +337,7 @@ namespace ZENROVIK.Views
         {
             try
             {
-                Utils.SendEventToWrapper(1032);
+                Utils.SendEventToWrapper(BizRTC.AUDIO_OUTPUT_DEVICE);
 
                 StackPanel stackPanel = sender as StackPanel;
                 if (sender != null)
@@ -934,7 +934,7 @@ namespace ZENROVIK.Views
                 // The name lookup can return several names joined by commas; only the first is
                 // shown. The caller falls back to the number, and then to a generic label when the
                 // number is null or empty.
-                string phonename = ContactViewModel.GetNameFromNumber(Convert.ToString(mNumber));
+                string phonename = ContactViewModel.GetNameFromNumber(mNumber);
                 if (phonename != null && phonename.Length > 0)
                 {
 
