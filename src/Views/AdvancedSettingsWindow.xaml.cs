@@ -113,14 +113,12 @@ namespace ZENROVIK.Views
                     {
                         File.Delete(this.zipFile);
                     }
-                    string[] files2 = Directory.GetFiles(GlobalVariables.LOGFOLDERPATH);
-                    bool flag = files2 != null && files2.Count<string>() > 0;
-                    if (flag)
+                    string[] logFiles = Directory.GetFiles(GlobalVariables.LOGFOLDERPATH);
+                    if (logFiles != null && logFiles.Count() > 0)
                     {
-                        string[] array = files2;
-                        for (int i = 0; i < array.Length; i++)
+                        for (int i = 0; i < logFiles.Length; i++)
                         {
-                            string file = array[i];
+                            string file = logFiles[i];
                             // Each delete is tried on its own, so one locked log file does not
                             // stop the others from being removed.
                             try
@@ -134,9 +132,9 @@ namespace ZENROVIK.Views
                     }
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                Logger.LogException("Log File Deleted!", e2, "AdvancedSettingsWindow_Closing", 173);
+                Logger.LogException("Log File Deleted!", ex, "AdvancedSettingsWindow_Closing", 173);
             }
         }
 
@@ -1332,10 +1330,10 @@ namespace ZENROVIK.Views
         {
             try
             {
-                string[] files2 = Directory.GetFiles(GlobalVariables.LOGFOLDERPATH);
+                string[] logFiles = Directory.GetFiles(GlobalVariables.LOGFOLDERPATH);
                 // With no log files, nothing is zipped or mailed and nothing is marked for
                 // cleanup.
-                if (files2 != null && files2.Count() > 0)
+                if (logFiles != null && logFiles.Count() > 0)
                 {
                     // Ticks keep each zip name distinct across repeated sends. Only the latest
                     // name is kept for deletion on close.
@@ -1348,7 +1346,7 @@ namespace ZENROVIK.Views
                         // AES-128.
                         zip.Encryption = EncryptionAlgorithm.WinZipAes128;
 
-                        foreach (var file in files2)
+                        foreach (var file in logFiles)
                         {
                             // An empty archive path puts each log at the root of the zip, without
                             // its folder.
