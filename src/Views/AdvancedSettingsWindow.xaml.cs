@@ -1052,11 +1052,11 @@ namespace ZENROVIK.Views
 
                 if (e.AddedItems.Count == 1)
                 {
-                    DialPlanRule dp = e.AddedItems[0] as DialPlanRule;
+                    DialPlanRule rule = e.AddedItems[0] as DialPlanRule;
 
                     #region Set Value To Controls
-                    txtRuleName.Text = dp.DialPlanRuleName;
-                    if (dp.EnableRule == 1)
+                    txtRuleName.Text = rule.DialPlanRuleName;
+                    if (rule.EnableRule == 1)
                     {
                         chkRuleEnabled.IsChecked = true;
                     }
@@ -1064,15 +1064,15 @@ namespace ZENROVIK.Views
                     {
                         chkRuleEnabled.IsChecked = false;
                     }
-                    txtRulePattern.Text = dp.Pattern;
-                    txtRulePrefix.Text = dp.Prefix;
-                    cmbRuleType.SelectedValue = dp.Type;
+                    txtRulePattern.Text = rule.Pattern;
+                    txtRulePrefix.Text = rule.Prefix;
+                    cmbRuleType.SelectedValue = rule.Type;
                     #endregion
 
                     #region Hide Fields - Exception
                     // A rule named exactly "Exception" shows only its enabled flag and pattern.
                     // Its name, prefix and type fields are collapsed, so they cannot be edited.
-                    if (dp.DialPlanRuleName == "Exception")
+                    if (rule.DialPlanRuleName == "Exception")
                     {
                         lblRuleName.Visibility = System.Windows.Visibility.Collapsed;
                         txtRuleName.Visibility = System.Windows.Visibility.Collapsed;
@@ -1134,10 +1134,10 @@ namespace ZENROVIK.Views
         {
 			if (lvDialPlanRules == null) return;
 			if (lvDialPlanRules.SelectedIndex == -1) return;
-            DialPlanRule tmpDP = lvDialPlanRules.SelectedItem as DialPlanRule;
-            if (tmpDP != null)
+            DialPlanRule selectedRule = lvDialPlanRules.SelectedItem as DialPlanRule;
+            if (selectedRule != null)
             {
-                lstDialPlanRules[lstDialPlanRules.IndexOf(tmpDP)].DialPlanRuleName = this.txtRuleName.Text.Trim();
+                lstDialPlanRules[lstDialPlanRules.IndexOf(selectedRule)].DialPlanRuleName = this.txtRuleName.Text.Trim();
             }
         }
 
@@ -1145,12 +1145,12 @@ namespace ZENROVIK.Views
         {
 			if (lvDialPlanRules == null) return;
 			if (lvDialPlanRules.SelectedIndex == -1) return;
-            DialPlanRule tmpDP = lvDialPlanRules.SelectedItem as DialPlanRule;
-            if (tmpDP != null)
+            DialPlanRule selectedRule = lvDialPlanRules.SelectedItem as DialPlanRule;
+            if (selectedRule != null)
             {
                 // The rule stores its enabled flag as 1 or 0. The checkbox is two-state, so
                 // IsChecked is never null here.
-                lstDialPlanRules[lstDialPlanRules.IndexOf(tmpDP)].EnableRule = (bool)chkRuleEnabled.IsChecked ? 1 : 0;
+                lstDialPlanRules[lstDialPlanRules.IndexOf(selectedRule)].EnableRule = (bool)chkRuleEnabled.IsChecked ? 1 : 0;
             }
         }
 
@@ -1158,12 +1158,12 @@ namespace ZENROVIK.Views
         {
 			if (lvDialPlanRules == null) return;
 			if (lvDialPlanRules.SelectedIndex == -1) return;
-            DialPlanRule tmpDP = lvDialPlanRules.SelectedItem as DialPlanRule;
-            if (tmpDP != null)
+            DialPlanRule selectedRule = lvDialPlanRules.SelectedItem as DialPlanRule;
+            if (selectedRule != null)
             {
                 
                 // SelectedValue is the int Key of the rule type list set up by SetRuleTypeList.
-                lstDialPlanRules[lstDialPlanRules.IndexOf(tmpDP)].Type = (int)cmbRuleType.SelectedValue;
+                lstDialPlanRules[lstDialPlanRules.IndexOf(selectedRule)].Type = (int)cmbRuleType.SelectedValue;
             }
         }
 
@@ -1171,10 +1171,10 @@ namespace ZENROVIK.Views
         {
 			if (lvDialPlanRules == null) return;
 			if (lvDialPlanRules.SelectedIndex == -1) return;
-            DialPlanRule tmpDP = lvDialPlanRules.SelectedItem as DialPlanRule;
-            if (tmpDP != null)
+            DialPlanRule selectedRule = lvDialPlanRules.SelectedItem as DialPlanRule;
+            if (selectedRule != null)
             {
-                lstDialPlanRules[lstDialPlanRules.IndexOf(tmpDP)].Pattern = this.txtRulePattern.Text.Trim();
+                lstDialPlanRules[lstDialPlanRules.IndexOf(selectedRule)].Pattern = this.txtRulePattern.Text.Trim();
             }
         }
 
@@ -1182,10 +1182,10 @@ namespace ZENROVIK.Views
         {
 			if (lvDialPlanRules == null) return;
 			if (lvDialPlanRules.SelectedIndex == -1) return;
-            DialPlanRule tmpDP = lvDialPlanRules.SelectedItem as DialPlanRule;
-            if (tmpDP != null)
+            DialPlanRule selectedRule = lvDialPlanRules.SelectedItem as DialPlanRule;
+            if (selectedRule != null)
             {
-                lstDialPlanRules[lstDialPlanRules.IndexOf(tmpDP)].Prefix = this.txtRulePrefix.Text.Trim();
+                lstDialPlanRules[lstDialPlanRules.IndexOf(selectedRule)].Prefix = this.txtRulePrefix.Text.Trim();
             }
         }
 
