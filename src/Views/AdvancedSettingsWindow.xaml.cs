@@ -1250,27 +1250,27 @@ namespace ZENROVIK.Views
         private void lbCodecs_Drop(object sender, DragEventArgs e)
         {
             ListBox box = sender as ListBox;
-            KeyValuePair<int, string> box1 = (KeyValuePair<int, string>)e.Data.GetData(typeof(KeyValuePair<int, string>));
-            object target = GetObjectDataFromPoint(box, e.GetPosition((IInputElement)box));
+            KeyValuePair<int, string> draggedCodec = (KeyValuePair<int, string>)e.Data.GetData(typeof(KeyValuePair<int, string>));
+            object target = GetObjectDataFromPoint(box, e.GetPosition(box));
             // A drop on empty space below the last item hits no item and moves nothing.
             if (target == null)
             {
                 return;
             }
-            KeyValuePair<int, string> box2 = (KeyValuePair<int, string>)target;
+            KeyValuePair<int, string> targetCodec = (KeyValuePair<int, string>)target;
 
             // The target's index is taken before the dragged item is removed. With A, B, C, D,
             // dropping A on C gives index 2 and the order B, C, A, D. Dropping D on B gives index
             // 1 and A, D, B, C. An item moved down lands after the target; an item moved up lands
             // before it.
-            int currentIndex = (codecs).IndexOf(box2);
+            int currentIndex = codecs.IndexOf(targetCodec);
 
-            codecs.Remove(box1);
+            codecs.Remove(draggedCodec);
             // codecs is also the list the save handler walks, so a drag alone changes codec
             // priority on the next save.
-            codecs.Insert(currentIndex, box1);
+            codecs.Insert(currentIndex, draggedCodec);
 
-            this.lbCodecs.SelectedItem = box1;
+            this.lbCodecs.SelectedItem = draggedCodec;
         }
 
         /// <summary>
