@@ -182,8 +182,8 @@ namespace ZENROVIK.Views
                     }
                     if (txtPlaybackBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtPlaybackBuffer.Text.Trim()))
                     {
-                        int plybckBuffer = Convert.ToInt32(txtPlaybackBuffer.Text.Trim());
-                        if (plybckBuffer < 0 || plybckBuffer > 1000)
+                        int playbackBuffer = Convert.ToInt32(txtPlaybackBuffer.Text.Trim());
+                        if (playbackBuffer < 0 || playbackBuffer > 1000)
                         {
                             lblError.Text = "Invalid Playback Buffer value!";
                             tabSettings.SelectedIndex = 1;
@@ -200,8 +200,8 @@ namespace ZENROVIK.Views
                     }
                     if (txtCaptureBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtCaptureBuffer.Text.Trim()))
                     {
-                        int cptureBuffer = Convert.ToInt32(txtCaptureBuffer.Text.Trim());
-                        if (cptureBuffer < 0 || cptureBuffer > 1000)
+                        int captureBuffer = Convert.ToInt32(txtCaptureBuffer.Text.Trim());
+                        if (captureBuffer < 0 || captureBuffer > 1000)
                         {
                             lblError.Text = "Invalid Capture Buffer value!";
                             tabSettings.SelectedIndex = 1;
