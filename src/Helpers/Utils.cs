@@ -1812,7 +1812,7 @@ namespace ZENROVIK.Helpers
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static bool IsNumeric(string text)
+        public static bool ContainsNonDigit(string text)
         {
             // Returns true when text holds at least one character outside 0–9. "12a" and "-1" give
             // true; "123" and "" give false. Null throws ArgumentNullException.

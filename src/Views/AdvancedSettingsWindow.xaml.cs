@@ -157,7 +157,7 @@ namespace ZENROVIK.Views
                     // Software AEC is on. With it off, an empty, non-numeric (pasted) or
                     // out-of-range value passes and is not stored. In every numeric box below,
                     // pasted text that is not all digits is reported like an empty box.
-                    if (txtEchoTailLength.Text.Trim() != string.Empty && !Utils.IsNumeric(txtEchoTailLength.Text.Trim()))
+                    if (txtEchoTailLength.Text.Trim() != string.Empty && !Utils.ContainsNonDigit(txtEchoTailLength.Text.Trim()))
                     {
                         int echoTail = Convert.ToInt32(txtEchoTailLength.Text.Trim());
                         if (echoTail < 0 || echoTail > 1000)
@@ -180,7 +180,7 @@ namespace ZENROVIK.Views
                             return;
                         }
                     }
-                    if (txtPlaybackBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtPlaybackBuffer.Text.Trim()))
+                    if (txtPlaybackBuffer.Text.Trim() != string.Empty && !Utils.ContainsNonDigit(txtPlaybackBuffer.Text.Trim()))
                     {
                         int playbackBuffer = Convert.ToInt32(txtPlaybackBuffer.Text.Trim());
                         if (playbackBuffer < 0 || playbackBuffer > 1000)
@@ -198,7 +198,7 @@ namespace ZENROVIK.Views
                         txtPlaybackBuffer.Focus();
                         return;
                     }
-                    if (txtCaptureBuffer.Text.Trim() != string.Empty && !Utils.IsNumeric(txtCaptureBuffer.Text.Trim()))
+                    if (txtCaptureBuffer.Text.Trim() != string.Empty && !Utils.ContainsNonDigit(txtCaptureBuffer.Text.Trim()))
                     {
                         int captureBuffer = Convert.ToInt32(txtCaptureBuffer.Text.Trim());
                         if (captureBuffer < 0 || captureBuffer > 1000)
@@ -216,7 +216,7 @@ namespace ZENROVIK.Views
                         txtCaptureBuffer.Focus();
                         return;
                     }
-                    if (txtJBDelay.Text.Trim() != string.Empty && !Utils.IsNumeric(txtJBDelay.Text.Trim()))
+                    if (txtJBDelay.Text.Trim() != string.Empty && !Utils.ContainsNonDigit(txtJBDelay.Text.Trim()))
                     {
                         int jbPrefetchDelay = Convert.ToInt32(txtJBDelay.Text.Trim());
                         // Prefetch delay must be 60–240. The other buffer and delay fields accept
@@ -236,7 +236,7 @@ namespace ZENROVIK.Views
                         txtJBDelay.Focus();
                         return;
                     }
-                    if (txtJBMaxDelay.Text.Trim() != string.Empty && !Utils.IsNumeric(txtJBMaxDelay.Text.Trim()))
+                    if (txtJBMaxDelay.Text.Trim() != string.Empty && !Utils.ContainsNonDigit(txtJBMaxDelay.Text.Trim()))
                     {
                         int jbMaxDelay = Convert.ToInt32(txtJBMaxDelay.Text.Trim());
                         if (jbMaxDelay < 0 || jbMaxDelay > 1000)
@@ -290,9 +290,9 @@ namespace ZENROVIK.Views
                             return;
                         }
                     }
-                    // The client SIP port must be digits only; IsNumeric is true for text that
+                    // The client SIP port must be digits only; ContainsNonDigit is true for text that
                     // holds anything else.
-                    if (txtClientSIPPort.Text.Trim() == string.Empty || Utils.IsNumeric(txtClientSIPPort.Text.Trim()))
+                    if (txtClientSIPPort.Text.Trim() == string.Empty || Utils.ContainsNonDigit(txtClientSIPPort.Text.Trim()))
                     {
                         lblError.Text = "Invalid Client SIP Port!";
                         tabSettings.SelectedIndex = 3;
@@ -313,7 +313,7 @@ namespace ZENROVIK.Views
                         txtTurnServer.Focus();
                         return;
                     }
-                    if (!Utils.IsNumeric(txtKeepAliveDurationWiFi.Text.Trim()))
+                    if (!Utils.ContainsNonDigit(txtKeepAliveDurationWiFi.Text.Trim()))
                     {
                         if (txtKeepAliveDurationWiFi.Text.Trim() != string.Empty)
                         {
@@ -341,7 +341,7 @@ namespace ZENROVIK.Views
                         txtKeepAliveDurationWiFi.Focus();
                         return;
                     }
-                    if (!Utils.IsNumeric(txtKeepAliveDurationCellData.Text.Trim()))
+                    if (!Utils.ContainsNonDigit(txtKeepAliveDurationCellData.Text.Trim()))
                     {
                         if (txtKeepAliveDurationCellData.Text.Trim() != string.Empty)
                         {
@@ -369,7 +369,7 @@ namespace ZENROVIK.Views
                         txtKeepAliveDurationCellData.Focus();
                         return;
                     }
-                    if (!Utils.IsNumeric(txtLocationSelectionTimeout.Text.Trim()))
+                    if (!Utils.ContainsNonDigit(txtLocationSelectionTimeout.Text.Trim()))
                     {
                         if (txtLocationSelectionTimeout.Text.Trim() != string.Empty)
                         {
@@ -692,7 +692,7 @@ namespace ZENROVIK.Views
         private void TextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             TextBox txtBox = sender as TextBox;
-            if (!Utils.IsNumeric(e.Text.Trim()))
+            if (!Utils.ContainsNonDigit(e.Text.Trim()))
             {
                 switch (txtBox.Name)
                 {
