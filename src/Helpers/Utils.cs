@@ -1641,8 +1641,8 @@ namespace ZENROVIK.Helpers
                         // Posted while the number's bytes are pinned.
                         // NOT_FOUND for both ids marks that the event refers to no existing call or
                         // transfer.
-                        objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                        objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                        objLineData.CallId = BizRTC.NOT_FOUND;
+                        objLineData.TransferId = BizRTC.NOT_FOUND;
                         CommunicationEngine objCommunicationEngine = new CommunicationEngine();
                         objCommunicationEngine.PostEventToWrapper(ObjuiInfoWrap, objLineData);
                     }
@@ -2029,8 +2029,8 @@ namespace ZENROVIK.Helpers
                         {
                             objLineData.Number = (sbyte*)ptr;
                             // Posted while the number's bytes are pinned.
-                            objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                            objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                            objLineData.CallId = BizRTC.NOT_FOUND;
+                            objLineData.TransferId = BizRTC.NOT_FOUND;
                             CommunicationEngine objCommunicationEngine = new CommunicationEngine();
                             objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
                         }
@@ -2071,8 +2071,8 @@ namespace ZENROVIK.Helpers
                         {
                             objLineData.Number = (sbyte*)ptr;
                             // Posted while the number's bytes are pinned.
-                            objLineData.CallId = (int)BizRTC.NOT_FOUND;
-                            objLineData.TransferId = (int)BizRTC.NOT_FOUND;
+                            objLineData.CallId = BizRTC.NOT_FOUND;
+                            objLineData.TransferId = BizRTC.NOT_FOUND;
                             CommunicationEngine objCommunicationEngine = new CommunicationEngine();
                             objCommunicationEngine.PostEventToWrapper(objuiInfoWrap, objLineData);
                         }
