@@ -2019,7 +2019,7 @@ namespace ZENROVIK.Helpers
                     UIInfo_Wrapper objuiInfoWrap = new UIInfo_Wrapper();
 
                     objuiInfoWrap.iEvent = BizRTC.GUI_EVENT_ISIP_KEY_PRESS;
-                    objuiInfoWrap.iKeyCode = 1037;
+                    objuiInfoWrap.iKeyCode = BizRTC.MEDIA_AMPLIFY_MIC;
 
                     LineData objLineData = new LineData();
                     byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim() + "\0");
@@ -2061,7 +2061,7 @@ namespace ZENROVIK.Helpers
                     UIInfo_Wrapper objuiInfoWrap = new UIInfo_Wrapper();
 
                     objuiInfoWrap.iEvent = BizRTC.GUI_EVENT_ISIP_KEY_PRESS;
-                    objuiInfoWrap.iKeyCode = 1036;
+                    objuiInfoWrap.iKeyCode = BizRTC.MEDIA_AMPLIFY_SPEAKER;
 
                     LineData objLineData = new LineData();
                     byte[] messageBytes = System.Text.Encoding.ASCII.GetBytes(Number.Trim() + "\0");
