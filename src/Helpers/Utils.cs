@@ -499,7 +499,7 @@ namespace ZENROVIK.Helpers
                                 Type = 3,
                                 Prefix = string.Empty
                             };
-                            bool Rulecount = DialPlanRuleViewModel.AddDialPlanRule(objDialPlanRule);
+                            DialPlanRuleViewModel.AddDialPlanRule(objDialPlanRule);
 
                         }
                     }
@@ -1749,16 +1749,16 @@ namespace ZENROVIK.Helpers
         /// <returns></returns>
         public static string GetPort(string notificationServer)
         {
-            string[] ss = notificationServer.Split(':');
-            if (ss.Length < 2)
+            string[] parts = notificationServer.Split(':');
+            if (parts.Length < 2)
             {
                 return "8443";
             }
-            if (ss[1] == null || ss[1] == string.Empty)
+            if (parts[1] == null || parts[1] == string.Empty)
             {
-                ss[1] = "8443";
+                parts[1] = "8443";
             }
-            return ss[1];
+            return parts[1];
         }
 
         /// <summary>
