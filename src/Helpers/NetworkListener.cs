@@ -21,17 +21,17 @@ namespace ZENROVIK.Helpers
             wifiIPAddress_ = ipAddress_;
             networkManager.UpdateNetwork(BizRTC.NETWORK_TYPE_WIFI, wifiIPAddress_, false, subnetMask_);
 
-            string ipAddress_wwanpp = GetLocalIPv4(NetworkInterfaceType.Wwanpp2);
-            string ipAddress_wwanpp2 = GetLocalIPv4(NetworkInterfaceType.Wwanpp);
+            string ipAddress_wwanpp2 = GetLocalIPv4(NetworkInterfaceType.Wwanpp2);
+            string ipAddress_wwanpp = GetLocalIPv4(NetworkInterfaceType.Wwanpp);
 
-            if (String.Compare(ipAddress_wwanpp2, BizRTC.IP_ADDRESS_ZERO) != 0)
+            if (String.Compare(ipAddress_wwanpp, BizRTC.IP_ADDRESS_ZERO) != 0)
             {
                 //The ipaddress is valid. Use it
-                ipAddress_ = ipAddress_wwanpp2;
+                ipAddress_ = ipAddress_wwanpp;
             }
             else
             {
-                ipAddress_ = ipAddress_wwanpp;
+                ipAddress_ = ipAddress_wwanpp2;
             }
 
             cellDataIPAddress_ = ipAddress_;
@@ -96,17 +96,17 @@ namespace ZENROVIK.Helpers
                     if (String.Compare(ipAddress_, BizRTC.IP_ADDRESS_ZERO) == 0)
                     {
                         //Check the Cell Data
-                        string ipAddress_wwanpp = GetLocalIPv4(NetworkInterfaceType.Wwanpp2);
-                        string ipAddress_wwanpp2 = GetLocalIPv4(NetworkInterfaceType.Wwanpp);
+                        string ipAddress_wwanpp2 = GetLocalIPv4(NetworkInterfaceType.Wwanpp2);
+                        string ipAddress_wwanpp = GetLocalIPv4(NetworkInterfaceType.Wwanpp);
 
-                        if (String.Compare(ipAddress_wwanpp2, BizRTC.IP_ADDRESS_ZERO) != 0)
+                        if (String.Compare(ipAddress_wwanpp, BizRTC.IP_ADDRESS_ZERO) != 0)
                         {
                             //The ipaddress is valid. Use it
-                            ipAddress_ = ipAddress_wwanpp2;
+                            ipAddress_ = ipAddress_wwanpp;
                         }
                         else
                         {
-                            ipAddress_ = ipAddress_wwanpp;
+                            ipAddress_ = ipAddress_wwanpp2;
                         }
 
                         if (!ipAddress_.Equals(cellDataIPAddress_))
