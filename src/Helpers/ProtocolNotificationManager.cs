@@ -7,7 +7,7 @@ namespace ZENROVIK.Helpers
 {
     class ProtocolNotificationManager
     {
-        static BrowserWindow cw = null;
+        static BrowserWindow browserWindow = null;
 
         public static void HighlightUCBrowser(string args)
         {
@@ -33,7 +33,7 @@ namespace ZENROVIK.Helpers
 
                     if (data != null && data.Count > 0)
                     {
-                        cw = null;
+                        browserWindow = null;
                         if (data["NotificationType"] == "UCNotification")
                         {
                             Logger.Log(LogLevel.Debug, "UCE : UCNotification ", " ProtocolNotificationManager ", "HighlightUCBrowser");
@@ -87,9 +87,9 @@ namespace ZENROVIK.Helpers
                                             Logger.Log(LogLevel.Debug, " Uri did not contain HTTP. Hence added HTTP. Modified URL is :: " + url, "UCClientWindow", "HighlightUCBrowser");
                                         }
 
-                                        cw = new BrowserWindow(new System.Uri(url, System.UriKind.Absolute));
-                                        cw.ShowInTaskbar = true;
-                                        cw.Show();
+                                        browserWindow = new BrowserWindow(new System.Uri(url, System.UriKind.Absolute));
+                                        browserWindow.ShowInTaskbar = true;
+                                        browserWindow.Show();
                                     }
 
                                     break;
@@ -113,9 +113,9 @@ namespace ZENROVIK.Helpers
                             {
                                 ((MainWindow)Application.Current.MainWindow).WindowState = WindowState.Normal;
                                 // HIGHLIGHT CLIENT WINDOW
-                                if (null != cw)
+                                if (null != browserWindow)
                                 {
-                                    cw.WindowState = WindowState.Normal;
+                                    browserWindow.WindowState = WindowState.Normal;
                                 }
                                 // GRAB FOCUS IS ACTIVE
                                 if (data.ContainsKey("grabFocus"))
