@@ -32,9 +32,9 @@ namespace ZENROVIK.Helpers
             accountSettings.micVolume = Settings.Default.MicVol;
             if (!string.IsNullOrEmpty(App.currentActiveAccount.chProxy))
             {
-                string ip = App.currentActiveAccount.chProxy.Substring(App.currentActiveAccount.chProxy.LastIndexOf(":") + 1);
+                string portText = App.currentActiveAccount.chProxy.Substring(App.currentActiveAccount.chProxy.LastIndexOf(":") + 1);
                 int port = 0;
-                if (int.TryParse(ip, out port))
+                if (int.TryParse(portText, out port))
                 {
                     accountSettings.iProxyPort = port;
                 }
