@@ -58,7 +58,7 @@ namespace ZENROVIK.Helpers
             }
             accountSettings.iMutePkey = App.currentActiveAccount.iMutePkey;
             accountSettings.chLoginUser = App.currentActiveAccount.chLoginUser;
-            accountSettings.chLoginPassword = Convert.ToString(App.currentActiveAccount.chLoginPassword);
+            accountSettings.chLoginPassword = App.currentActiveAccount.chLoginPassword;
             if (App.ActiveAccount.MLC_DSS_Enable)
             {
                 accountSettings.mIsDSSConsoleEnable = App.currentActiveAccount.mIsDSSConsoleEnable;
