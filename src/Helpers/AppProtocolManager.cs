@@ -27,66 +27,66 @@ namespace ZENROVIK.Helpers
                     // This block runs only when the key is absent, so an existing registration at
                     // this path is left untouched. The blocks below rewrite theirs on every call.
                     Logger.LogFunction("CREATE BIZMLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
-                    RegistryKey SipKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                    SipKeyCurrentUser.SetValue(name: "", value: "URL:bizmlc Protocol");
+                    RegistryKey BizmlcKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    BizmlcKeyCurrentUser.SetValue(name: "", value: "URL:bizmlc Protocol");
                     // An empty "URL Protocol" value is what makes Windows treat this key as a URL
                     // scheme. The default value is only the display description.
-                    SipKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
-                    SipKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: System.IO.Path.GetFileName(System.Windows.Forms.Application.ExecutablePath));
-                    SipKeyCurrentUser.CreateSubKey(subkey: "shell").CreateSubKey(subkey: "open").CreateSubKey(subkey: "command").SetValue(name: "", "\"" + System.Windows.Forms.Application.ExecutablePath + "\"  \"%1\"");
+                    BizmlcKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
+                    BizmlcKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: System.IO.Path.GetFileName(System.Windows.Forms.Application.ExecutablePath));
+                    BizmlcKeyCurrentUser.CreateSubKey(subkey: "shell").CreateSubKey(subkey: "open").CreateSubKey(subkey: "command").SetValue(name: "", "\"" + System.Windows.Forms.Application.ExecutablePath + "\"  \"%1\"");
                 }
 
                 //For bizmlc
                 if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
-                    Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, true);
+                    Microsoft.Win32.RegistryKey BizmlcKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, true);
 
                     Logger.LogFunction(UserMessage: "CREATE BIZMLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
                     // CreateSubKey also opens an existing key, so every call refreshes this
                     // registration.
-                    BoxMoneyKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    BizmlcKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLBIZMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                    BoxMoneyKeyCurrentUser.SetValue(name: "", value: "URL:bizmlc Protocol");
-                    BoxMoneyKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
-                    BoxMoneyKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
+                    BizmlcKeyCurrentUser.SetValue(name: "", value: "URL:bizmlc Protocol");
+                    BizmlcKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
+                    BizmlcKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
                     // Windows replaces %1 with the clicked link. The quotes keep an executable
                     // path with spaces and the link as separate single arguments, so a sip:1234
                     // link arrives as one argument.
-                    BoxMoneyKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
+                    BizmlcKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
                 }
 
                 //For MLC
                 if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
-                    Microsoft.Win32.RegistryKey BoxMoneyKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLMLCREGPATH, true);
+                    Microsoft.Win32.RegistryKey MlcKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLMLCREGPATH, true);
 
                     Logger.LogFunction(UserMessage: "CREATE MLC PROTOCOL", "APPPROTOCOLMANAGER", "RegisterForProtocol");
-                    BoxMoneyKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    MlcKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLMLCREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                    BoxMoneyKeyCurrentUser.SetValue(name: "", value: "URL:Mlc Protocol");
-                    BoxMoneyKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
-                    BoxMoneyKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
-                    BoxMoneyKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
+                    MlcKeyCurrentUser.SetValue(name: "", value: "URL:Mlc Protocol");
+                    MlcKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
+                    MlcKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
+                    MlcKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
                 }
 
 
                 // For SIP PROTOCOL
-                Microsoft.Win32.RegistryKey SipKeyCurrentUser1 = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLSIPREGPATH, true);
+                Microsoft.Win32.RegistryKey SipKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLSIPREGPATH, true);
                 // This claims the scheme for this user on every call, replacing whatever command
                 // was set here before.
-                SipKeyCurrentUser1 = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLSIPREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                SipKeyCurrentUser = Registry.CurrentUser.CreateSubKey(GlobalVariables.PROTOCOLSIPREGPATH, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
                 if (GlobalVariables.APPLICATION_NAME == "MLC")
                 {
-                    SipKeyCurrentUser1.SetValue(name: "", value: "URL:Mlc Protocol");
+                    SipKeyCurrentUser.SetValue(name: "", value: "URL:Mlc Protocol");
                 }
                 else
                 {
-                    SipKeyCurrentUser1.SetValue(name: "", value: "URL:CALTETIX SL500 Protocol");
+                    SipKeyCurrentUser.SetValue(name: "", value: "URL:CALTETIX SL500 Protocol");
                 }
-                SipKeyCurrentUser1.SetValue(name: "URL Protocol", value: "");
-                SipKeyCurrentUser1.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
-                SipKeyCurrentUser1.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
+                SipKeyCurrentUser.SetValue(name: "URL Protocol", value: "");
+                SipKeyCurrentUser.CreateSubKey(subkey: "DefaultIcon").SetValue(name: "", value: CustomProtocolAppExecutablePath + "1");
+                SipKeyCurrentUser.CreateSubKey(subkey: "shell\\open\\command").SetValue(name: "", value: "\"" + CustomProtocolAppExecutablePath + "\"  \"%1\"");
 
                 // For tel PROTOCOL
                 Microsoft.Win32.RegistryKey telKeyCurrentUser = Registry.CurrentUser.OpenSubKey(GlobalVariables.PROTOCOLTELREGPATH, true);
