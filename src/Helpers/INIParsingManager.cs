@@ -2246,11 +2246,11 @@ namespace ZENROVIK.Helpers
                                                 // "911:0$112:0$". Only the ends of the list are
                                                 // trimmed; spaces beside inner commas stay part of
                                                 // the numbers.
-                                                string temp = setting.Value.Trim();
-                                                temp = temp.Replace(",", ":0$");
-                                                temp = temp + ":0$";
+                                                string callListEntries = setting.Value.Trim();
+                                                callListEntries = callListEntries.Replace(",", ":0$");
+                                                callListEntries = callListEntries + ":0$";
                                                 Logger.Log(LogLevel.Warning, "Key.value" + setting.Value, "", "ParseFileContent", 1678);
-                                                Logger.Log(LogLevel.Warning, "temp" + temp, "", "ParseFileContent", 1680);
+                                                Logger.Log(LogLevel.Warning, "temp" + callListEntries, "", "ParseFileContent", 1680);
                                                 // All four categories share one string and append in
                                                 // file order. With Emergency "911" and Police "100"
                                                 // the result is "911:0$100:1$". The string is
@@ -2258,11 +2258,11 @@ namespace ZENROVIK.Helpers
                                                 // nothing carries over from an earlier file.
                                                 if (GlobalVariables.emergencyCallList != "")
                                                 {
-                                                    GlobalVariables.emergencyCallList += temp;
+                                                    GlobalVariables.emergencyCallList += callListEntries;
                                                 }
                                                 else
                                                 {
-                                                    GlobalVariables.emergencyCallList = temp;
+                                                    GlobalVariables.emergencyCallList = callListEntries;
                                                 }
                                                 Logger.Log(LogLevel.Warning, " emergencyCallList" + GlobalVariables.emergencyCallList, "EMERGENCY_CALL_LIST", "ParseFileContent", 1686);
                                             }
@@ -2281,19 +2281,19 @@ namespace ZENROVIK.Helpers
                                             var isValidpoliceCallList = INIValidator.isValidEmergencyNumber(setting.Value);
                                             if (isValidpoliceCallList == true)
                                             {
-                                                string temp = setting.Value.Trim();
+                                                string callListEntries = setting.Value.Trim();
                                                 // Police numbers are tagged ":1$". Example: "100"
                                                 // becomes "100:1$".
-                                                temp = temp.Replace(",", ":1$");
-                                                temp = temp + ":1$";
-                                                Logger.Log(LogLevel.Warning, "temp" + temp, "", "ParseFileContent", 1703);
+                                                callListEntries = callListEntries.Replace(",", ":1$");
+                                                callListEntries = callListEntries + ":1$";
+                                                Logger.Log(LogLevel.Warning, "temp" + callListEntries, "", "ParseFileContent", 1703);
                                                 if (GlobalVariables.emergencyCallList != "")
                                                 {
-                                                    GlobalVariables.emergencyCallList += temp;
+                                                    GlobalVariables.emergencyCallList += callListEntries;
                                                 }
                                                 else
                                                 {
-                                                    GlobalVariables.emergencyCallList = temp;
+                                                    GlobalVariables.emergencyCallList = callListEntries;
                                                 }
                                                 Logger.Log(LogLevel.Warning, " emergencyCallList" + GlobalVariables.emergencyCallList, "POLICE_CALL_LIST", "ParseFileContent", 1709);
                                             }
@@ -2310,19 +2310,19 @@ namespace ZENROVIK.Helpers
                                             var isValidmedicalCallList = INIValidator.isValidEmergencyNumber(setting.Value);
                                             if (isValidmedicalCallList == true)
                                             {
-                                                string temp = setting.Value.Trim();
+                                                string callListEntries = setting.Value.Trim();
                                                 // Medical numbers are tagged ":2$". Example:
                                                 // "102,108" becomes "102:2$108:2$".
-                                                temp = temp.Replace(",", ":2$");
-                                                temp = temp + ":2$";
-                                                Logger.Log(LogLevel.Warning, "temp" + temp, "", "ParseFileContent", 1725);
+                                                callListEntries = callListEntries.Replace(",", ":2$");
+                                                callListEntries = callListEntries + ":2$";
+                                                Logger.Log(LogLevel.Warning, "temp" + callListEntries, "", "ParseFileContent", 1725);
                                                 if (GlobalVariables.emergencyCallList != "")
                                                 {
-                                                    GlobalVariables.emergencyCallList += temp;
+                                                    GlobalVariables.emergencyCallList += callListEntries;
                                                 }
                                                 else
                                                 {
-                                                    GlobalVariables.emergencyCallList = temp;
+                                                    GlobalVariables.emergencyCallList = callListEntries;
                                                 }
                                                 Logger.Log(LogLevel.Warning, " emergencyCallList" + GlobalVariables.emergencyCallList, "MEDICAL_CALL_LIST", "ParseFileContent", 1731);
                                             }
@@ -2339,20 +2339,20 @@ namespace ZENROVIK.Helpers
                                             var isValidfireCallList = INIValidator.isValidEmergencyNumber(setting.Value);
                                             if (isValidfireCallList == true)
                                             {
-                                                string temp = setting.Value.Trim();
+                                                string callListEntries = setting.Value.Trim();
                                                 // Fire numbers are tagged ":3$", so the tag after
                                                 // each number is what tells the four categories
                                                 // apart in the shared string.
-                                                temp = temp.Replace(",", ":3$");
-                                                temp = temp + ":3$";
-                                                Logger.Log(LogLevel.Warning, "temp" + temp, "", "ParseFileContent", 1747);
+                                                callListEntries = callListEntries.Replace(",", ":3$");
+                                                callListEntries = callListEntries + ":3$";
+                                                Logger.Log(LogLevel.Warning, "temp" + callListEntries, "", "ParseFileContent", 1747);
                                                 if (GlobalVariables.emergencyCallList != "")
                                                 {
-                                                    GlobalVariables.emergencyCallList += temp;
+                                                    GlobalVariables.emergencyCallList += callListEntries;
                                                 }
                                                 else
                                                 {
-                                                    GlobalVariables.emergencyCallList = temp;
+                                                    GlobalVariables.emergencyCallList = callListEntries;
                                                 }
                                                 Logger.Log(LogLevel.Warning, " emergencyCallList" + GlobalVariables.emergencyCallList, "FIRE_CALL_LIST", "ParseFileContent", 1753);
                                             }
