@@ -323,8 +323,8 @@ namespace ZENROVIK.Helpers
                                         case DISPLAY_NAME:
                                             // A rejected display name leaves Account.DisplayName
                                             // as it was.
-                                            bool displayName = INIValidator.isValidDisplayName(setting.Value);
-                                            if (displayName == true)
+                                            bool isValidDisplayName = INIValidator.isValidDisplayName(setting.Value);
+                                            if (isValidDisplayName == true)
                                             {
                                                 Account.DisplayName = setting.Value;
                                             }
@@ -417,8 +417,8 @@ namespace ZENROVIK.Helpers
                                         case SIP_USERNAME:
                                             // The SIP user name is checked with the same rule as
                                             // the display name.
-                                            bool username = INIValidator.isValidDisplayName(setting.Value);
-                                            if (username == true)
+                                            bool isValidUsername = INIValidator.isValidDisplayName(setting.Value);
+                                            if (isValidUsername == true)
                                             {
                                                 Account.Username = setting.Value;
                                             }
@@ -436,8 +436,8 @@ namespace ZENROVIK.Helpers
                                         case SIP_AUTH_NAME:
                                             // The auth name is checked with the display-name rule
                                             // too; a rejected one leaves AuthName unchanged.
-                                            bool authName = INIValidator.isValidDisplayName(setting.Value);
-                                            if (authName == true)
+                                            bool isValidAuthName = INIValidator.isValidDisplayName(setting.Value);
+                                            if (isValidAuthName == true)
                                             {
                                                 Account.AuthName = setting.Value;
                                             }
