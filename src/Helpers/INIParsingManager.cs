@@ -675,16 +675,12 @@ namespace ZENROVIK.Helpers
                                         // "type":"1",
                                         if (rule[2] != null)
                                         {
-                                            int type = 0;
-                                            type = Convert.ToInt32(rule[2]);
-                                            newObj.Type = type;
+                                            newObj.Type = Convert.ToInt32(rule[2]);
                                         }
                                         // "rule enable":"0",
                                         if (rule[1] != null)
                                         {
-                                            int enable = 0;
-                                            enable = Convert.ToInt32(rule[1]);
-                                            newObj.EnableRule = enable;
+                                            newObj.EnableRule = Convert.ToInt32(rule[1]);
                                         }
                                         //"Prefix":""
                                         if (rule[4] == null)
