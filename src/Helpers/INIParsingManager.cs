@@ -255,7 +255,7 @@ namespace ZENROVIK.Helpers
                 // the previous file.
                 GlobalVariables.emergencyCallList = string.Empty;
                 // Six empty slots; the index keys below fill the first null slot.
-                GlobalVariables.EmergencyPKeyIndex = new string[6];//this method assures that the values are emptied out
+                GlobalVariables.EmergencyPKeyIndex = new string[BizRTC.LocationPkeymaxCount];//this method assures that the values are emptied out
                 // Slots with no matching label key keep "Unknown".
                 GlobalVariables.EmergencyPKeyLabel = new string[] { "Unknown", "Unknown", "Unknown", "Unknown", "Unknown", "Unknown" };//this method assures that the values are emptied out
 
@@ -2472,7 +2472,7 @@ namespace ZENROVIK.Helpers
                                                 // key read, it lands in slot 0. The array is
                                                 // recreated empty at the start of each parse, so
                                                 // null marks a free slot.
-                                                for (int i = 0; i < 6; i++)
+                                                for (int i = 0; i < BizRTC.LocationPkeymaxCount; i++)
                                                 {
                                                     if (GlobalVariables.EmergencyPKeyIndex[i] == null || GlobalVariables.EmergencyPKeyIndex[i] == String.Empty)
                                                     {
