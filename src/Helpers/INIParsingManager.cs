@@ -26,7 +26,7 @@ namespace ZENROVIK.Helpers
         /// <summary>
         /// Scratch state for the DSS label cases, overwritten by every label key.
         /// </summary>
-        private string[] DSS_LABEL_NO;
+        private string[] dssLabelKeyParts;
         private int labelNo;
 
         #region Section Names
@@ -2097,8 +2097,8 @@ namespace ZENROVIK.Helpers
                                             // 12. A new label key must keep this underscore
                                             // layout, or the number is read from the wrong part or
                                             // the conversion throws.
-                                            DSS_LABEL_NO = setting.KeyName.Split('_');
-                                            labelNo = Convert.ToInt32(DSS_LABEL_NO[3]);
+                                            dssLabelKeyParts = setting.KeyName.Split('_');
+                                            labelNo = Convert.ToInt32(dssLabelKeyParts[3]);
                                             Logger.Log(LogLevel.Debug, "Label no :" + labelNo, "", "ParseFileContent", 1566);
                                             if (setting.Value == null)
                                             {
@@ -2192,8 +2192,8 @@ namespace ZENROVIK.Helpers
                                     case MLC_DSS_KEY58:
                                     case MLC_DSS_KEY59:
                                     case MLC_DSS_KEY60:
-                                        DSS_LABEL_NO = setting.KeyName.Split('_');
-                                        labelNo = Convert.ToInt32(DSS_LABEL_NO[3]);
+                                        dssLabelKeyParts = setting.KeyName.Split('_');
+                                        labelNo = Convert.ToInt32(dssLabelKeyParts[3]);
                                         Logger.Log(LogLevel.Debug, "Label no :" + labelNo, "", "ParseFileContent", 1649);
                                         // A null label becomes a single space before it is passed
                                         // on.
