@@ -19,7 +19,7 @@ namespace ZENROVIK.Helpers
 
         //Port number
         private const string PORT_REGEX = @"^(6553[0-5]|655[0-2]\d|65[0-4]\d\d|6[0-4]\d{3}|[1-5]\d{4}|[1-9]\d{0,3}|0)$";
-        private const string USERNAME_REGEX = @"[^0-9]";
+        private const string NON_DIGIT_REGEX = @"[^0-9]";
 
         private const string EMERGENCY_CALL_NUMBER_REGEX = @"[^0-9,]";
         private const string BOOL_REGEX = @"[^0-1]";
@@ -172,7 +172,7 @@ namespace ZENROVIK.Helpers
             if (number == string.Empty || number == null || number.Trim().Length <= 0)
                 return false;
 
-            Regex regex = new Regex(USERNAME_REGEX);
+            Regex regex = new Regex(NON_DIGIT_REGEX);
             return !regex.IsMatch(number);
         }
 
