@@ -179,7 +179,7 @@ namespace ZENROVIK.Views
                     account.CaptureBuffer = 40;
                     account.jbPrefetchData = 60;
                     account.jbMaxDelay = 160;
-                    account.LogLevel = 30000;
+                    account.LogLevel = (int)LogLevel.Warning;
                     account.SIPTos = 28;
                     account.RTPTos = 30;
                     account.SIPTransport = 0;
