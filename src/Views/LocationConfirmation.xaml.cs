@@ -39,8 +39,7 @@ namespace ZENROVIK.Views
             {
                 int count = App.ActiveAccount.EmergencyPKeyList.Count(f => f == ',');
 
-                string[] ArrayEmergencyPKeyList = new string[6];
-                ArrayEmergencyPKeyList = App.ActiveAccount.EmergencyPKeyList.Split(',');
+                string[] ArrayEmergencyPKeyList = App.ActiveAccount.EmergencyPKeyList.Split(',');
                 for (int i = 0; i < ArrayEmergencyPKeyList.Length; i++)
                 {
                     RowDefinition rowDef1 = new RowDefinition();
