@@ -1157,7 +1157,7 @@ namespace ZENROVIK.ViewModels
         /// Keys are the stored LogLevel values. They are not contiguous, so a selection must be
         /// matched by key, not by position.
         /// </summary>
-        public static List<KeyValuePair<int, string>> GetMiscellaneous()
+        public static List<KeyValuePair<int, string>> GetLogLevels()
         {
             return new List<KeyValuePair<int, string>>
             {                

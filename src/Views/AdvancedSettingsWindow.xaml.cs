@@ -754,7 +754,7 @@ namespace ZENROVIK.Views
             {
                 #region Logging
 
-                var list = AccountViewModel.GetMiscellaneous();
+                var list = AccountViewModel.GetLogLevels();
                 cmbLogLevel.ItemsSource = list;
                 cmbLogLevel.SelectedValuePath = "Key";
                 cmbLogLevel.DisplayMemberPath = "Value";
